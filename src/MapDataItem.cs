@@ -1,0 +1,50 @@
+using System.Collections.Generic;
+using System.Xml;
+
+/// <summary>
+/// One map page: its id, background sprite and level list, read from a map element.
+/// </summary>
+public class MapDataItem
+{
+
+    string _mapkey = string.Empty;
+    int _nPageindex;
+    string _SpriteID = string.Empty;
+    List<CLevelItemData> _levellist = new List<CLevelItemData>();
+    public MapDataItem() { }
+
+    public string MapKey
+    {
+        get { return _mapkey; }
+    }
+    public string InitMapData(XmlElement map)
+    {
+        _mapkey = string.Empty;
+        // The id attribute must be an integer; it becomes the page index and the key "map_" plus
+        // id, for example map_3.
+        _nPageindex = int.Parse(map.GetAttribute("id"));
+        _SpriteID = map.GetAttribute("bk");
+        foreach (XmlNode maprootNode in map.ChildNodes)
+        {
+            CLevelItemData mapItem = new CLevelItemData();
+            mapItem.InitLevelData(maprootNode, _nPageindex);
+            _levellist.Add(mapItem);
+            // Registering each level here is what fills the manager's global level table.
+            CMapDataManger.i.AddSysLevel(mapItem);
+        }
+        _mapkey = "map_" + _nPageindex;
+        return _mapkey;
+    }
+    public int MapIndex
+    {
+        get { return _nPageindex; }
+    }
+    public string MapBKID
+    {
+        get { return _SpriteID; }
+    }
+    public List<CLevelItemData> GetMapLevelList()
+    {
+        return _levellist;
+    }
+}
