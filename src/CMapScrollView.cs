@@ -310,7 +310,7 @@ public class CMapScrollView : winBase {
     {
         int nUserLevelInfo = Global.g_UserData.levelid;
 
-        foreach( var one in CMapDataManger.i._cloudMapData)
+        foreach( CCloudMapInfo one in CMapDataManger.i._cloudMapData)
         {
             if (nUserLevelInfo < one.level)
             {
@@ -327,7 +327,7 @@ public class CMapScrollView : winBase {
     /// <returns></returns>
     public static bool IsKeyLevle(int nLevel )
     {
-        foreach( var one in CMapDataManger.i._cloudMapData)
+        foreach( CCloudMapInfo one in CMapDataManger.i._cloudMapData)
         {
             if(nLevel == one.level)
             {

@@ -72,6 +72,7 @@ public class GameNetManger
     string _userpicture = string.Empty;
     private string _userid = string.Empty;
     private string _userid_jalvabex = string.Empty;
+    private string _userid_sina = string.Empty;
 
     private int _qd_isqd = 0;
     private int _qd_award = 0;
@@ -108,6 +109,7 @@ public class GameNetManger
     public Dictionary<int, CMailItemData> MailDic { get { return _maillist; } }
     public string UserID { get { return _userid; } set { _userid = value; } }
     public string UserID_Jalvabex { get { return _userid_jalvabex; } set { _userid_jalvabex = value; } }
+    public string UserID_Sina { get { return _userid_sina; } set { _userid_sina = value; } }
     public int IsQd { get {return _qd_isqd;} set {_qd_isqd = value;}}
     public int QdAward { get {return _qd_award;} set {_qd_award = value;}}
 

@@ -11,6 +11,7 @@ public class GameShare : MonoBehaviour
 	// Use this for initialization
 	void Start () 
 	{
+		Global.g_Share = this;
         ShareSDK.setCallbackObjectName ("UI Root");  //设置返回的回调对象，请确保这里的 "GameObject" 是当前场景中确实存在的一个 GameObject
 		ShareSDK.open ("YOUR_SHARESDK_APP_KEY");
 

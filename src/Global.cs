@@ -24,6 +24,11 @@ public static class Global
 
     public static int GmaeEndNum = 0;
 
+    public static float g_WinAniHight = 960;   //窗口元素移入的高度
+    public static int FreezItemID = 10004;     //开局道具1，GetUsingItemNum 的第一格
+    public static int FreezTimeItemID = 10003; //开局道具2
+    public static int ChangeItemid = 10001;    //开局道具3，减色
+
 	// -- 初始化数据 在服务器数据加载完后调用
 	public static void InitGlobal()
 	{

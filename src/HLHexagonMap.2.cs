@@ -5,12 +5,6 @@ using System.Collections.Generic;
 /// </summary>
 public partial class HLHexagonMap : UIWidgetContainer
 {
-    public enum GameStatus
-    {
-        game_playing,
-        game_pause,
-    }
-
 	public void OnGridStart(HGrid obj)
 	{
 		// Touches are ignored while tiles are flying or clearing, and once the game has ended, so
@@ -819,7 +813,7 @@ public partial class HLHexagonMap : UIWidgetContainer
 			// then receives that earlier count.
 			CurClearNum = mTouchLine.Count;
 			CurClearNumTotal = CurClearNum;
-			ValueCount(mLineYingbiCount,mLineZhibiCount,mLineLaotouCount);
+			ValueCount(mLineYingbiCount,mLineZhibiCount,mLineLaotouCount,true);
             mLineYingbiCount = 0;
             mLineZhibiCount = 0;
             mLineLaotouCount = 0;

@@ -3,14 +3,6 @@ using System.Collections.Generic;
 
 public partial class HLHexagonMap : UIWidgetContainer
 {
-    public enum GameStatus 
-    {
-        game_waiting  = 0, //等待地图加载开始游戏，
-        game_playing   = 1,//游戏进行中，
-        game_pause      = 2, //游戏暂停，弹出上方菜单
-        game_over_win  = 3, //赢
-        game_over_lose = 4 //输
-    }
     public enum LayerType
     {
         EdgeLayer 	= 0,                              // 边缘背景      

@@ -189,7 +189,9 @@ public partial class HLHexagonMap : UIWidgetContainer
 		game_reset,
 		game_over_lose,
 		game_over_win,
-		game_stop
+		game_stop,
+		game_pause,
+		game_waiting
 	}
 	public void SetGameStatus(GameStatus eStatus)
 	{

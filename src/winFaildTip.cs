@@ -118,7 +118,7 @@ public class winFaildTip : winBase
 	public void InitData(int money,int blue){
 		Global.Log("InitData");
 
-		if(Global.g_SelCurLevel.levelType == LevelBase.ENUM_LEVELTYPE.LEVEL_TIMEOUT){
+		if(Global.g_SelCurLevel.levelType == OLevelType.StepLevel){
 			GameObject.Find("Faild_Btn_OK").GetComponentInChildren<UILabel>().text = "花费25个金砖在获得5步";
 		}
 		else{

@@ -346,7 +346,7 @@ public class winStartGame : winBase {
 
                 // Step levels show half the gold, truncated: levelGold 25 shows 12. Time levels
                 // show the full amount.
-                if (Global.g_SelCurLevel.levelType == Global.ELevelType.Step)
+                if (Global.g_SelCurLevel.levelType == OLevelType.StepLevel)
                 {
                     _Dst1.GetComponent<UILabel>().text = string.Format("{0}{1}内获得 ${2} ", Global.g_SelCurLevel.levelStepOrTime, Const.strStep, (int)(Global.g_SelCurLevel.levelGold * 0.5));
                 }

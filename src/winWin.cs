@@ -366,7 +366,7 @@ public class winWin : winBase
 			}
 		}
 		// Stored best stars are shown at once, apart from the flash of this run's stars.
-		byte star = Global.g_UserData.GetUserLevelData(this._CurLevelID).star;
+		int star = Global.g_UserData.GetUserLevelData(this._CurLevelID).star;
 		for (int j = 0; j < (int)star; j++)
 		{
 			int num2 = j;

@@ -1,0 +1,358 @@
+// The start: builds the scene, runs the frame loop and takes typed commands, one a line:
+//   wait S                     run S seconds of frames
+//   tap PATH [METHOD [ARG]]    an NGUI click on the object; with METHOD also the handler a button
+//                              wired in the prefab would call, on the nearest script that has it
+//   send PATH METHOD [ARG]     SendMessage, as a native callback does
+//   swipe PATH DX,DY [N]       an NGUI drag on the object: OnDragStart, N x OnDrag(DX,DY), OnDragEnd
+//   drag R,C R,C ...           a finger drag over board cells
+//   show                       the active windows with their labels and sprites, and the player
+//   quit
+// PATH: names from a scene root down ("UI Root/Main/Button_openmail"), quoted if it has spaces; the
+// first name may be any object's, a name also matches its "(Clone)", and NAME#K is the K-th of that name.
+// Each command is followed by one frame.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+public static class Program
+{
+    public static void Main()
+    {
+        Console.WriteLine("save folder: " + Application.persistentDataPath);
+        GameScene.Build();
+        Engine.Frame();
+        string line;
+        while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
+        {
+            if (!Do(line))
+                break;
+        }
+    }
+
+    // Runs one command line; false on quit.
+    public static bool Do(string line)
+    {
+        List<string> a = Split(line);
+        if (a.Count == 0 || a[0].StartsWith("#"))
+            return true;
+        Console.WriteLine("> " + line.Trim());
+        try
+        {
+            switch (a[0])
+            {
+                case "quit":
+                    return false;
+                case "wait":
+                    Engine.Run(float.Parse(a[1], CultureInfo.InvariantCulture));
+                    Say("t = " + Time.time.ToString("0.00", CultureInfo.InvariantCulture));
+                    return true;
+                case "tap":
+                    Tap(Find(a[1]), a.Count > 2 ? a[2] : null, a.Count > 3 ? a[3] : null);
+                    break;
+                case "send":
+                    Send(Find(a[1]), a[2], a.Count > 3 ? a[3] : null);
+                    break;
+                case "swipe":
+                    Swipe(Find(a[1]), (Vector2)Value(a[2], typeof(Vector2)), a.Count > 3 ? int.Parse(a[3]) : 1);
+                    break;
+                case "drag":
+                    Drag(a.Skip(1).ToList());
+                    break;
+                case "show":
+                    Show();
+                    break;
+                default:
+                    Say("unknown command");
+                    return true;
+            }
+        }
+        catch (Exception e)
+        {
+            Say("error: " + (e is TargetInvocationException && e.InnerException != null ? e.InnerException : e));
+        }
+        Engine.Frame();
+        return true;
+    }
+
+    static void Say(string s)
+    {
+        Console.WriteLine("= " + s);
+    }
+
+    static void Tap(GameObject go, string method, string arg)
+    {
+        UICamera.Click(go);
+        Say("tapped " + PathOf(go));
+        if (method == null)
+            return;
+        UIButton.current = go.GetComponent<UIButton>();
+        try
+        {
+            for (Transform t = go.transform; t != null; t = t.parent)
+            {
+                foreach (MonoBehaviour mb in Scripts(t.gameObject))
+                {
+                    MethodInfo m = Method(mb.GetType(), method);
+                    if (m != null)
+                    {
+                        Invoke(mb, m, arg);
+                        Say("called " + mb.GetType().Name + "." + method + " on " + PathOf(t.gameObject));
+                        return;
+                    }
+                }
+            }
+            Say("no script above has " + method);
+        }
+        finally
+        {
+            UIButton.current = null;
+        }
+    }
+
+    static void Send(GameObject go, string method, string arg)
+    {
+        object value = null;
+        foreach (MonoBehaviour mb in Scripts(go))
+        {
+            MethodInfo m = Method(mb.GetType(), method);
+            if (m != null && arg != null && m.GetParameters().Length == 1)
+            {
+                value = Value(arg, m.GetParameters()[0].ParameterType);
+                break;
+            }
+        }
+        if (value == null && arg != null)
+            value = arg;
+        go.SendMessage(method, value, SendMessageOptions.DontRequireReceiver);
+        Say("sent " + method + " to " + PathOf(go));
+    }
+
+    static void Swipe(GameObject go, Vector2 delta, int n)
+    {
+        go.SendMessage("OnDragStart", null, SendMessageOptions.DontRequireReceiver);
+        for (int i = 0; i < n; i++)
+        {
+            Engine.Frame();
+            go.SendMessage("OnDrag", delta, SendMessageOptions.DontRequireReceiver);
+        }
+        Engine.Frame();
+        go.SendMessage("OnDragEnd", null, SendMessageOptions.DontRequireReceiver);
+        Say("dragged " + PathOf(go) + " " + n + " x (" + delta.x + ", " + delta.y + ")");
+    }
+
+    // The board's finger drag (HGrid's OnDragStart/OnDrag/OnDragEnd over cells) comes with the play issue.
+    static void Drag(List<string> cells)
+    {
+        Say("drag: not yet (no board here)");
+    }
+
+    static void Show()
+    {
+        List<string> wins = new List<string>();
+        Transform root = GameScene.UIRoot.transform;
+        for (int i = 0; i < root.childCount; i++)
+            if (root.GetChild(i).gameObject.activeSelf)
+                wins.Add(root.GetChild(i).name);
+        Say("windows: " + string.Join(", ", wins));
+        Say("splash (winLogLoading): " + (GameScene.LogLoading != null ? "up" : "closed"));
+        for (int i = 0; i < root.childCount; i++)
+        {
+            GameObject win = root.GetChild(i).gameObject;
+            if (!win.activeSelf)
+                continue;
+            if (win.GetComponent<CMapScrollView>() != null)
+            {
+                ShowMap(win);
+                continue;
+            }
+            List<string> parts = new List<string>();
+            foreach (UIWidget w in win.GetComponentsInChildren<UIWidget>())
+            {
+                if (!Active(w.gameObject))
+                    continue;
+                if (w is UILabel)
+                    parts.Add(w.name + "=\"" + ((UILabel)w).text + "\"");
+                else if (w is UISprite && !string.IsNullOrEmpty(((UISprite)w).spriteName))
+                    parts.Add(w.name + ":" + ((UISprite)w).spriteName);
+            }
+            if (parts.Count > 0)
+                Say("[" + win.name + "] " + string.Join("  ", parts));
+        }
+        CUserData u = Global.g_UserData;
+        if (u != null)
+            Say("player: money " + u.GetTotalMoney() + " (game money " + u.GameMoney + ")  stamina " + u.TiLi
+                + " (next in " + u.TimeCount + " s)  level " + u.levelid + "  stars " + u.GetUserGetAllStarNum());
+    }
+
+    // Each page: its data index, position and map key, then its markers as
+    // #index L<level> "name" back-sprite and one * per star shown.
+    static void ShowMap(GameObject map)
+    {
+        for (int i = 0; i < map.transform.childCount; i++)
+        {
+            GameObject page = map.transform.GetChild(i).gameObject;
+            if (!Active(page) || page.GetComponent<CMapItem>() == null)
+                continue;
+            List<string> marks = new List<string>();
+            int k = 0;
+            for (int j = 0; j < page.transform.childCount; j++)
+            {
+                CLevelItem li = page.transform.GetChild(j).GetComponent<CLevelItem>();
+                if (li == null)
+                    continue;
+                k++;
+                if (!Active(li.gameObject) || li.LevelItemData == null)
+                    continue;
+                string stars = new string('*', (li._Star1.activeSelf ? 1 : 0) + (li._Star2.activeSelf ? 1 : 0) + (li._Star3.activeSelf ? 1 : 0));
+                marks.Add("#" + (k - 1) + " L" + li.LevelItemData.levelid + " \"" + li._NameLable.text + "\" "
+                    + li._Back.GetComponent<UISprite>().spriteName + stars);
+            }
+            UILabel key = page.GetComponentInChildren<UILabel>();
+            Say("[" + map.name + "/" + page.name + "] y=" + page.transform.localPosition.y + " map " + (key != null ? key.text : "")
+                + ": " + string.Join(", ", marks));
+        }
+    }
+
+    static bool Active(GameObject go)
+    {
+        for (Transform t = go.transform; t != null; t = t.parent)
+            if (!t.gameObject.activeSelf)
+                return false;
+        return true;
+    }
+
+    // The project's scripts on the object itself (not the engine's or the UI kit's).
+    static List<MonoBehaviour> Scripts(GameObject go)
+    {
+        return go.GetComponentsInChildren<MonoBehaviour>()
+            .Where(mb => mb.gameObject == go && mb.GetType().Assembly != typeof(GameObject).Assembly).ToList();
+    }
+
+    static MethodInfo Method(Type t, string name)
+    {
+        for (; t != null; t = t.BaseType)
+        {
+            MethodInfo m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+                .FirstOrDefault(x => x.Name == name && x.GetParameters().Length <= 1);
+            if (m != null)
+                return m;
+        }
+        return null;
+    }
+
+    static void Invoke(MonoBehaviour mb, MethodInfo m, string arg)
+    {
+        ParameterInfo[] ps = m.GetParameters();
+        object[] args = ps.Length == 0 ? null : new object[] { arg == null ? null : Value(arg, ps[0].ParameterType) };
+        object r = m.Invoke(mb, args);
+        if (r is System.Collections.IEnumerator)
+            mb.StartCoroutine((System.Collections.IEnumerator)r);
+    }
+
+    static object Value(string s, Type t)
+    {
+        if (t == typeof(string) || t == typeof(object))
+            return s;
+        if (t == typeof(GameObject))
+            return Find(s);
+        if (t.IsEnum)
+            return Enum.Parse(t, s);
+        if (t == typeof(Vector2) || t == typeof(Vector3))
+        {
+            float[] f = s.Trim('(', ')').Split(',').Select(x => float.Parse(x, CultureInfo.InvariantCulture)).ToArray();
+            if (t == typeof(Vector2))
+                return new Vector2(f[0], f[1]);
+            return new Vector3(f[0], f[1], f.Length > 2 ? f[2] : 0f);
+        }
+        return Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
+    }
+
+    // PATH lookup: the first name anywhere under the scene roots (an active one first), the next
+    // names among the children (or, failing that, further down).
+    public static GameObject Find(string path)
+    {
+        List<GameObject> roots = new List<GameObject> { GameScene.UIRoot, GameScene.GameCamera, GameScene.LogLoading };
+        roots.RemoveAll(r => r == null);
+        string[] names = path.Split('/');
+        List<GameObject> found = Below(roots, names[0], true);
+        GameObject go = found.FirstOrDefault(Active) ?? found.FirstOrDefault();
+        for (int i = 1; go != null && i < names.Length; i++)
+        {
+            List<GameObject> kids = new List<GameObject>();
+            for (int j = 0; j < go.transform.childCount; j++)
+                kids.Add(go.transform.GetChild(j).gameObject);
+            List<GameObject> next = Below(kids, names[i], false);
+            if (next.Count == 0)
+                next = Below(kids, names[i], true);
+            go = next.FirstOrDefault();
+        }
+        if (go == null)
+            throw new ArgumentException("no object at " + path);
+        return go;
+    }
+
+    // Objects among (and with deep, also under) the given ones that match NAME, NAME(Clone) or NAME#K.
+    static List<GameObject> Below(List<GameObject> from, string name, bool deep)
+    {
+        int index = -1;
+        int hash = name.LastIndexOf('#');
+        if (hash > 0)
+        {
+            index = int.Parse(name.Substring(hash + 1));
+            name = name.Substring(0, hash);
+        }
+        List<GameObject> result = new List<GameObject>();
+        Queue<GameObject> todo = new Queue<GameObject>(from);
+        while (todo.Count > 0)
+        {
+            GameObject go = todo.Dequeue();
+            if (go.name == name || go.name == name + "(Clone)")
+                result.Add(go);
+            if (deep)
+                for (int j = 0; j < go.transform.childCount; j++)
+                    todo.Enqueue(go.transform.GetChild(j).gameObject);
+        }
+        if (index >= 0)
+            return index < result.Count ? new List<GameObject> { result[index] } : new List<GameObject>();
+        return result;
+    }
+
+    static string PathOf(GameObject go)
+    {
+        string p = go.name;
+        for (Transform t = go.transform.parent; t != null; t = t.parent)
+            p = t.name + "/" + p;
+        return p;
+    }
+
+    static List<string> Split(string line)
+    {
+        List<string> a = new List<string>();
+        int i = 0;
+        while (i < line.Length)
+        {
+            if (char.IsWhiteSpace(line[i]))
+            {
+                i++;
+                continue;
+            }
+            int start = i;
+            if (line[i] == '"')
+            {
+                int end = line.IndexOf('"', i + 1);
+                if (end < 0)
+                    end = line.Length;
+                a.Add(line.Substring(i + 1, end - i - 1));
+                i = end + 1;
+                continue;
+            }
+            while (i < line.Length && !char.IsWhiteSpace(line[i]))
+                i++;
+            a.Add(line.Substring(start, i - start));
+        }
+        return a;
+    }
+}

@@ -1,0 +1,42 @@
+// Stands in for NGUI's inventory example class InvGameItem: one item made from a template (InvBaseItem), with its quality and level.
+[System.Serializable]
+public class InvGameItem
+{
+    public enum Quality
+    {
+        Broken,
+        Cursed,
+        Damaged,
+        Worn,
+        Sturdy,
+        Polished,
+        Improved,
+        Crafted,
+        Superior,
+        Enchanted,
+        Epic,
+        Legendary,
+    }
+
+    public Quality quality = Quality.Sturdy;
+    public int itemLevel = 1;
+
+    int mBaseItemID;
+    InvBaseItem mBaseItem;
+
+    public InvGameItem(int id, InvBaseItem bi)
+    {
+        mBaseItemID = id;
+        mBaseItem = bi;
+    }
+
+    public int baseItemID
+    {
+        get { return mBaseItemID; }
+    }
+
+    public InvBaseItem baseItem
+    {
+        get { return mBaseItem; }
+    }
+}

@@ -1,0 +1,21 @@
+// Stands in for NGUI's TweenPosition: moves the object's local position.
+using UnityEngine;
+
+public class TweenPosition : UITweener
+{
+    public Vector3 from;
+    public Vector3 to;
+
+    protected override void OnUpdate(float factor)
+    {
+        transform.localPosition = Lerp(from, to, factor);
+    }
+
+    public static TweenPosition Begin(GameObject go, float duration, Vector3 pos)
+    {
+        TweenPosition comp = Begin<TweenPosition>(go, duration);
+        comp.from = go.transform.localPosition;
+        comp.to = pos;
+        return comp;
+    }
+}
