@@ -14,19 +14,23 @@ public class _UICenterOnChild : MonoBehaviour
 		{
 			return;
 		}
-		Transform panelTrans = scrollView.transform;
+		UIPanel panel = scrollView.panel;
+		// Middle of the view in the panel's own space; the scroll view moves it against the
+		// content.
+		float cx = panel.baseClipRegion.x + panel.clipOffset.x;
+		float cy = panel.baseClipRegion.y + panel.clipOffset.y;
 
-		// Position of this grid inside the panel; the panel's own offset is what the scroll view
-		// has moved the content by, so child + grid + panel is the child's place in the view.
+		// Position of this grid in the panel's space.
 		Vector3 gridPos = new Vector3(0f, 0f, 0f);
-		for (Transform t = transform; t != null && t != panelTrans; t = t.parent)
+		for (Transform t = transform; t != null && t != panel.transform; t = t.parent)
 		{
 			gridPos += t.localPosition;
 		}
 
 		int index = -1;
 		float minDistance = 0f;
-		Vector3 offset = new Vector3(0f, 0f, 0f);
+		float dx = 0f;
+		float dy = 0f;
 		for (int i = 0; i < transform.childCount; i++)
 		{
 			Transform child = transform.GetChild(i);
@@ -34,20 +38,21 @@ public class _UICenterOnChild : MonoBehaviour
 			{
 				continue;
 			}
-			Vector3 pos = gridPos + child.localPosition + panelTrans.localPosition;
-			float distance = pos.x * pos.x + pos.y * pos.y;
+			Vector3 pos = gridPos + child.localPosition;
+			float distance = (pos.x - cx) * (pos.x - cx) + (pos.y - cy) * (pos.y - cy);
 			if (index < 0 || distance < minDistance)
 			{
 				index = i;
 				minDistance = distance;
-				offset = pos;
+				dx = pos.x - cx;
+				dy = pos.y - cy;
 			}
 		}
 		if (index < 0)
 		{
 			return;
 		}
-		scrollView.MoveRelative(new Vector3(-offset.x, -offset.y, 0f));
+		scrollView.MoveRelative(new Vector3(-dx, -dy, 0f));
 		SendMessageUpwards("UpdateMoveFlag", index, SendMessageOptions.DontRequireReceiver);
 	}
 }

@@ -133,30 +133,42 @@ namespace UnityEngine
                 {
                     string s = StripComment(lines[i]).Trim();
                     if (s.Length == 0) continue;
-                    string rest = s.Substring(1).Trim();
-                    switch (s[0])
+                    try
                     {
-                        case '+':
-                            Type type = FindType(rest);
-                            if (type == null) Warn(i + 1, "no component type " + rest);
-                            last = type == null ? null : current.GetComponentRaw(type) is Transform t ? t : current.AddComponent(type);
-                            break;
-                        case '@':
-                            current = Select(rest);
-                            last = null;
-                            break;
-                        case '!':
-                            Setting(current, rest, i + 1);
-                            break;
-                        default:
-                            int eq = s.IndexOf('=');
-                            if (eq < 0) Warn(i + 1, "cannot read \"" + s + "\"");
-                            else if (last == null) Warn(i + 1, "no component for \"" + s + "\"");
-                            else assignments.Add((last, s.Substring(0, eq).Trim(), s.Substring(eq + 1).Trim(), i + 1));
-                            break;
+                        Line(s, ref current, ref last, i + 1);
+                    }
+                    catch (Exception e)
+                    {
+                        Warn(i + 1, e.Message);
                     }
                 }
                 foreach (var a in assignments) Assign(a.comp, a.member, a.value, a.line);
+            }
+
+            void Line(string s, ref GameObject current, ref Component last, int line)
+            {
+                string rest = s.Substring(1).Trim();
+                switch (s[0])
+                {
+                    case '+':
+                        Type type = FindType(rest);
+                        if (type == null) Warn(line, "no component type " + rest);
+                        last = type == null ? null : current.GetComponentRaw(type) is Transform t ? t : current.AddComponent(type);
+                        break;
+                    case '@':
+                        current = Select(rest);
+                        last = null;
+                        break;
+                    case '!':
+                        Setting(current, rest, line);
+                        break;
+                    default:
+                        int eq = s.IndexOf('=');
+                        if (eq < 0) Warn(line, "cannot read \"" + s + "\"");
+                        else if (last == null) Warn(line, "no component for \"" + s + "\"");
+                        else assignments.Add((last, s.Substring(0, eq).Trim(), s.Substring(eq + 1).Trim(), line));
+                        break;
+                }
             }
 
             static string StripComment(string line)
