@@ -175,8 +175,8 @@ public static class Program
                     continue;
                 if (w is UILabel)
                     parts.Add(w.name + "=\"" + ((UILabel)w).text + "\"");
-                else if (w is UISprite && !string.IsNullOrEmpty(((UISprite)w).spriteName))
-                    parts.Add(w.name + ":" + ((UISprite)w).spriteName);
+                else if (w is UISprite)
+                    parts.Add(w.name + (string.IsNullOrEmpty(((UISprite)w).spriteName) ? "" : ":" + ((UISprite)w).spriteName));
             }
             if (parts.Count > 0)
                 Say("[" + win.name + "] " + string.Join("  ", parts));

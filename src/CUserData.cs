@@ -628,7 +628,7 @@ public class XMLManager
 		
 		_xmlDoc.DocumentElement.RemoveAll();
 		XmlElement xmlelem1 =_xmlDoc.CreateElement("user");
-		xmlelem1.SetAttribute("userid", ""+GameNetManger.i.UserID);
+		xmlelem1.SetAttribute("userid", ""+GameNetManger.i.UserID_Jalvabex);
 		xmlelem1.SetAttribute("userid_sina", ""+GameNetManger.i.UserID_Sina);
 		xmlelem1.SetAttribute("tokenid", ""+GameNetManger.i.UserToken);
 		xmlelem1.SetAttribute("fb_account", ""+GameNetManger.i.AccountID);
@@ -708,7 +708,7 @@ public class XMLManager
 					// and stops the load partway.
 					switch (xa.Name) {
 					case "userid":
-						GameNetManger.i.UserID = temp;				 
+						GameNetManger.i.UserID_Jalvabex = temp;				 
 			                 break;
 					case "userid_sina":
 						GameNetManger.i.UserID_Sina = temp;				 

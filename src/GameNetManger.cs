@@ -77,8 +77,8 @@ public class GameNetManger
     private int _qd_isqd = 0;
     private int _qd_award = 0;
 
-    string _url = "http://fruitsocial.example/";
-    string _url_jalvabex = "http://203.0.113.10/qqdr/index.php?cfg=1&sv=GService";
+    string _url = Environment.GetEnvironmentVariable("GAME_SERVER_URL") ?? "http://fruitsocial.example/";
+    string _url_jalvabex = Environment.GetEnvironmentVariable("GAME_SERVER_URL") ?? "http://203.0.113.10/qqdr/index.php?cfg=1&sv=GService";
     Dictionary<string, object> _friendlist = new Dictionary<string, object>();
     Dictionary<string, CFriendItemData> _fbfriendlist = new Dictionary<string, CFriendItemData>();
     Dictionary<int, CMailItemData> _maillist = new Dictionary<int, CMailItemData>();
@@ -244,6 +244,7 @@ public class GameNetManger
                         }
                     }
                 }
+                Global.g_UserData.SaveData();
                 
                 IsGuest = false;
                 
