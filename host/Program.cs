@@ -4,8 +4,8 @@
 //                              wired in the prefab would call, on the nearest script that has it
 //   send PATH METHOD [ARG]     SendMessage, as a native callback does
 //   swipe PATH DX,DY [N]       an NGUI drag on the object: OnDragStart, N x OnDrag(DX,DY), OnDragEnd
-//   drag R,C R,C ...           a finger drag over board cells
-//   show                       the active windows with their labels and sprites, and the player
+//   drag R,C R,C ...           a finger drag over board cells (row 0 at the bottom)
+//   show                       the active windows with their labels and sprites, the board, and the player
 //   quit
 // PATH: names from a scene root down ("UI Root/Main/Button_openmail"), quoted if it has spaces; the
 // first name may be any object's, a name also matches its "(Clone)", and NAME#K is the K-th of that name.
@@ -143,10 +143,81 @@ public static class Program
         Say("dragged " + PathOf(go) + " " + n + " x (" + delta.x + ", " + delta.y + ")");
     }
 
-    // The board's finger drag (HGrid's OnDragStart/OnDrag/OnDragEnd over cells) comes with the play issue.
+    // A finger drag over board cells "R,C": pressed on the piece of the first cell, which (as NGUI
+    // does) gets OnDragStart, one OnDrag per further cell and OnDragEnd, a frame between each. The
+    // touch is in screen pixels: HGrid takes it from the screen centre, in UI units, as the board's
+    // local position, so a cell's pixel is its tile's local position over pixelSizeAdjustment plus
+    // the screen centre.
     static void Drag(List<string> cells)
     {
-        Say("drag: not yet (no board here)");
+        if (Global.g_LevelManger == null)
+            throw new InvalidOperationException("no board");
+        List<int[]> rc = cells.Select(x => x.Split(',').Select(int.Parse).ToArray()).ToList();
+        HGrid piece = HLHexagonMap.mObjectLayerList[rc[0][0], rc[0][1]];
+        if (piece == null)
+            throw new InvalidOperationException("no piece at " + cells[0]);
+        float adjust = NGUITools.FindInParents<UIRoot>(piece.transform.parent).pixelSizeAdjustment;
+        UICamera.currentTouchID = 0;
+        UICamera.currentTouch.pos = CellPixel(rc[0], adjust);
+        piece.SendMessage("OnDragStart", null, SendMessageOptions.DontRequireReceiver);
+        for (int i = 1; i < rc.Count; i++)
+        {
+            Engine.Frame();
+            Vector2 to = CellPixel(rc[i], adjust);
+            Vector2 delta = to - UICamera.currentTouch.pos;
+            UICamera.currentTouch.pos = to;
+            piece.SendMessage("OnDrag", delta, SendMessageOptions.DontRequireReceiver);
+        }
+        Engine.Frame();
+        piece.SendMessage("OnDragEnd", null, SendMessageOptions.DontRequireReceiver);
+        Say("dragged over " + string.Join(" ", cells));
+    }
+
+    // The screen pixel of a cell: where its background tile (else its piece) stands.
+    static Vector2 CellPixel(int[] rc, float adjust)
+    {
+        HGrid cell = HLHexagonMap.mBgLayerList[rc[0], rc[1]] ?? HLHexagonMap.mObjectLayerList[rc[0], rc[1]];
+        if (cell == null)
+            throw new InvalidOperationException("no cell at " + rc[0] + "," + rc[1]);
+        Vector3 p = cell.transform.localPosition;
+        return new Vector2(p.x / adjust + Screen.width / 2f, p.y / adjust + Screen.height / 2f);
+    }
+
+    // The running board: its level, Battle's steps or seconds and gold, then the rows from the top
+    // (row 6) down, odd columns standing half a cell higher. A cell is its piece's colour (B G R Y)
+    // and kind (o coin, z ZhiBi, l LaoTou, other kinds by their number), "--" when empty, then its
+    // background: "." yellow, "~" blue, "=" dark blue, "t" alternating; a hole is blank. The walls
+    // follow with their blocked sides.
+    static void ShowBoard()
+    {
+        if (Global.g_LevelManger == null)
+            return;
+        HLHexagonMap map = Global.g_LevelManger.GetGameMapClass();
+        winBattle battle = Global.g_MainUI.GetwinBattle();
+        Say("board " + map.name + ": " + map.levelType + " " + map.CurGameStatus + "  left " + (map.levelStepOrTime - map.CurlevelStepOrTime)
+            + " of " + map.levelStepOrTime + " (Battle shows " + battle._Time.GetComponent<UILabel>().text + ")  gold " + map.CurGetGlods
+            + " of " + (int)(map.levelGold * 0.5f) + " (Battle counts " + battle.GetCurGameGetMoney() + ")");
+        List<string> walls = new List<string>();
+        for (int r = map.rowCount - 1; r >= 0; r--)
+        {
+            List<string> row = new List<string>();
+            for (int c = 0; c < map.colCount; c++)
+            {
+                HGrid bg = HLHexagonMap.mBgLayerList[r, c];
+                HGrid obj = HLHexagonMap.mObjectLayerList[r, c];
+                string piece = obj == null ? "--" : "?BGRY"[(int)obj.oColorType] + (obj.oObjectType == OObjectType.OTypeYinBi ? "o"
+                    : obj.oObjectType == OObjectType.OTypeZhiBi ? "z" : obj.oObjectType == OObjectType.OTypeLaoTou ? "l" : ((int)obj.oObjectType).ToString());
+                string back = bg == null ? " " : bg.oBackType == OBackType.OBackBlue ? "~" : bg.oBackType == OBackType.OBackBlue1 ? "="
+                    : bg.oBackType == OBackType.OBackTrans ? "t" : ".";
+                row.Add(bg == null && obj == null ? "   " : piece + back);
+                HGrid wall = HLHexagonMap.mObstacleLayerList[r, c];
+                if (wall != null)
+                    walls.Add(r + "," + c + " sides " + string.Join("", Enumerable.Range(0, 6).Where(i => wall.zuDang[i])));
+            }
+            Say("row " + r + ": " + string.Join(" ", row));
+        }
+        if (walls.Count > 0)
+            Say("walls: " + string.Join(", ", walls));
     }
 
     static void Show()
@@ -181,6 +252,7 @@ public static class Program
             if (parts.Count > 0)
                 Say("[" + win.name + "] " + string.Join("  ", parts));
         }
+        ShowBoard();
         CUserData u = Global.g_UserData;
         if (u != null)
             Say("player: money " + u.GetTotalMoney() + " (game money " + u.GameMoney + ")  stamina " + u.TiLi

@@ -9,9 +9,9 @@ using UnityEngine;
 /// </summary>
 static class TestSupport
 {
-    public static string FreshSave()
+    public static string FreshSave(string dir = null)
     {
-        string dir = Path.Combine(Path.GetTempPath(), "hexsave-" + Guid.NewGuid().ToString("N"));
+        dir = dir ?? Path.Combine(Path.GetTempPath(), "hexsave-" + Guid.NewGuid().ToString("N"));
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", dir);
         Engine.Reset();
         CGameConfig.LogoutGC();
@@ -19,6 +19,27 @@ static class TestSupport
         CShopManger.LogoutGC();
         GameNetManger.LogoutGC();
         return dir;
+    }
+
+    /// <summary>The host's scene on a fresh (or the given) save folder, after its first frame.</summary>
+    public static string StartGame(string dir = null)
+    {
+        dir = FreshSave(dir);
+        GameScene.Build();
+        Engine.Frame();
+        return dir;
+    }
+
+    /// <summary>Runs host commands, e.g. "tap Loading/BtnGuest OnBtnEnterGame".</summary>
+    public static void Do(params string[] lines)
+    {
+        foreach (string line in lines)
+            Program.Do(line);
+    }
+
+    public static GameObject Window(string name)
+    {
+        return GameScene.UIRoot.transform.FindChild(name).gameObject;
     }
 
     public static string Resource(string name)

@@ -16,6 +16,12 @@ public class UIGrid : UIWidgetContainer
     // Set to lay the children out again on the next Update.
     public bool repositionNow;
 
+    // Lays out the children it holds when it starts.
+    void Start()
+    {
+        Reposition();
+    }
+
     void Update()
     {
         if (repositionNow)

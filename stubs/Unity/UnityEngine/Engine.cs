@@ -62,7 +62,7 @@ namespace UnityEngine
             for (int i = 0; i < frames; i++) Frame();
         }
 
-        /// <summary>One frame: Start calls, Update, coroutines, LateUpdate, due Invokes, then pending Destroys.</summary>
+        /// <summary>One frame: Start calls, Update, coroutines, LateUpdate, rendering (OnPostRender), due Invokes, then pending Destroys.</summary>
         public static void Frame()
         {
             frameCount++;
@@ -76,6 +76,7 @@ namespace UnityEngine
             StepCoroutines();
             foreach (MonoBehaviour b in behaviours.ToArray())
                 if (b.live && b.started && !b.destroyed) Call(b, "LateUpdate");
+            Render();
             RunInvokes();
             while (destroyQueue.Count > 0)
             {
@@ -83,6 +84,15 @@ namespace UnityEngine
                 destroyQueue.Clear();
                 foreach (Object o in batch) DestroyNow(o);
             }
+        }
+
+        // The one camera draws the frame anew: GL keeps only this frame's drawing, made by the scripts'
+        // OnPostRender (a script that has one is taken to sit on the camera).
+        static void Render()
+        {
+            GL.Recorded.Clear();
+            foreach (MonoBehaviour b in behaviours.ToArray())
+                if (b.live && b.started && !b.destroyed) Call(b, "OnPostRender");
         }
 
         static void RunStarts()

@@ -9,7 +9,7 @@ namespace UnityEngine
         public const int LINES = 1;
         public const int QUADS = 7;
 
-        /// <summary>Every vertex given between Begin and End, with the colour current at the time.</summary>
+        /// <summary>Every vertex given between Begin and End in the last frame drawn, with the colour current at the time.</summary>
         public static readonly List<(Color color, Vector3 vertex)> Recorded = new List<(Color, Vector3)>();
 
         static bool drawing;

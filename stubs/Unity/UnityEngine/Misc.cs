@@ -73,7 +73,14 @@ namespace UnityEngine
 
     public class MeshFilter : Component
     {
-        public Mesh mesh { get; set; }
+        [SerializeField] Mesh mMesh;
+
+        // A filter without a mesh is given a new empty one when asked for it.
+        public Mesh mesh
+        {
+            get { return mMesh ?? (mMesh = new Mesh()); }
+            set { mMesh = value; }
+        }
     }
 
     public class Collider : Component { }

@@ -1,0 +1,57 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class StartTests
+{
+    [Fact]
+    public void StartShowsLoadingOverTheMapThenClosesTheSplashAndInitsBilling()
+    {
+        TestSupport.StartGame();
+        Assert.True(TestSupport.Window("Loading").activeSelf);
+        Assert.True(TestSupport.Window("MapView").activeSelf);
+        Assert.False(TestSupport.Window("Main").activeSelf);
+        Assert.True(CMapDataManger.i.GetLevelNum() > 0);
+
+        var log = new StringWriter();
+        var stdout = Console.Out;
+        Console.SetOut(log);
+        try { Engine.Run(6f); } finally { Console.SetOut(stdout); }
+        Assert.True(GameScene.LogLoading == null);
+        Assert.Contains("billing init", log.ToString());
+        Assert.Same(Global.g_Share, GameScene.UIRoot.GetComponent<GameShare>());
+    }
+
+    [Fact]
+    public void GuestEntersMainShowingCoinsAndStamina()
+    {
+        TestSupport.StartGame();
+        TestSupport.Do("tap Loading/BtnGuest OnBtnEnterGame", "wait 2");
+        Assert.True(GameNetManger.i.IsGuest);
+        Assert.False(TestSupport.Window("Loading").activeSelf);
+        Assert.True(TestSupport.Window("Main").activeSelf);
+        Assert.Equal("20", TestSupport.Window("Main").GetComponent<winMain>()._lableMoney.GetComponent<UILabel>().text);
+    }
+
+    [Fact]
+    public void MapScrollsWithinItsLimitAndAMarkerTapReachesTheLevelAndIsKept()
+    {
+        string dir = TestSupport.StartGame();
+        TestSupport.Do("tap Loading/BtnGuest OnBtnEnterGame", "wait 2");
+        Transform page = Program.Find("MapView/0").transform;
+        float before = page.localPosition.y;
+        TestSupport.Do("swipe MapView/0 0,-30 5");
+        Assert.NotEqual(before, page.localPosition.y);
+
+        TestSupport.Do("tap MapView/0/MapPoint#0", "wait 1");
+        Assert.True(TestSupport.Window("StartGame").activeSelf);
+        Assert.Equal(1, Global.g_SelCurLevel.levelid);
+        TestSupport.Do("tap StartGame/Btn_Start OnBtnClick2", "wait 3");
+        Assert.Equal(4, Global.g_UserData.TiLi);
+
+        TestSupport.StartGame(dir);
+        Assert.Equal(4, Global.g_UserData.TiLi);
+        Assert.Equal(20, Global.g_UserData.GetTotalMoney());
+    }
+}
