@@ -16,7 +16,7 @@ public static class GameScene
         LogLoading = new GameObject("winLogLoading");
 
         UIRoot.AddComponent<UIRoot>();
-        UIRoot.AddComponent<AudioSource>();
+        UIRoot.AddComponent<AudioSource>().clip = (AudioClip)Resources.Load("audio/menubk", typeof(AudioClip)); // the menu music, blank
         UIRoot.AddComponent<GameManager>();
         UIRoot.AddComponent<GameMainUI>();
         UIRoot.AddComponent<GameShare>();

@@ -21,6 +21,9 @@ public static class Program
 {
     public static void Main()
     {
+        // No run calls the fixed server address of the code: unset, the setting points at this machine.
+        if (Environment.GetEnvironmentVariable("GAME_SERVER_URL") == null)
+            Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:8765/");
         Console.WriteLine("save folder: " + Application.persistentDataPath);
         GameScene.Build();
         Engine.Frame();
@@ -160,6 +163,7 @@ public static class Program
         UICamera.currentTouchID = 0;
         UICamera.currentTouch.pos = CellPixel(rc[0], adjust);
         piece.SendMessage("OnDragStart", null, SendMessageOptions.DontRequireReceiver);
+        DBG(piece);
         for (int i = 1; i < rc.Count; i++)
         {
             Engine.Frame();
@@ -167,10 +171,33 @@ public static class Program
             Vector2 delta = to - UICamera.currentTouch.pos;
             UICamera.currentTouch.pos = to;
             piece.SendMessage("OnDrag", delta, SendMessageOptions.DontRequireReceiver);
+            DBG(piece);
         }
         Engine.Frame();
         piece.SendMessage("OnDragEnd", null, SendMessageOptions.DontRequireReceiver);
         Say("dragged over " + string.Join(" ", cells));
+    }
+
+    static void DBG(HGrid piece)
+    {
+        var f = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+        HLHexagonMap m = Global.g_LevelManger.GetGameMapClass();
+        foreach (var n in new[] { "mIsFly", "mIsClear", "mIsDragFlag", "mIsGameEndStatus", "mCurClearCount", "mTouchLine" })
+            Console.WriteLine("DBG " + n + " = " + typeof(HLHexagonMap).GetField(n, f).GetValue(m));
+        var tl = (List<HGrid>)typeof(HLHexagonMap).GetField("mTouchLine", f).GetValue(m);
+        if (tl != null) Console.WriteLine("DBG line " + string.Join(" ", tl.Select(g => g.rowInMap + "," + g.colInMap + ":" + g.oColorType)));
+        var mm = typeof(HLHexagonMap).GetMethod("ScenePostionToGridPostion", f);
+        Vector3 mp = (Vector3)typeof(HGrid).GetField("mMovePostion", f).GetValue(piece);
+        Console.WriteLine("DBG movepos " + mp + " -> " + mm.Invoke(m, new object[] { mp }) + " offs " + m.mOffsetX + "," + m.mOffsetY + " root " + m.transform.localPosition + " layer " + piece.transform.parent.localPosition);
+        if (tl != null && tl.Count > 0) {
+            var cp = (GridPostion)mm.Invoke(m, new object[] { mp });
+            var last = tl[tl.Count - 1];
+            var hi = typeof(HLHexagonMap).GetMethod("IsHexagonIndex", f);
+            var bk = (Ext_BingKuai)typeof(HLHexagonMap).GetField("_BingKuai", f).GetValue(m);
+            Console.WriteLine("DBG checks " + hi.Invoke(m, new object[] { last.rowInMap, last.colInMap, cp.row, cp.col }) + " " + bk.IsHexagonIndex(last.rowInMap, last.colInMap, cp.row, cp.col)
+              + " " + HLHexagonMap.mObjectLayerList[cp.row, cp.col].oColorType + " " + HLHexagonMap.mObjectLayerList[cp.row, cp.col].IsNoTouoch() + " status " + m.CurGameStatus);
+        }
+        Console.WriteLine("DBG piece map " + piece.hexagonMap + " touch " + typeof(HGrid).GetField("mTouchID", f).GetValue(piece) + " pos " + UICamera.currentTouch.pos + " local " + piece.transform.localPosition);
     }
 
     // The screen pixel of a cell: where its background tile (else its piece) stands.
@@ -239,6 +266,8 @@ public static class Program
                 ShowMap(win);
                 continue;
             }
+            if (win.GetComponent<HLHexagonMap>() != null)
+                continue;
             List<string> parts = new List<string>();
             foreach (UIWidget w in win.GetComponentsInChildren<UIWidget>())
             {
@@ -256,7 +285,9 @@ public static class Program
         CUserData u = Global.g_UserData;
         if (u != null)
             Say("player: money " + u.GetTotalMoney() + " (game money " + u.GameMoney + ")  stamina " + u.TiLi
-                + " (next in " + u.TimeCount + " s)  level " + u.levelid + "  stars " + u.GetUserGetAllStarNum());
+                + " (next in " + u.TimeCount + " s)  level " + u.levelid + "  stars " + u.GetUserGetAllStarNum()
+                + "  items " + string.Join(" ", u.GameItemData.Select(kv => kv.Key + "x" + kv.Value)) + "  music " + u.BgAudio
+                + (GameScene.UIRoot.GetComponent<AudioSource>().isPlaying ? " (playing)" : "") + "  sound " + u.AudioEffect);
     }
 
     // Each page: its data index, position and map key, then its markers as

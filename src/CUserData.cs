@@ -199,9 +199,9 @@ public class CUserData
 		CShopItem item = CShopManger.i.GetSysShopItem(11001);
 		int cost = item._ItemPrice;
 
-		// CostMoney returns the remaining total, so stamina is added only when coins remain after
-		// paying.
-		if(CostMoney(cost) > 0)
+		// CostMoney returns the remaining total, or -1 when the coins are short, so stamina is
+		// added whenever the price was paid, also when it leaves 0 coins.
+		if(CostMoney(cost) >= 0)
 		{
 			CostTiLi(-nBuy);
 		}
@@ -225,6 +225,7 @@ public class CUserData
 			return 0;
 		CostTiLi(-_nFriendTiLi);
 		_nFriendTiLi = 0;
+		SaveData();
 		return 0;
 	}
 	//体力恢复
@@ -260,6 +261,7 @@ public class CUserData
 		
 		CostMoney(cost);
 		AddItemNum(nItemID,item._nItemNum);
+		SaveData();
 		return true;
 	}
 	

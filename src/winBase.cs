@@ -104,6 +104,7 @@ public class winBase : MonoBehaviour
 
 		if (_ObjList.Count <= 0)
 		{
+			this.gameObject.SetActive(true);
 			return;
 		}
 

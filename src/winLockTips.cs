@@ -16,33 +16,33 @@ public class winLockTips : winBase {
 
     private void WindowAniItemGet()
     {
-        GameObject BackPanle = GameObject.Find("MidBack1");
+        GameObject BackPanle = GameObject.Find("LockTip/MidBack1");
         Vector3 SourcePosi = BackPanle.transform.localPosition;
         Vector3 NewPosi = new Vector3(BackPanle.transform.localPosition.x, BackPanle.transform.localPosition.y + 960, BackPanle.transform.localPosition.z);
         // Same staggered entry as LockOpen: 960 units higher in local y, with delays from 0 to 0.4
         // s.
         AddMoveObj(BackPanle, SourcePosi, NewPosi, 0.5f, 0f, "easeInOutBack");
 
-        BackPanle = GameObject.Find("Lab_shuoming");
+        BackPanle = GameObject.Find("LockTip/Lab_shuoming");
         SourcePosi = BackPanle.transform.localPosition;
         NewPosi = new Vector3(BackPanle.transform.localPosition.x, BackPanle.transform.localPosition.y + 960, BackPanle.transform.localPosition.z);
         AddMoveObj(BackPanle, SourcePosi, NewPosi, 0.5f, 0.2f, "easeInOutBack");
 
-        BackPanle = GameObject.Find("Lab_title");
+        BackPanle = GameObject.Find("LockTip/Lab_title");
         SourcePosi = BackPanle.transform.localPosition;
         NewPosi = new Vector3(BackPanle.transform.localPosition.x, BackPanle.transform.localPosition.y + 960, BackPanle.transform.localPosition.z);
         AddMoveObj(BackPanle, SourcePosi, NewPosi, 0.5f, 0.1f, "easeInOutBack");
 
-        BackPanle = GameObject.Find("Spr_Lock");
+        BackPanle = GameObject.Find("LockTip/Spr_Lock");
         SourcePosi = BackPanle.transform.localPosition;
         NewPosi = new Vector3(BackPanle.transform.localPosition.x, BackPanle.transform.localPosition.y + 960, BackPanle.transform.localPosition.z);
         AddMoveObj(BackPanle, SourcePosi, NewPosi, 0.4f, 0.2f, "easeInOutBack");
 
-        BackPanle = GameObject.Find("Btn_Close");
+        BackPanle = GameObject.Find("LockTip/Btn_Close");
         SourcePosi = BackPanle.transform.localPosition;
         NewPosi = new Vector3(BackPanle.transform.localPosition.x, BackPanle.transform.localPosition.y + 960, BackPanle.transform.localPosition.z);
         AddMoveObj(BackPanle, SourcePosi, NewPosi, 0.3f, 0.3f, "easeInOutBack");
-        BackPanle = GameObject.Find("Btn_OK");
+        BackPanle = GameObject.Find("LockTip/Btn_OK");
         SourcePosi = BackPanle.transform.localPosition;
         NewPosi = new Vector3(BackPanle.transform.localPosition.x, BackPanle.transform.localPosition.y + 960, BackPanle.transform.localPosition.z);
         AddMoveObj(BackPanle, SourcePosi, NewPosi, 0.3f, 0.4f, "easeInOutBack");

@@ -13,6 +13,9 @@ static class TestSupport
     {
         dir = dir ?? Path.Combine(Path.GetTempPath(), "hexsave-" + Guid.NewGuid().ToString("N"));
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", dir);
+        // No test calls the code's fixed server address: without a server of its own, a closed local port.
+        if (Environment.GetEnvironmentVariable("GAME_SERVER_URL") == null)
+            Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:9/");
         Engine.Reset();
         CGameConfig.LogoutGC();
         CMapDataManger.LogoutGC();
