@@ -2,6 +2,7 @@
 //   wait S                     run S seconds of frames
 //   tap PATH [METHOD [ARG]]    an NGUI click on the object; with METHOD also the handler a button
 //                              wired in the prefab would call, on the nearest script that has it
+//                              (neither when the object is inactive or its button disabled)
 //   send PATH METHOD [ARG]     SendMessage, as a native callback does
 //   swipe PATH DX,DY [N]       an NGUI drag on the object: OnDragStart, N x OnDrag(DX,DY), OnDragEnd
 //   drag R,C R,C ...           a finger drag over board cells (row 0 at the bottom)
@@ -87,7 +88,11 @@ public static class Program
 
     static void Tap(GameObject go, string method, string arg)
     {
-        UICamera.Click(go);
+        if (!UICamera.Click(go))
+        {
+            Say("not clicked (inactive or disabled): " + PathOf(go));
+            return;
+        }
         Say("tapped " + PathOf(go));
         if (method == null)
             return;
@@ -163,7 +168,6 @@ public static class Program
         UICamera.currentTouchID = 0;
         UICamera.currentTouch.pos = CellPixel(rc[0], adjust);
         piece.SendMessage("OnDragStart", null, SendMessageOptions.DontRequireReceiver);
-        DBG(piece);
         for (int i = 1; i < rc.Count; i++)
         {
             Engine.Frame();
@@ -171,33 +175,10 @@ public static class Program
             Vector2 delta = to - UICamera.currentTouch.pos;
             UICamera.currentTouch.pos = to;
             piece.SendMessage("OnDrag", delta, SendMessageOptions.DontRequireReceiver);
-            DBG(piece);
         }
         Engine.Frame();
         piece.SendMessage("OnDragEnd", null, SendMessageOptions.DontRequireReceiver);
         Say("dragged over " + string.Join(" ", cells));
-    }
-
-    static void DBG(HGrid piece)
-    {
-        var f = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
-        HLHexagonMap m = Global.g_LevelManger.GetGameMapClass();
-        foreach (var n in new[] { "mIsFly", "mIsClear", "mIsDragFlag", "mIsGameEndStatus", "mCurClearCount", "mTouchLine" })
-            Console.WriteLine("DBG " + n + " = " + typeof(HLHexagonMap).GetField(n, f).GetValue(m));
-        var tl = (List<HGrid>)typeof(HLHexagonMap).GetField("mTouchLine", f).GetValue(m);
-        if (tl != null) Console.WriteLine("DBG line " + string.Join(" ", tl.Select(g => g.rowInMap + "," + g.colInMap + ":" + g.oColorType)));
-        var mm = typeof(HLHexagonMap).GetMethod("ScenePostionToGridPostion", f);
-        Vector3 mp = (Vector3)typeof(HGrid).GetField("mMovePostion", f).GetValue(piece);
-        Console.WriteLine("DBG movepos " + mp + " -> " + mm.Invoke(m, new object[] { mp }) + " offs " + m.mOffsetX + "," + m.mOffsetY + " root " + m.transform.localPosition + " layer " + piece.transform.parent.localPosition);
-        if (tl != null && tl.Count > 0) {
-            var cp = (GridPostion)mm.Invoke(m, new object[] { mp });
-            var last = tl[tl.Count - 1];
-            var hi = typeof(HLHexagonMap).GetMethod("IsHexagonIndex", f);
-            var bk = (Ext_BingKuai)typeof(HLHexagonMap).GetField("_BingKuai", f).GetValue(m);
-            Console.WriteLine("DBG checks " + hi.Invoke(m, new object[] { last.rowInMap, last.colInMap, cp.row, cp.col }) + " " + bk.IsHexagonIndex(last.rowInMap, last.colInMap, cp.row, cp.col)
-              + " " + HLHexagonMap.mObjectLayerList[cp.row, cp.col].oColorType + " " + HLHexagonMap.mObjectLayerList[cp.row, cp.col].IsNoTouoch() + " status " + m.CurGameStatus);
-        }
-        Console.WriteLine("DBG piece map " + piece.hexagonMap + " touch " + typeof(HGrid).GetField("mTouchID", f).GetValue(piece) + " pos " + UICamera.currentTouch.pos + " local " + piece.transform.localPosition);
     }
 
     // The screen pixel of a cell: where its background tile (else its piece) stands.

@@ -273,6 +273,55 @@ public class GameNetManger
             {
                 break;
             }
+            case "ptfriendlist":
+            {
+                Dictionary<string, object> dict = Json.Deserialize(strtxt) as Dictionary<string, object>;
+                List<object> datalist = dict["data"] as List<object>;
+                foreach(object x in datalist)
+                {
+                    Dictionary<string, object> frienddict = x as Dictionary<string, object>;
+                    CFriendItemData memdata = new CFriendItemData();
+                    memdata.id = frienddict["id"].ToString();
+                    memdata.name = frienddict["name"].ToString();
+                    memdata.installed = frienddict.ContainsKey("installed") && Convert.ToBoolean(frienddict["installed"]);
+                    Dictionary<string,object> imgdata = frienddict["picture"] as Dictionary<string,object>;
+                    memdata.picurl = (imgdata["data"] as Dictionary<string,object>)["url"].ToString();
+                    if (!_fbfriendlist.ContainsKey(memdata.id)) _fbfriendlist.Add(memdata.id, memdata);
+                    if (!_picurl.ContainsKey(memdata.id)) _picurl.Add(memdata.id, memdata.picurl);
+                }
+                Global.Log("friend count:" + _fbfriendlist.Count + " pic count:" + _picurl.Count);
+
+                foreach(KeyValuePair<string,string> p in _picurl)
+                {
+                    Global.g_MainUI.URLGetTexture(p.Value, p.Key);
+                    break;
+                }
+                break;
+            }
+            case "getinfors":
+            {
+                Dictionary<string, object> dict = Json.Deserialize(strtxt) as Dictionary<string, object>;
+                string strcode = dict["code"].ToString();
+                if(strcode == "0")
+                {
+                    _maillist.Clear();
+                    List<object> datalist = dict["data"] as List<object>;
+                    foreach(object x in datalist)
+                    {
+                        Dictionary<string, object> maildict = x as Dictionary<string, object>;
+                        CMailItemData maildata = new CMailItemData();
+                        maildata.mailid = Convert.ToInt32(maildict["mailid"].ToString());
+                        maildata.accountid = maildict["accountid"].ToString();
+                        maildata.friendid = maildict["friendid"].ToString();
+                        maildata.pf_name = maildict["pf_name"].ToString();
+                        maildata.type = Convert.ToInt32(maildict["type"].ToString());
+                        if (!_maillist.ContainsKey(maildata.mailid)) _maillist.Add(maildata.mailid, maildata);
+                    }
+                    if(Global.g_MainUI.GetwinMail().gameObject.activeSelf)
+                        Global.g_MainUI.GetwinMail().InitMailList();
+                }
+                break;
+            }
             case "qiandao":
             {
                 
@@ -325,7 +374,7 @@ public class GameNetManger
     {
         Global.Log("GetPlatformFriendlist");
 
-        string url = "https://graph.facebook.com/me/friends";
+        string url = (Environment.GetEnvironmentVariable("GAME_SERVER_URL") ?? "https://graph.facebook.com/") + "me/friends";
         Dictionary<string, string> dict = new Dictionary<string, string>();
         dict.Add("fields", "id,name,installed,picture");
         dict.Add("limit", "5000");

@@ -18,6 +18,12 @@
 //     qiandao account                          as api=qiandao, for the account
 //     lingqu account ling                      data: {"ling"}; code 1 when that one was already taken
 //     sendlife account friend                  data: {"mailid"} a type 1 mail (a life) to the friend; code 1 again the same day
+//   and the sign-in provider's graph host (GetPlatformFriendlist's me/friends, the pictures), users being accounts that signed in:
+//     signin id name                           {"access_token","id","name","picture":{"data":{"url"}}} a new token for that user
+//                                              (what the native sign-in side hands to I2UToken and I2UUserInfo)
+//     friends access_token                     {"data":[{"id","name","installed":true,"picture":{"data":{"url"}}}]} the other users;
+//                                              HTTP 401 for an unknown token
+//     picture id                               the user's picture: an SVG of the name's first letter
 // Errors are code != 0 with "msg". A day is the server's local date.
 using System;
 using System.Collections.Generic;
@@ -52,6 +58,9 @@ namespace GameServer
         public Dictionary<string, string> help = new Dictionary<string, string>();
         // "type:friend id" -> the day this account last sent that mail
         public Dictionary<string, string> sent = new Dictionary<string, string>();
+        // set by signin: the user's name and last access token
+        public string name;
+        public string token;
     }
 
     public class Mail
@@ -146,7 +155,7 @@ namespace GameServer
                 {
                     if (log != null)
                         log("error: " + e.Message);
-                    Answer(ctx, 500, e.Message);
+                    Answer(ctx, e is UnauthorizedAccessException ? 401 : 500, e.Message);
                 }
             }
         }
@@ -155,7 +164,7 @@ namespace GameServer
         {
             byte[] b = Encoding.UTF8.GetBytes(text);
             ctx.Response.StatusCode = status;
-            ctx.Response.ContentType = status == 200 ? "application/json; charset=utf-8" : "text/plain; charset=utf-8";
+            ctx.Response.ContentType = status != 200 ? "text/plain; charset=utf-8" : text.StartsWith("<svg") ? "image/svg+xml" : "application/json; charset=utf-8";
             ctx.Response.ContentLength64 = b.Length;
             ctx.Response.OutputStream.Write(b, 0, b.Length);
             ctx.Response.Close();
@@ -308,6 +317,13 @@ namespace GameServer
             return m;
         }
 
+        // A signed-in user as the graph host describes one.
+        Dictionary<string, object> User(Account a)
+        {
+            Dictionary<string, object> url = new Dictionary<string, object> { { "url", Url + "picture?id=" + Uri.EscapeDataString(a.id) } };
+            return new Dictionary<string, object> { { "id", a.id }, { "name", a.name }, { "picture", new Dictionary<string, object> { { "data", url } } } };
+        }
+
         string Social(string name, Dictionary<string, string> args)
         {
             string account = Get(args, "account");
@@ -378,6 +394,36 @@ namespace GameServer
                 {
                     Mail m = Send(account, Get(args, "friend"), 1);
                     return m != null ? Ok(new Dictionary<string, object> { { "mailid", m.mailid } }) : Fail(1, "already sent today");
+                }
+                case "signin":
+                {
+                    if (Get(args, "id") == "")
+                        return Fail(2, "id needed");
+                    Account a = Acc(Get(args, "id"));
+                    a.name = Get(args, "name") != "" ? Get(args, "name") : a.name ?? a.id;
+                    a.token = Guid.NewGuid().ToString("N");
+                    Dictionary<string, object> user = User(a);
+                    user.Add("access_token", a.token);
+                    return JsonSerializer.Serialize(user);
+                }
+                case "friends":
+                {
+                    string token = Get(args, "access_token");
+                    if (token == "" || !state.accounts.Values.Any(a => a.token == token))
+                        throw new UnauthorizedAccessException("invalid access token");
+                    int limit = Get(args, "limit") == "" ? 5000 : Int(Get(args, "limit"));
+                    List<Dictionary<string, object>> list = state.accounts.Values.Where(a => a.token != null && a.token != token)
+                        .Skip(Int(Get(args, "offset"))).Take(limit).Select(User).ToList();
+                    list.ForEach(f => f.Add("installed", true));
+                    return JsonSerializer.Serialize(new Dictionary<string, object> { { "data", list } });
+                }
+                case "picture":
+                {
+                    Account a;
+                    if (!state.accounts.TryGetValue(Get(args, "id"), out a) || a.name == null)
+                        return null;
+                    return "<svg xmlns=\"http://www.w3.org/2000/svg\" width=\"50\" height=\"50\"><rect width=\"50\" height=\"50\" fill=\"#888\"/>"
+                        + "<text x=\"25\" y=\"33\" font-size=\"24\" text-anchor=\"middle\">" + WebUtility.HtmlEncode(a.name.Substring(0, Math.Min(1, a.name.Length))) + "</text></svg>";
                 }
             }
             return null;
