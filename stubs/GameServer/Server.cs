@@ -1,4 +1,4 @@
-// Stands in for the game's server: HTTP on 127.0.0.1 with real per-player state, answering what GameNetManger sends.
+// Stands in for the game's server and the sign-in provider's graph host: HTTP on 127.0.0.1 with real per-player state, answering what GameNetManger sends.
 //
 // Requests (GET query and POST form fields alike):
 //   with api=...  the login server (GameNetManger._url_jalvabex), players keyed by _id:
