@@ -88,7 +88,6 @@ public partial class HLHexagonMap : UIWidgetContainer
 	/// </summary>
 	public void ZhiBiFlyFormFangXiang(HGrid grid, int fangxiang)
 	{
-		// TODO(issue 5): verify by play
 		int[] fxs;
 		if (fangxiang >= 10)
 		{
@@ -158,6 +157,13 @@ public partial class HLHexagonMap : UIWidgetContainer
 					{
 						target.mIsFlyDie = true;
 						target.mZhiBiClearIndex = fx;
+						// Scored per piece as the LaoTou's wipe scores its colour (ClearTongSe);
+						// stones and brick walls score nothing there either.
+						if (target.oObjectType != OObjectType.OTypeShiKuai && target.oObjectType != OObjectType.OTypeShiKuai2 &&
+						    target.oObjectType != OObjectType.OTypeZhuanQiang)
+						{
+							ValueCount(1, target.oObjectType == OObjectType.OTypeZhiBi ? 1 : 0, target.oObjectType == OObjectType.OTypeLaoTou ? 1 : 0, false);
+						}
 						ClearOne(target, 0.3f);
 					}
 				}, null));
@@ -219,16 +225,22 @@ public partial class HLHexagonMap : UIWidgetContainer
 
 	/// <summary>
 	/// Timer set by DownMove and DownCheck for a key or timer piece that has come to rest at the
-	/// bottom: only now is its clear started.
+	/// bottom: only now is its clear started. No move counts it down, so the board's refill is
+	/// raised here; a key leaves its cell at once (a timer flies to the clock first and leaves its
+	/// cell at the end of the flight), so the column falls when the clear is done.
 	/// </summary>
 	public void OnClearActionCompete_Timer_Nothing(Timer t, Object obj)
 	{
-		// TODO(issue 5): verify by play
 		t.Destroy();
 		HGrid grid = obj as HGrid;
 		if (grid != null)
 		{
 			ClearOne(grid, 0.3f);
+			if (grid.oObjectType == OObjectType.OTypeYaoShi)
+			{
+				grid.gameObject.SetActive(false);
+			}
+			mIsGameOverFlag = true;
 		}
 	}
 }

@@ -387,6 +387,7 @@ public partial class HLHexagonMap : UIWidgetContainer
 					{
 						AutoClear(levelStepOrTime - CurlevelStepOrTime);
 						Global.g_MainUI.GetwinBattle().GameUpdate(levelStepOrTime - CurlevelStepOrTime, mValueCount);
+						mValueCount = 0;
 					}
 				}
 				else
@@ -395,6 +396,7 @@ public partial class HLHexagonMap : UIWidgetContainer
 					// status 3 when AutoClear reports it is finished.
 					bool tempOver = AutoClear(0);
 					Global.g_MainUI.GetwinBattle().GameUpdate(0, mValueCount);
+					mValueCount = 0;
 					if (tempOver)
 					{
 						mIsGameEndStatus = 3;
