@@ -151,17 +151,17 @@ public static class Program
         Say("dragged " + PathOf(go) + " " + n + " x (" + delta.x + ", " + delta.y + ")");
     }
 
-    // A finger drag over board cells "R,C": pressed on the piece of the first cell, which (as NGUI
-    // does) gets OnDragStart, one OnDrag per further cell and OnDragEnd, a frame between each. The
-    // touch is in screen pixels: HGrid takes it from the screen centre, in UI units, as the board's
-    // local position, so a cell's pixel is its tile's local position over pixelSizeAdjustment plus
-    // the screen centre.
+    // A finger drag over board cells "R,C": pressed on the top tile of the first cell (its ice, if
+    // any, drawn over the piece), which (as NGUI does) gets OnDragStart, one OnDrag per further cell
+    // and OnDragEnd, a frame between each. The touch is in screen pixels: HGrid takes it from the
+    // screen centre, in UI units, as the board's local position, so a cell's pixel is its tile's
+    // local position over pixelSizeAdjustment plus the screen centre.
     static void Drag(List<string> cells)
     {
         if (Global.g_LevelManger == null)
             throw new InvalidOperationException("no board");
         List<int[]> rc = cells.Select(x => x.Split(',').Select(int.Parse).ToArray()).ToList();
-        HGrid piece = HLHexagonMap.mObjectLayerList[rc[0][0], rc[0][1]];
+        HGrid piece = HLHexagonMap.mObjectLayer2List[rc[0][0], rc[0][1]] ?? HLHexagonMap.mObjectLayerList[rc[0][0], rc[0][1]];
         if (piece == null)
             throw new InvalidOperationException("no piece at " + cells[0]);
         float adjust = NGUITools.FindInParents<UIRoot>(piece.transform.parent).pixelSizeAdjustment;
@@ -192,10 +192,11 @@ public static class Program
     }
 
     // The running board: its level, Battle's steps or seconds and gold, then the rows from the top
-    // (row 6) down, odd columns standing half a cell higher. A cell is its piece's colour (B G R Y)
-    // and kind (o coin, z ZhiBi, l LaoTou, other kinds by their number), "--" when empty, then its
-    // background: "." yellow, "~" blue, "=" dark blue, "t" alternating; a hole is blank. The walls
-    // follow with their blocked sides.
+    // (row 6) down, odd columns standing half a cell higher. A cell is its piece's colour (B G R Y, -
+    // none) and kind (o coin, z ZhiBi, l LaoTou, ? question mark, s stone, S round stone, b bomb and
+    // t timer with their count, K key, L lock, N net, W brick wall), "--" when empty, then the ice
+    // over it as {thickness stage-colour}, then its background: "." yellow, "~" blue, "=" dark blue,
+    // "t" alternating; a hole is blank. The walls follow with their blocked sides, "turning" if so.
     static void ShowBoard()
     {
         if (Global.g_LevelManger == null)
@@ -206,6 +207,7 @@ public static class Program
             + " of " + map.levelStepOrTime + " (Battle shows " + battle._Time.GetComponent<UILabel>().text + ")  gold " + map.CurGetGlods
             + " of " + (int)(map.levelGold * 0.5f) + " (Battle counts " + battle.GetCurGameGetMoney() + ")");
         List<string> walls = new List<string>();
+        List<List<string>> rows = new List<List<string>>();
         for (int r = map.rowCount - 1; r >= 0; r--)
         {
             List<string> row = new List<string>();
@@ -213,19 +215,34 @@ public static class Program
             {
                 HGrid bg = HLHexagonMap.mBgLayerList[r, c];
                 HGrid obj = HLHexagonMap.mObjectLayerList[r, c];
-                string piece = obj == null ? "--" : "?BGRY"[(int)obj.oColorType] + (obj.oObjectType == OObjectType.OTypeYinBi ? "o"
-                    : obj.oObjectType == OObjectType.OTypeZhiBi ? "z" : obj.oObjectType == OObjectType.OTypeLaoTou ? "l" : ((int)obj.oObjectType).ToString());
+                HGrid ice = HLHexagonMap.mObjectLayer2List[r, c];
+                string piece = obj == null ? "--" : "-BGRY"[(int)obj.oColorType] + Kind(obj);
                 string back = bg == null ? " " : bg.oBackType == OBackType.OBackBlue ? "~" : bg.oBackType == OBackType.OBackBlue1 ? "="
                     : bg.oBackType == OBackType.OBackTrans ? "t" : ".";
-                row.Add(bg == null && obj == null ? "   " : piece + back);
+                row.Add(bg == null && obj == null ? "" : piece + (ice == null ? "" : "{" + ice.bingKuaiIndex + "-BGRY"[(int)ice.oColorType] + "}") + back);
                 HGrid wall = HLHexagonMap.mObstacleLayerList[r, c];
                 if (wall != null)
-                    walls.Add(r + "," + c + " sides " + string.Join("", Enumerable.Range(0, 6).Where(i => wall.zuDang[i])));
+                    walls.Add(r + "," + c + " sides " + string.Join("", Enumerable.Range(0, 6).Where(i => wall.zuDang[i])) + (wall.zuDangIsRoution ? " turning" : ""));
             }
-            Say("row " + r + ": " + string.Join(" ", row));
+            rows.Add(row);
         }
+        int width = rows.Max(row => row.Max(x => x.Length));
+        for (int i = 0; i < rows.Count; i++)
+            Say("row " + (map.rowCount - 1 - i) + ": " + string.Join(" ", rows[i].Select(x => x.PadRight(width))).TrimEnd());
         if (walls.Count > 0)
             Say("walls: " + string.Join(", ", walls));
+    }
+
+    static string Kind(HGrid g)
+    {
+        int k = Array.IndexOf(new[] { OObjectType.OTypeYinBi, OObjectType.OTypeZhiBi, OObjectType.OTypeLaoTou, OObjectType.OTypeWenHao,
+            OObjectType.OTypeShiKuai, OObjectType.OTypeShiKuai2, OObjectType.OTypeYaoShi, OObjectType.OTypeSuoTou,
+            OObjectType.OTypeWangGe, OObjectType.OTypeZhuanQiang }, g.oObjectType);
+        if (k >= 0)
+            return "ozl?sSKLNW"[k].ToString();
+        if (g.oObjectType == OObjectType.OTypeZhaDan || g.oObjectType == OObjectType.OTypeTimer)
+            return (g.oObjectType == OObjectType.OTypeZhaDan ? "b" : "t") + g.zhaDanNum;
+        return ((int)g.oObjectType).ToString();
     }
 
     static void Show()

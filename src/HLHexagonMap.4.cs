@@ -179,6 +179,11 @@ public partial class HLHexagonMap : UIWidgetContainer
             {
                 if (CurGameStatus == GameStatus.game_playing)
                 {
+                    // The steps or seconds are given back at once, before the board settles and the
+                    // game-over check runs; the display receives them when the enlarge tween finishes.
+                    // For example, with levelStepOrTime 30, CurlevelStepOrTime 20 and zhaDanNum 5,
+                    // the current value becomes 15 and the display receives 15.
+                    CurlevelStepOrTime -= grid.zhaDanNum;
                     GameObject sc = GameObject.Find("TorS");
                     PlayEffect("default", "1", sc, mFab_TimeOrStep, null, OnClearActionSelf);
 
@@ -186,20 +191,15 @@ public partial class HLHexagonMap : UIWidgetContainer
                     TweenScale scale = TweenScale.Begin(scObj, 0.1f, new Vector3(1.3f, 1.3f, 1.3f));
                     scale.method = UITweener.Method.EaseInOut;
 
-                    // The step or time deduction is applied only when the enlarge tween finishes.
-                    // Nothing changes if the game leaves game_playing before then.
                     EventDelegate oDele = new EventDelegate(() =>
                     {
                         TweenScale.Begin(scObj, 0.3f, new Vector3(1, 1, 1)).method = UITweener.Method.EaseInOut;
 
-                        // For example, with levelStepOrTime 30, CurlevelStepOrTime 20 and
-                        // zhaDanNum 5, the current value becomes 15 and the display receives 15.
-                        CurlevelStepOrTime -= grid.zhaDanNum;
                         Global.g_MainUI.GetwinBattle().GameStepUpdate(levelStepOrTime - CurlevelStepOrTime);
 
                     });
                     // With oneShot set, the callback is dropped after its first run, so the
-                    // deduction happens once per tween.
+                    // display update happens once per tween.
                     oDele.oneShot = true;
                     scale.AddOnFinished(oDele);
                 }
@@ -1022,9 +1022,10 @@ public partial class HLHexagonMap : UIWidgetContainer
         }
 
 
-        // This overwrites, rather than adds to, CurClearNum. OnClearActionCompete counts it down
-        // to 0 to raise mIsGameOverFlag.
-        CurClearNum = clearCount;
+        // This overwrites, rather than adds to, CurClearNum: the wiped pieces and the LaoTou itself,
+        // whose completion counts down next, so it reaches 0 and raises mIsGameOverFlag even when
+        // nothing was wiped.
+        CurClearNum = clearCount + 1;
         CurClearNumTotal = CurClearNum;
         ValueCount(clearCount, zhibi, laotou, false);
 

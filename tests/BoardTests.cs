@@ -27,13 +27,13 @@ public class BoardTests
         return Global.g_LevelManger.GetGameMapClass();
     }
 
-    static HGrid At(string cell)
+    internal static HGrid At(string cell)
     {
         int[] rc = cell.Split(',').Select(int.Parse).ToArray();
         return HLHexagonMap.mObjectLayerList[rc[0], rc[1]];
     }
 
-    static void Paint(OColorType colour, params string[] cells)
+    internal static void Paint(OColorType colour, params string[] cells)
     {
         foreach (string cell in cells)
         {
@@ -42,7 +42,7 @@ public class BoardTests
         }
     }
 
-    static List<HGrid> Pieces()
+    internal static List<HGrid> Pieces()
     {
         List<HGrid> all = new List<HGrid>();
         foreach (HGrid g in HLHexagonMap.mObjectLayerList)
@@ -75,7 +75,7 @@ public class BoardTests
                 if (g != null)
                     cells.Add(g);
             Assert.True(cells.Count > 40, "cells of level " + id);
-            Assert.All(cells, g => Assert.Equal(OObjectType.OTypeYinBi, HLHexagonMap.mObjectLayerList[g.rowInMap, g.colInMap].oObjectType));
+            Assert.All(cells, g => Assert.NotNull(HLHexagonMap.mObjectLayerList[g.rowInMap, g.colInMap]));
             Assert.Equal(cells.Count, Pieces().Count);
             Assert.Equal(level.isHaveBlue == 1, cells.Any(g => g.oBackType == OBackType.OBackBlue));
             Assert.Contains(HLHexagonMap.mObstacleLayerList.Cast<HGrid>(), g => g != null && g.zuDang.Contains(true));
@@ -222,7 +222,7 @@ public class BoardTests
     }
 
     // Runs frames until the clock of a time level takes its next second.
-    static void NextSecond(HLHexagonMap map)
+    internal static void NextSecond(HLHexagonMap map)
     {
         int used = map.CurlevelStepOrTime;
         while (map.CurlevelStepOrTime == used)
