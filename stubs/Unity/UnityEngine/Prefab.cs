@@ -1,4 +1,4 @@
-// Part of the Unity engine stand-in: prefab assets read from the design's plain-text .prefab files under Resources.
+// Part of the Unity engine stand-in: prefab assets read from the plain-text .prefab files under Resources (format in README.md).
 using System;
 using System.Collections;
 using System.Collections.Generic;
