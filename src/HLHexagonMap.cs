@@ -294,6 +294,7 @@ public partial class HLHexagonMap : UIWidgetContainer
 				AddZhaDanNum(10);
 				break;
 		}
+		Global.g_MainUI.GetwinBattle().GameStepUpdate(levelStepOrTime - CurlevelStepOrTime);
 	}
 
 	private void ValueCount(int yingbi_count, int zhibi_count, int laotou_count, bool isLine)

@@ -175,6 +175,7 @@ public class winFaildTip : winBase
 		Invoke("DelayCall",0.5f);
 		_Main.ShowWinPanel("MapView");
 		_Main.ShowWinPanel("Main");
+		_Main.GetwinMain().UpdateInfo();
 		_Main.HideBackGround();
 	}
 

@@ -128,8 +128,7 @@ public class winLose : winBase
 	}
  	
 	/// <summary>
-	/// This records the level as failed and saves the data before the count-up begins. The count
-	/// starts from whatever _money already holds, because only StartUpdateMoney resets it to 0.
+	/// This records the level as failed and saves the data before the count-up begins.
 	/// </summary>
 	public void GameOver(int nGetMoney)
 	{
@@ -152,7 +151,7 @@ public class winLose : winBase
 		
 		_Des1.GetComponent<UILabel>().text = "----- 获得金钱 -----";
 		
-		_updateingmoney = true;
+		StartUpdateMoney();
 	
 		Global.g_UserData.SaveData();
 

@@ -366,6 +366,9 @@ public class winWin : winBase
 			}
 		}
 		// Stored best stars are shown at once, apart from the flash of this run's stars.
+		this._Star1.SetActive(false);
+		this._Star2.SetActive(false);
+		this._Star3.SetActive(false);
 		int star = Global.g_UserData.GetUserLevelData(this._CurLevelID).star;
 		for (int j = 0; j < (int)star; j++)
 		{
