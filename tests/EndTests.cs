@@ -1,4 +1,3 @@
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -24,13 +23,7 @@ public class EndTests
     // A chain of like coins over these cells, dragged: the game clears and scores it and uses a step.
     static void Chain(params string[] cells)
     {
-        foreach (string cell in cells)
-        {
-            int[] rc = cell.Split(',').Select(int.Parse).ToArray();
-            HGrid piece = HLHexagonMap.mObjectLayerList[rc[0], rc[1]];
-            piece.oColorType = OColorType.OColorBlue;
-            piece.UpdateForData();
-        }
+        BoardTests.Paint(OColorType.OColorBlue, cells);
         TestSupport.Do("drag " + string.Join(" ", cells), "wait 3");
     }
 
