@@ -43,6 +43,12 @@ public static class Program
         if (a.Count == 0 || a[0].StartsWith("#"))
             return true;
         Console.WriteLine("> " + line.Trim());
+        // A purchase is answered by the billing stand-in alone, which never pays; no command hands in a result.
+        if ((a[0] == "tap" || a[0] == "send") && a.Count > 2 && (a[2] == "OnPayResult" || a[2] == "OnBuyMessage"))
+        {
+            Say("refused: billing results come from the billing stand-in only");
+            return true;
+        }
         try
         {
             switch (a[0])
