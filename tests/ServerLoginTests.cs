@@ -62,7 +62,10 @@ public class ServerLoginTests : IDisposable
         Assert.Equal(money + 10, Global.g_UserData.GetTotalMoney());
         Assert.Equal(1, GameNetManger.i.IsQd);
         Assert.Equal(1, GameNetManger.i.QdAward);
-        Assert.Equal("获得10金砖", GameObject.Find("Qiandao_Tips(Clone)/Lab_Jiangli").GetComponent<UILabel>().text);
+        GameObject tips = GameObject.Find("Qiandao_Tips(Clone)");
+        Assert.Equal("获得10金砖", tips.transform.FindChild("Lab_Jiangli").GetComponent<UILabel>().text);
+        TestSupport.Do("tap Qiandao_Tips", "wait 1");
+        Assert.True(tips == null);
 
         TestSupport.Do("tap Qiandao/Btn_Qiandao OnBtnClick1", "wait 1");
         Assert.Equal(money + 10, Global.g_UserData.GetTotalMoney());
