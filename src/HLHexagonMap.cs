@@ -380,13 +380,14 @@ public partial class HLHexagonMap : UIWidgetContainer
 			{
 				// levelStepOrTime > CurlevelStepOrTime means steps or time are left over. Those
 				// are turned into automatic clears. This only happens once no ZhiBi are flying and
-				// the end sequence has reached status 2.
+				// the end sequence has reached status 2. When nothing could be cleared (a question
+				// mark still turning), the check runs again on the next settle.
 				if (levelStepOrTime > CurlevelStepOrTime)
 				{
 					mIsAutoLaotouAndZhibi = true;
 					if (mCurZhiBiFlyCount == 0 && mIsGameEndStatus == 2)
 					{
-						AutoClear(levelStepOrTime - CurlevelStepOrTime);
+						if (AutoClear(levelStepOrTime - CurlevelStepOrTime)) mIsGameOverFlag = true;
 						Global.g_MainUI.GetwinBattle().GameUpdate(levelStepOrTime - CurlevelStepOrTime, mValueCount);
 						mValueCount = 0;
 					}
