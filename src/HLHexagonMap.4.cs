@@ -232,6 +232,8 @@ public partial class HLHexagonMap : UIWidgetContainer
             // grid is.
             if (grid != null && grid.oObjectType!=OObjectType.OTypeZhiBi && grid.oObjectType != OObjectType.OTypeWenHao)
             {
+                // Leaving the layer now (OnDisable) lets the DownCheck below fill the cell.
+                grid.gameObject.SetActive(false);
                 GameObject.Destroy(grid.gameObject);
 
             }
