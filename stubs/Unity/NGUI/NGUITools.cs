@@ -12,14 +12,19 @@ public static class NGUITools
         GameObject go = Object.Instantiate(prefab) as GameObject;
         if (go != null && parent != null)
         {
-            Transform t = go.transform;
-            t.parent = parent.transform;
-            t.localPosition = Vector3.zero;
-            t.localRotation = Quaternion.identity;
-            t.localScale = Vector3.one;
-            go.layer = parent.layer;
+            PlaceUnder(go, parent);
         }
         return go;
+    }
+
+    static void PlaceUnder(GameObject go, GameObject parent)
+    {
+        Transform t = go.transform;
+        t.parent = parent.transform;
+        t.localPosition = Vector3.zero;
+        t.localRotation = Quaternion.identity;
+        t.localScale = Vector3.one;
+        go.layer = parent.layer;
     }
 
     // A new child object of go carrying a widget of type T, drawn above the widgets already under go.
@@ -31,12 +36,7 @@ public static class NGUITools
             if (w.depth > depth) depth = w.depth;
         }
         GameObject child = new GameObject(typeof(T).Name);
-        Transform t = child.transform;
-        t.parent = go.transform;
-        t.localPosition = Vector3.zero;
-        t.localRotation = Quaternion.identity;
-        t.localScale = Vector3.one;
-        child.layer = go.layer;
+        PlaceUnder(child, go);
         T widget = child.AddComponent<T>();
         widget.depth = depth + 1;
         return widget;
