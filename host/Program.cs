@@ -1,9 +1,7 @@
 // The start: builds the scene, runs the frame loop and takes typed commands, one a line:
 //   wait S                     run S seconds of frames
-//   tap PATH [METHOD [ARG]]    an NGUI click on the object; with METHOD also the handler a button
-//                              wired in the prefab would call, on the nearest script that has it
-//                              (neither when the object is inactive or its button disabled)
-//   send PATH METHOD [ARG]     SendMessage, as a native callback does
+//   tap PATH                   an NGUI click on the object (none when it is inactive or its button disabled)
+//   send PATH I2U... [ARG]     what the native sign-in side sends to GameMainUI (SendMessage)
 //   swipe PATH DX,DY [N]       an NGUI drag on the object: OnDragStart, N x OnDrag(DX,DY), OnDragEnd
 //   drag R,C R,C ...           a finger drag over board cells (row 0 at the bottom)
 //   show                       the active windows with their labels and sprites, the board, and the player
@@ -43,12 +41,6 @@ public static class Program
         if (a.Count == 0 || a[0].StartsWith("#"))
             return true;
         Console.WriteLine("> " + line.Trim());
-        // A purchase is answered by the billing stand-in alone, which never pays; no command hands in a result.
-        if ((a[0] == "tap" || a[0] == "send") && a.Count > 2 && (a[2] == "OnPayResult" || a[2] == "OnBuyMessage"))
-        {
-            Say("refused: billing results come from the billing stand-in only");
-            return true;
-        }
         try
         {
             switch (a[0])
@@ -60,13 +52,14 @@ public static class Program
                     Say("t = " + Time.time.ToString("0.00", CultureInfo.InvariantCulture));
                     return true;
                 case "tap":
-                    Tap(Find(a[1]), a.Count > 2 ? a[2] : null, a.Count > 3 ? a[3] : null);
+                    Tap(Find(a[1]));
                     break;
                 case "send":
                     Send(Find(a[1]), a[2], a.Count > 3 ? a[3] : null);
                     break;
                 case "swipe":
-                    Swipe(Find(a[1]), (Vector2)Value(a[2], typeof(Vector2)), a.Count > 3 ? int.Parse(a[3]) : 1);
+                    float[] d = a[2].Split(',').Select(x => float.Parse(x, CultureInfo.InvariantCulture)).ToArray();
+                    Swipe(Find(a[1]), new Vector2(d[0], d[1]), a.Count > 3 ? int.Parse(a[3]) : 1);
                     break;
                 case "drag":
                     Drag(a.Skip(1).ToList());
@@ -92,55 +85,23 @@ public static class Program
         Console.WriteLine("= " + s);
     }
 
-    static void Tap(GameObject go, string method, string arg)
+    static void Tap(GameObject go)
     {
-        if (!UICamera.Click(go))
-        {
+        if (UICamera.Click(go))
+            Say("tapped " + PathOf(go));
+        else
             Say("not clicked (inactive or disabled): " + PathOf(go));
-            return;
-        }
-        Say("tapped " + PathOf(go));
-        if (method == null)
-            return;
-        UIButton.current = go.GetComponent<UIButton>();
-        try
-        {
-            for (Transform t = go.transform; t != null; t = t.parent)
-            {
-                foreach (MonoBehaviour mb in Scripts(t.gameObject))
-                {
-                    MethodInfo m = Method(mb.GetType(), method);
-                    if (m != null)
-                    {
-                        Invoke(mb, m, arg);
-                        Say("called " + mb.GetType().Name + "." + method + " on " + PathOf(t.gameObject));
-                        return;
-                    }
-                }
-            }
-            Say("no script above has " + method);
-        }
-        finally
-        {
-            UIButton.current = null;
-        }
     }
 
+    // Only the native sign-in side's messages to GameMainUI; a purchase is answered by the billing stand-in alone.
     static void Send(GameObject go, string method, string arg)
     {
-        object value = null;
-        foreach (MonoBehaviour mb in Scripts(go))
+        if (go.GetComponent<GameMainUI>() == null || !method.StartsWith("I2U"))
         {
-            MethodInfo m = Method(mb.GetType(), method);
-            if (m != null && arg != null && m.GetParameters().Length == 1)
-            {
-                value = Value(arg, m.GetParameters()[0].ParameterType);
-                break;
-            }
+            Say("refused: only GameMainUI's I2U* messages come from the native side");
+            return;
         }
-        if (value == null && arg != null)
-            value = arg;
-        go.SendMessage(method, value, SendMessageOptions.DontRequireReceiver);
+        go.SendMessage(method, arg, SendMessageOptions.DontRequireReceiver);
         Say("sent " + method + " to " + PathOf(go));
     }
 
@@ -329,52 +290,6 @@ public static class Program
             if (!t.gameObject.activeSelf)
                 return false;
         return true;
-    }
-
-    // The project's scripts on the object itself (not the engine's or the UI kit's).
-    static List<MonoBehaviour> Scripts(GameObject go)
-    {
-        return go.GetComponentsInChildren<MonoBehaviour>()
-            .Where(mb => mb.gameObject == go && mb.GetType().Assembly != typeof(GameObject).Assembly).ToList();
-    }
-
-    static MethodInfo Method(Type t, string name)
-    {
-        for (; t != null; t = t.BaseType)
-        {
-            MethodInfo m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-                .FirstOrDefault(x => x.Name == name && x.GetParameters().Length <= 1);
-            if (m != null)
-                return m;
-        }
-        return null;
-    }
-
-    static void Invoke(MonoBehaviour mb, MethodInfo m, string arg)
-    {
-        ParameterInfo[] ps = m.GetParameters();
-        object[] args = ps.Length == 0 ? null : new object[] { arg == null ? null : Value(arg, ps[0].ParameterType) };
-        object r = m.Invoke(mb, args);
-        if (r is System.Collections.IEnumerator)
-            mb.StartCoroutine((System.Collections.IEnumerator)r);
-    }
-
-    static object Value(string s, Type t)
-    {
-        if (t == typeof(string) || t == typeof(object))
-            return s;
-        if (t == typeof(GameObject))
-            return Find(s);
-        if (t.IsEnum)
-            return Enum.Parse(t, s);
-        if (t == typeof(Vector2) || t == typeof(Vector3))
-        {
-            float[] f = s.Trim('(', ')').Split(',').Select(x => float.Parse(x, CultureInfo.InvariantCulture)).ToArray();
-            if (t == typeof(Vector2))
-                return new Vector2(f[0], f[1]);
-            return new Vector3(f[0], f[1], f.Length > 2 ? f[2] : 0f);
-        }
-        return Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
     }
 
     // PATH lookup: the first name anywhere under the scene roots (an active one first), the next

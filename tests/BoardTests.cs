@@ -19,11 +19,11 @@ public class BoardTests
     static HLHexagonMap Play(string marker, int reached = 0, bool begin = true)
     {
         TestSupport.StartGame();
-        TestSupport.Do("tap Loading/BtnGuest OnBtnEnterGame", "wait 2");
+        TestSupport.Do("tap Loading/BtnGuest", "wait 2");
         Global.g_UserData.levelid = reached;
-        TestSupport.Do("tap " + marker, "wait 1", "tap StartGame/Btn_Start OnBtnClick2", "wait 3");
+        TestSupport.Do("tap " + marker, "wait 1", "tap StartGame/Btn_Start", "wait 3");
         if (begin)
-            TestSupport.Do("tap BattleTarget OnBtnClick1", "wait 1");
+            TestSupport.Do("tap BattleTarget", "wait 1");
         return Global.g_LevelManger.GetGameMapClass();
     }
 
@@ -88,7 +88,7 @@ public class BoardTests
     public void ALevelStartsFromItsMarkerWithStaminaAndWithinReachOnly()
     {
         TestSupport.StartGame();
-        TestSupport.Do("tap Loading/BtnGuest OnBtnEnterGame", "wait 2", "tap " + Level3, "wait 1");
+        TestSupport.Do("tap Loading/BtnGuest", "wait 2", "tap " + Level3, "wait 1");
         Assert.False(TestSupport.Window("StartGame").activeSelf);
 
         Global.g_UserData.TiLi = 0;
@@ -104,7 +104,7 @@ public class BoardTests
         Assert.Equal(49, Pieces().Count);
         Assert.NotNull(HLHexagonMap.mObstacleLayerList[3, 3]);
 
-        TestSupport.Do("tap BattleTarget OnBtnClick1");
+        TestSupport.Do("tap BattleTarget");
         Assert.Equal(HLHexagonMap.GameStatus.game_playing, map.CurGameStatus);
     }
 
@@ -240,10 +240,10 @@ public class BoardTests
         Assert.Equal(left - 5, map.levelStepOrTime - map.CurlevelStepOrTime);
         Assert.Equal((left - 5).ToString(), Shown());
 
-        TestSupport.Do("tap Battle/Setting OnBtnClick1");
+        TestSupport.Do("tap Battle/Setting");
         Engine.Run(5.1f);
         Assert.Equal(left - 5, map.levelStepOrTime - map.CurlevelStepOrTime);
-        TestSupport.Do("tap BattleSetting/Btn_Close OnBtnClick1");
+        TestSupport.Do("tap BattleSetting/Btn_Close");
 
         Paint(OColorType.OColorRed, "1,3", "1,4", "1,5");
         NextSecond(map);
@@ -260,7 +260,7 @@ public class BoardTests
         // Three colours in rows and column parity: no two neighbours alike, so no chain anywhere.
         foreach (HGrid g in Pieces())
             Paint((OColorType)(1 + (g.rowInMap + 2 * (g.colInMap % 2)) % 3), g.rowInMap + "," + g.colInMap);
-        TestSupport.Do("tap BattleTarget OnBtnClick1", "wait 1");
+        TestSupport.Do("tap BattleTarget", "wait 1");
         Assert.All(Pieces(), g => Assert.Equal((OColorType)(1 + (g.rowInMap + 2 * (g.colInMap % 2)) % 3), g.oColorType));
         Engine.Run(2f);
         Assert.Contains(Pieces(), g => g.oColorType != (OColorType)(1 + (g.rowInMap + 2 * (g.colInMap % 2)) % 3));
@@ -272,7 +272,7 @@ public class BoardTests
     {
         HLHexagonMap map = Play(Level1);
         bool music = Global.g_UserData.BgAudio, sound = Global.g_UserData.AudioEffect;
-        TestSupport.Do("tap Battle/Setting OnBtnClick1", "wait 1");
+        TestSupport.Do("tap Battle/Setting", "wait 1");
         Assert.True(TestSupport.Window("BattleSetting").activeSelf);
         Assert.Equal(HLHexagonMap.GameStatus.game_pause, map.CurGameStatus);
         Paint(OColorType.OColorRed, "1,3", "1,4", "1,5");
@@ -280,9 +280,9 @@ public class BoardTests
         TestSupport.Do("drag 1,3 1,4 1,5", "wait 1");
         Assert.Equal(before, Pieces());
 
-        TestSupport.Do("tap BattleSetting/Btn_CheckBox1", "tap BattleSetting/Btn_CheckBox2", "tap BattleSetting OnBtnClick3");
+        TestSupport.Do("tap BattleSetting/Btn_CheckBox1", "tap BattleSetting/Btn_CheckBox2", "tap BattleSetting/Btn_BattleHelp");
         Assert.True(TestSupport.Window("Help").activeSelf);
-        TestSupport.Do("tap BattleSetting/Btn_Close OnBtnClick1", "wait 2");
+        TestSupport.Do("tap BattleSetting/Btn_Close", "wait 2");
         Assert.False(TestSupport.Window("BattleSetting").activeSelf);
         Assert.Equal(HLHexagonMap.GameStatus.game_playing, map.CurGameStatus);
         TestSupport.Do("drag 1,3 1,4 1,5", "wait 1");
@@ -305,7 +305,7 @@ public class BoardTests
             Paint(OColorType.OColorRed, "1,3", "1,4", "1,5");
             TestSupport.Do("drag 1,3 1,4 1,5", "wait 2");
         }
-        TestSupport.Do("tap Battle/Setting OnBtnClick1", "wait 1", "tap BattleSetting/Exit OnBtnClick2", "wait 2");
+        TestSupport.Do("tap Battle/Setting", "wait 1", "tap BattleSetting/Exit", "wait 2");
         Assert.True(TestSupport.Window("Lose").activeSelf);
         Assert.True(TestSupport.Window("MapView").activeSelf);
         Assert.True(TestSupport.Window("Main").activeSelf);

@@ -14,9 +14,9 @@ public class EndTests
 
     static HLHexagonMap Play(string marker, int reached = 0)
     {
-        TestSupport.Do("tap Loading/BtnGuest OnBtnEnterGame", "wait 2");
+        TestSupport.Do("tap Loading/BtnGuest", "wait 2");
         Global.g_UserData.levelid = reached;
-        TestSupport.Do("tap " + marker, "wait 1", "tap StartGame/Btn_Start OnBtnClick2", "wait 3", "tap BattleTarget OnBtnClick1", "wait 1");
+        TestSupport.Do("tap " + marker, "wait 1", "tap StartGame/Btn_Start", "wait 3", "tap BattleTarget", "wait 1");
         return Global.g_LevelManger.GetGameMapClass();
     }
 
@@ -75,14 +75,14 @@ public class EndTests
         Assert.Equal(1, Global.g_UserData.levelid);
 
         // Next level: the marker of level 2 opens and its StartGame comes up.
-        TestSupport.Do("tap Win/Btn_Start OnBtnClick2", "wait 4");
+        TestSupport.Do("tap Win/Btn_Start", "wait 4");
         Assert.True(TestSupport.Window("StartGame").activeSelf);
         Assert.Equal(2, Global.g_SelCurLevel.levelid);
         Assert.Equal("Style_mapguanqia_1", Marker(Level2));
 
         int stars = level.star, money = level.nMaxMoney;
         TestSupport.StartGame(dir);
-        TestSupport.Do("tap Loading/BtnGuest OnBtnEnterGame", "wait 2");
+        TestSupport.Do("tap Loading/BtnGuest", "wait 2");
         Assert.Equal(1, Global.g_UserData.levelid);
         Assert.Equal(stars, Global.g_UserData.GetUserLevelData(1).star);
         Assert.Equal(money, Global.g_UserData.GetUserLevelData(1).nMaxMoney);
@@ -101,7 +101,7 @@ public class EndTests
         Assert.True(TestSupport.Window("FaildTip").activeSelf);
         Assert.Equal("距胜利目标还少$700！", Text(TestSupport.Window("FaildTip").GetComponent<winFaildTip>()._Dst1));
 
-        TestSupport.Do("tap FaildTip/Faild_Btn_OK OnBtnClick1", "wait 2");
+        TestSupport.Do("tap FaildTip/Faild_Btn_OK", "wait 2");
         Assert.Equal(30 - price, Global.g_UserData.GetTotalMoney());
         Assert.Equal(HLHexagonMap.GameStatus.game_playing, map.CurGameStatus);
         Assert.Equal(5, map.levelStepOrTime - map.CurlevelStepOrTime);
@@ -109,13 +109,13 @@ public class EndTests
 
         map.CostStepOne(0, 4);
         Chain("1,0", "1,1", "1,2");
-        TestSupport.Do("tap FaildTip/Faild_Btn_OK OnBtnClick1", "wait 1");
+        TestSupport.Do("tap FaildTip/Faild_Btn_OK", "wait 1");
         Assert.True(TestSupport.Window("Chongzhi").activeSelf);
         Assert.Equal(30 - price, Global.g_UserData.GetTotalMoney());
         Assert.Equal(HLHexagonMap.GameStatus.game_over_lose, map.CurGameStatus);
 
         int earned = Global.g_MainUI.GetwinBattle().GetCurGameGetMoney();
-        TestSupport.Do("tap Chongzhi/cz_btn_close OnBtnClose", "tap FaildTip/Faild_Btn_Quit OnBtnClick2", "wait 3");
+        TestSupport.Do("tap Chongzhi/cz_btn_close", "tap FaildTip/Faild_Btn_Quit", "wait 3");
         Assert.Null(Global.g_LevelManger);
         Assert.True(TestSupport.Window("Lose").activeSelf);
         winLose lose = TestSupport.Window("Lose").GetComponent<winLose>();
@@ -124,7 +124,7 @@ public class EndTests
         winMain main = Global.g_MainUI.GetwinMain();
         Assert.Equal(Global.g_UserData.GameMoney, Counted(main._money3, main._money2, main._money1));
 
-        TestSupport.Do("tap Lose/Lose_Btn_Start OnBtnClick2", "wait 2");
+        TestSupport.Do("tap Lose/Lose_Btn_Start", "wait 2");
         Assert.True(TestSupport.Window("StartGame").activeSelf);
         Assert.Equal(1, Global.g_SelCurLevel.levelid);
     }
@@ -140,18 +140,18 @@ public class EndTests
         Assert.True(TestSupport.Window("FaildTip").activeSelf);
         Assert.Equal("花费25个金砖获得10秒", Text(Program.Find("FaildTip/Faild_Btn_OK")));
 
-        TestSupport.Do("tap FaildTip/Faild_Btn_OK OnBtnClick1", "wait 2");
+        TestSupport.Do("tap FaildTip/Faild_Btn_OK", "wait 2");
         Assert.Equal(HLHexagonMap.GameStatus.game_playing, map.CurGameStatus);
         Assert.InRange(map.levelStepOrTime - map.CurlevelStepOrTime, 7, 9);
         TestSupport.Do("wait 10");
         Assert.True(TestSupport.Window("FaildTip").activeSelf);
 
         Global.g_UserData.TiLi = 0;
-        TestSupport.Do("tap FaildTip/Faild_Btn_Quit OnBtnClick2", "wait 3");
+        TestSupport.Do("tap FaildTip/Faild_Btn_Quit", "wait 3");
         Assert.True(TestSupport.Window("Lose").activeSelf);
         winLose lose = TestSupport.Window("Lose").GetComponent<winLose>();
         Assert.Equal(300, Counted(lose._money3, lose._money2, lose._money1));
-        TestSupport.Do("tap Lose/Lose_Btn_Start OnBtnClick2", "wait 2");
+        TestSupport.Do("tap Lose/Lose_Btn_Start", "wait 2");
         Assert.True(TestSupport.Window("BuyTiLi").activeSelf);
         Assert.False(TestSupport.Window("StartGame").activeSelf);
     }

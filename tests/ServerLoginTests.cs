@@ -23,7 +23,7 @@ public class ServerLoginTests : IDisposable
         Environment.SetEnvironmentVariable("GAME_SERVER_URL", url);
         dir = TestSupport.StartGame(dir);
         Engine.Run(3f);
-        TestSupport.Do("tap Loading/BtnStart OnBtnFacebook", "wait 3");
+        TestSupport.Do("tap Loading/BtnStart", "wait 3");
         return dir;
     }
 
@@ -58,7 +58,7 @@ public class ServerLoginTests : IDisposable
     {
         Login(server.Url);
         int money = Global.g_UserData.GetTotalMoney();
-        TestSupport.Do("tap Qiandao/Btn_Qiandao OnBtnClick1", "wait 1");
+        TestSupport.Do("tap Qiandao/Btn_Qiandao", "wait 1");
         Assert.Equal(money + 10, Global.g_UserData.GetTotalMoney());
         Assert.Equal(1, GameNetManger.i.IsQd);
         Assert.Equal(1, GameNetManger.i.QdAward);
@@ -67,7 +67,7 @@ public class ServerLoginTests : IDisposable
         TestSupport.Do("tap Qiandao_Tips", "wait 1");
         Assert.True(tips == null);
 
-        TestSupport.Do("tap Qiandao/Btn_Qiandao OnBtnClick1", "wait 1");
+        TestSupport.Do("tap Qiandao/Btn_Qiandao", "wait 1");
         Assert.Equal(money + 10, Global.g_UserData.GetTotalMoney());
     }
 }

@@ -13,7 +13,7 @@ public class ShopTests
     static string Enter(string dir = null)
     {
         dir = TestSupport.StartGame(dir);
-        TestSupport.Do("tap Loading/BtnGuest OnBtnEnterGame", "wait 2");
+        TestSupport.Do("tap Loading/BtnGuest", "wait 2");
         return dir;
     }
 
@@ -38,26 +38,26 @@ public class ShopTests
         string dir = Enter();
         CUserData u = Global.g_UserData;
         u.CostTiLi(3);
-        TestSupport.Do("tap Main/Button_tili_add OnBtnClick3", "wait 1");
+        TestSupport.Do("tap Main/Button_tili_add", "wait 1");
         Assert.True(TestSupport.Window("BuyTiLi").activeSelf);
         Assert.Equal("花费 10 金砖补充满体力", Label("BuyTiLi/Btn_BuyTiLi"));
 
-        TestSupport.Do("tap BuyTiLi/Btn_BuyTiLi OnBtnClick2", "wait 2");
+        TestSupport.Do("tap BuyTiLi/Btn_BuyTiLi", "wait 2");
         Assert.Equal(5, u.TiLi);
         Assert.Equal(10, u.GetTotalMoney());
         Assert.False(TestSupport.Window("BuyTiLi").activeSelf);
 
         // The last 10 coins still buy it.
         u.CostTiLi(1);
-        TestSupport.Do("tap Main/Button_tili_add OnBtnClick3", "wait 1", "tap BuyTiLi/Btn_BuyTiLi OnBtnClick2", "wait 2");
+        TestSupport.Do("tap Main/Button_tili_add", "wait 1", "tap BuyTiLi/Btn_BuyTiLi", "wait 2");
         Assert.Equal(5, u.TiLi);
         Assert.Equal(0, u.GetTotalMoney());
 
         u.CostTiLi(1);
-        TestSupport.Do("tap Main/Button_tili_add OnBtnClick3", "wait 1", "tap BuyTiLi/Btn_BuyTiLi OnBtnClick2", "wait 1");
+        TestSupport.Do("tap Main/Button_tili_add", "wait 1", "tap BuyTiLi/Btn_BuyTiLi", "wait 1");
         Assert.Equal(4, u.TiLi);
         Assert.True(TestSupport.Window("Chongzhi").activeSelf);
-        TestSupport.Do("tap BuyTiLi/Btn_Close OnBtnClick1", "wait 2");
+        TestSupport.Do("tap BuyTiLi/Btn_Close", "wait 2");
         Assert.False(TestSupport.Window("BuyTiLi").activeSelf);
 
         Enter(dir);
@@ -71,7 +71,7 @@ public class ShopTests
         string dir = Enter();
         Global.g_UserData.CostTiLi(2);
         Global.g_UserData.AddFriendTiLi(1);
-        TestSupport.Do("tap Main/Button_tili_add OnBtnClick3", "wait 1", "tap BuyTiLi OnBtnClick3", "wait 2");
+        TestSupport.Do("tap Main/Button_tili_add", "wait 1", "tap BuyTiLi/Btn_FriendTiLi", "wait 2");
         Assert.Equal(4, Global.g_UserData.TiLi);
         Assert.False(TestSupport.Window("BuyTiLi").activeSelf);
 
@@ -113,7 +113,7 @@ public class ShopTests
     public void ShopListsTheConfigItemsAndBuyItemPaysAndKeepsTheCount()
     {
         string dir = Enter();
-        TestSupport.Do("tap Main/Button_gongneng_1 OnBtnClick4", "wait 1");
+        TestSupport.Do("tap Main/Button_gongneng_1", "wait 1");
         Assert.True(TestSupport.Window("Shopping").activeSelf);
         foreach (int id in new[] { 10001, 10003, 10004, 12001, 12002, 12003, 12004, 12005, 12006 })
         {
@@ -129,11 +129,11 @@ public class ShopTests
         TestSupport.Do("tap ShopItem_12001/Btn", "wait 2");
         Assert.True(TestSupport.Window("BuyItem").activeSelf);
         Assert.Equal("把三块蓝色背景翻成黄色", Label("BuyItem/_Des"));
-        TestSupport.Do("tap BuyItem/Close OnBtnClick1", "wait 2");
+        TestSupport.Do("tap BuyItem/Close", "wait 2");
         Assert.False(TestSupport.Window("BuyItem").activeSelf);
         Assert.Equal(20, Global.g_UserData.GetTotalMoney());
 
-        TestSupport.Do("tap ShopItem_10001/Btn", "wait 2", "tap BuyItem/BuyOk OnBtnClick2", "wait 2");
+        TestSupport.Do("tap ShopItem_10001/Btn", "wait 2", "tap BuyItem/BuyOk", "wait 2");
         Assert.False(TestSupport.Window("BuyItem").activeSelf);
         Assert.Equal(2, Global.g_UserData.GetItemNum(10001));
         Assert.Equal(14, Global.g_UserData.GetTotalMoney());
@@ -149,19 +149,20 @@ public class ShopTests
     {
         Enter();
         Global.g_UserData.ZSMoeny = 5;
-        TestSupport.Do("tap Main/Button_gongneng_1 OnBtnClick4", "wait 1", "tap ShopItem_10001/Btn", "wait 2");
+        TestSupport.Do("tap Main/Button_gongneng_1", "wait 1", "tap ShopItem_10001/Btn", "wait 2");
         Assert.True(TestSupport.Window("Chongzhi").activeSelf);
         Assert.False(TestSupport.Window("BuyItem").activeSelf);
         Assert.Equal(1, Global.g_UserData.GetItemNum(10001));
 
-        // StartGame's booster buy opens BuyItem without a check; paying there falls to recharge.
-        TestSupport.Do("tap Chongzhi/cz_btn_close OnBtnClose", "tap Shopping/Btn_Close OnBtnClose", "wait 2",
-            "tap MapView/0/MapPoint#0", "wait 1", "tap StartGame/Spr_usedaoju_1 OnBtnClick6", "wait 2");
+        // StartGame's booster buy (shown with none left) opens BuyItem without a check; paying there falls to recharge.
+        Global.g_UserData.CostItemNum(10004);
+        TestSupport.Do("tap Chongzhi/cz_btn_close", "tap Shopping/Btn_Close", "wait 2",
+            "tap MapView/0/MapPoint#0", "wait 1", "tap StartGame/Spr_usedaoju_1/Button_tili_add", "wait 2");
         Assert.True(TestSupport.Window("BuyItem").activeSelf);
         Assert.False(TestSupport.Window("Chongzhi").activeSelf);
-        TestSupport.Do("tap BuyItem/BuyOk OnBtnClick2", "wait 1");
+        TestSupport.Do("tap BuyItem/BuyOk", "wait 1");
         Assert.True(TestSupport.Window("Chongzhi").activeSelf);
-        Assert.Equal(1, Global.g_UserData.GetItemNum(10004));
+        Assert.Equal(0, Global.g_UserData.GetItemNum(10004));
         Assert.Equal(5, Global.g_UserData.GetTotalMoney());
     }
 
@@ -169,15 +170,17 @@ public class ShopTests
     public void StartGameBoosterBoughtThroughBuyItemRefreshesItsCount()
     {
         string dir = Enter();
-        TestSupport.Do("tap MapView/0/MapPoint#0", "wait 1", "tap StartGame/Spr_usedaoju_1 OnBtnClick6", "wait 2");
+        Global.g_UserData.CostItemNum(10004);
+        TestSupport.Do("tap MapView/0/MapPoint#0", "wait 1", "tap StartGame/Spr_usedaoju_1/Button_tili_add", "wait 2");
         winStartGame start = TestSupport.Window("StartGame").GetComponent<winStartGame>();
+        Assert.Equal("x0", start._LabItemNum1.GetComponent<UILabel>().text);
+        TestSupport.Do("tap BuyItem/BuyOk", "wait 2");
         Assert.Equal("x1", start._LabItemNum1.GetComponent<UILabel>().text);
-        TestSupport.Do("tap BuyItem/BuyOk OnBtnClick2", "wait 2");
-        Assert.Equal("x2", start._LabItemNum1.GetComponent<UILabel>().text);
+        Assert.False(start._ItemAdd_1.activeSelf);
         Assert.Equal(10, Global.g_UserData.GetTotalMoney());
 
         Enter(dir);
-        Assert.Equal(2, Global.g_UserData.GetItemNum(10004));
+        Assert.Equal(1, Global.g_UserData.GetItemNum(10004));
         Assert.Equal(10, Global.g_UserData.GetTotalMoney());
     }
 
@@ -204,7 +207,7 @@ public class ShopTests
         Assert.True(TestSupport.Window("LockOpen").activeSelf);
         Assert.False(TestSupport.Window("LockFailed").activeSelf);
 
-        TestSupport.Do("tap LockOpen/Btn_OK OnBtnClick2", "wait 2");
+        TestSupport.Do("tap LockOpen/Btn_OK", "wait 2");
         Assert.False(TestSupport.Window("LockOpen").activeSelf);
         Assert.Equal(4, Global.g_UserData.levelid);
         Assert.Equal(1, Global.g_UserData.GetUserLevelData(4).star);
@@ -225,22 +228,22 @@ public class ShopTests
         Assert.True(TestSupport.Window("LockFailed").activeSelf);
         Assert.Equal("你还需要 3 个小星星才能开启限制关卡", Label("LockFailed/_Des"));
 
-        TestSupport.Do("tap LockFailed/Btn_Tips OnBtnClick4", "wait 2");
+        TestSupport.Do("tap LockFailed/Btn_Tips", "wait 2");
         Assert.True(TestSupport.Window("LockTip").activeSelf);
         Assert.False(TestSupport.Window("LockFailed").activeSelf);
         Assert.Equal("你还需要 3 个小星星才能开启限制关卡", Label("LockTip/_Des"));
-        TestSupport.Do("tap LockTip/Btn_OK OnBtnClick2", "wait 2");
+        TestSupport.Do("tap LockTip/Btn_OK", "wait 2");
         Assert.False(TestSupport.Window("LockTip").activeSelf);
         Assert.True(TestSupport.Window("LockFailed").activeSelf);
 
-        TestSupport.Do("tap LockFailed/Btn_Tips OnBtnClick3", "wait 2");
+        TestSupport.Do("tap LockFailed/Btn_LockHelp", "wait 2");
         Assert.True(TestSupport.Window("LockHelp").activeSelf);
         Assert.False(TestSupport.Window("LockFailed").activeSelf);
-        TestSupport.Do("tap LockHelp/Btn_OK OnBtnClick1", "wait 2");
+        TestSupport.Do("tap LockHelp/Btn_OK", "wait 2");
         Assert.False(TestSupport.Window("LockHelp").activeSelf);
         Assert.True(TestSupport.Window("LockFailed").activeSelf);
 
-        TestSupport.Do("tap LockFailed/Btn_Buy OnBtnClick2", "wait 2");
+        TestSupport.Do("tap LockFailed/Btn_Buy", "wait 2");
         Assert.False(TestSupport.Window("LockFailed").activeSelf);
         Assert.Equal(10, Global.g_UserData.GetTotalMoney());
         Assert.Equal(4, Global.g_UserData.levelid);
@@ -258,7 +261,7 @@ public class ShopTests
         Enter();
         PassFirstLevels(1);
         Global.g_UserData.ZSMoeny = 9;
-        TestSupport.Do("tap MapView/1/MapPoint#0", "wait 2", "tap LockFailed/Btn_Buy OnBtnClick2", "wait 2");
+        TestSupport.Do("tap MapView/1/MapPoint#0", "wait 2", "tap LockFailed/Btn_Buy", "wait 2");
         Assert.True(TestSupport.Window("Chongzhi").activeSelf);
         Assert.True(TestSupport.Window("LockFailed").activeSelf);
         Assert.Equal(9, Global.g_UserData.GetTotalMoney());
@@ -270,7 +273,7 @@ public class ShopTests
     public void TopUpIsAnsweredUnpaidAndOnlyAPaidAnswerAddsCoins()
     {
         string dir = Enter();
-        TestSupport.Do("wait 5", "tap Main/Button_gongneng_2 OnBtnClick5", "wait 2");
+        TestSupport.Do("wait 5", "tap Main/Button_gongneng_2", "wait 2");
         Assert.True(TestSupport.Window("Chongzhi").activeSelf);
         for (int i = 1; i <= 8; i++)
         {
@@ -285,7 +288,7 @@ public class ShopTests
         Assert.Contains("支付失败", log);
         Assert.Equal(20, Global.g_UserData.GetTotalMoney());
         Assert.Equal(0, Global.g_UserData.CZMoeny);
-        TestSupport.Do("tap Chongzhi/cz_btn_close OnBtnClose", "wait 1");
+        TestSupport.Do("tap Chongzhi/cz_btn_close", "wait 1");
         Assert.False(TestSupport.Window("Chongzhi").activeSelf);
 
         // The answers the store or the SMS billing would give for a paid top-up.
@@ -308,7 +311,7 @@ public class ShopTests
         string dir = Enter();
         AudioSource music = GameScene.UIRoot.GetComponent<AudioSource>();
         Assert.True(music.isPlaying);
-        TestSupport.Do("tap Main/Btn_Settting OnBtnClick1", "wait 1");
+        TestSupport.Do("tap Main/Btn_Settting", "wait 1");
         Assert.True(TestSupport.Window("Setting").activeSelf);
         Assert.True(Program.Find("Setting/Btn_CheckBox1").GetComponent<UIToggle>().value);
 
@@ -318,17 +321,17 @@ public class ShopTests
         Assert.False(music.isPlaying);
         Assert.False(Program.Find("Setting/Btn_Close").GetComponent<UIPlaySound>().enabled);
 
-        TestSupport.Do("tap Setting OnBtnClick1", "wait 2");
+        TestSupport.Do("tap Setting/Btn_SettingHelp", "wait 2");
         Assert.False(TestSupport.Window("Setting").activeSelf);
         Assert.True(TestSupport.Window("Help").activeSelf);
-        TestSupport.Do("tap Help OnBtnClick1", "wait 1");
+        TestSupport.Do("tap Help", "wait 1");
         Assert.False(TestSupport.Window("Help").activeSelf);
 
         Enter(dir);
         Assert.False(Global.g_UserData.BgAudio);
         Assert.False(Global.g_UserData.AudioEffect);
         Assert.False(GameScene.UIRoot.GetComponent<AudioSource>().isPlaying);
-        TestSupport.Do("tap Main/Btn_Settting OnBtnClick1", "wait 1");
+        TestSupport.Do("tap Main/Btn_Settting", "wait 1");
         Assert.False(Program.Find("Setting/Btn_CheckBox1").GetComponent<UIToggle>().value);
         Assert.False(Program.Find("Main/Btn_Settting").GetComponent<UIPlaySound>().enabled);
 
@@ -338,18 +341,10 @@ public class ShopTests
     }
 
     [Fact]
-    public void SettingQuitEndsTheHostRun()
+    public void SettingQuitEndsTheGame()
     {
-        TestSupport.FreshSave();
-        var output = new StringWriter();
-        var stdin = Console.In;
-        var stdout = Console.Out;
-        Console.SetIn(new StringReader("tap Loading/BtnGuest OnBtnEnterGame\nwait 2\ntap Main/Btn_Settting OnBtnClick1\nwait 1\n"
-            + "tap Setting OnBtnClick3\nshow\n"));
-        Console.SetOut(output);
-        try { Program.Main(); } finally { Console.SetIn(stdin); Console.SetOut(stdout); }
+        TestSupport.StartGame();
+        TestSupport.Do("tap Loading/BtnGuest", "wait 2", "tap Main/Btn_Settting", "wait 1", "tap Setting/_ExitGame");
         Assert.True(Engine.QuitRequested);
-        Assert.Contains("called winSetting.OnBtnClick3", output.ToString());
-        Assert.DoesNotContain("> show", output.ToString());
     }
 }

@@ -41,7 +41,7 @@ public class SocialTests : IDisposable
         Engine.Run(3f);
         string token = ((Dictionary<string, object>)MiniJSON.Json.Deserialize(users[id]))["access_token"].ToString();
         TestSupport.Do("send \"UI Root\" I2UToken " + token, "send \"UI Root\" I2UUserInfo " + users[id], "wait 1",
-            guest ? "tap Loading/BtnGuest OnBtnEnterGame" : "tap Loading/BtnStart OnBtnFacebook", "wait 3");
+            guest ? "tap Loading/BtnGuest" : "tap Loading/BtnStart", "wait 3");
         return dir;
     }
 
@@ -49,7 +49,7 @@ public class SocialTests : IDisposable
     static void OpenFriends()
     {
         Global.g_UserData.CostTiLi(1);
-        TestSupport.Do("tap Main/Button_tili_add OnBtnClick3", "wait 1", "tap BuyTiLi ShowFriendList", "wait 1");
+        TestSupport.Do("tap Main/Button_tili_add", "wait 1", "tap BuyTiLi/Btn_Friend", "wait 1");
     }
 
     static Transform Row(string id)
@@ -126,12 +126,12 @@ public class SocialTests : IDisposable
 
         Play("1001");
         Global.g_UserData.CostTiLi(3);
-        TestSupport.Do("tap Main/Button_openmail ShowWinPanel Mail", "wait 1");
+        TestSupport.Do("tap Main/Button_openmail", "wait 1");
         Assert.Equal(3, GameNetManger.i.MailDic.Count);
         Assert.Equal(new[] { "Friend Bob ask life for you", "Friend Bob send you 1 life", "Friend Cid send you 1 life" }, MailTexts().OrderBy(s => s).ToArray());
         Assert.True(Program.Find("Mail/ClearAll").GetComponent<UIButton>().isEnabled);
 
-        TestSupport.Do("tap Mail/ClearAll OnBtnClick2", "wait 1");
+        TestSupport.Do("tap Mail/ClearAll", "wait 1");
         Assert.Equal(4, Global.g_UserData.TiLi);
         Assert.Empty(GameNetManger.i.MailDic);
         Assert.Empty(MailTexts());
@@ -155,7 +155,7 @@ public class SocialTests : IDisposable
         TestSupport.Do("tap Friend/FriendSView/FriendGrid/1001/1001#0", "tap Friend/FriendSView/FriendGrid/1001/1001#1", "wait 0.5");
         Assert.Empty(ServerMail("1001"));
 
-        TestSupport.Do("tap Friend/FBtn_Close OnBtnClose", "tap BuyTiLi/Btn_Close OnBtnClick1", "wait 2", "tap Main/Button_openmail ShowWinPanel Mail", "wait 1");
+        TestSupport.Do("tap Friend/FBtn_Close", "tap BuyTiLi/Btn_Close", "wait 2", "tap Main/Button_openmail", "wait 1");
         Assert.Empty(GameNetManger.i.MailDic);
         Assert.Empty(MailTexts());
         Assert.False(Program.Find("Mail/ClearAll").GetComponent<UIButton>().isEnabled);

@@ -27,7 +27,7 @@ public class StartTests
     public void GuestEntersMainShowingCoinsAndStamina()
     {
         TestSupport.StartGame();
-        TestSupport.Do("tap Loading/BtnGuest OnBtnEnterGame", "wait 2");
+        TestSupport.Do("tap Loading/BtnGuest", "wait 2");
         Assert.True(GameNetManger.i.IsGuest);
         Assert.False(TestSupport.Window("Loading").activeSelf);
         Assert.True(TestSupport.Window("Main").activeSelf);
@@ -38,7 +38,7 @@ public class StartTests
     public void MapScrollsWithinItsLimitAndAMarkerTapReachesTheLevelAndIsKept()
     {
         string dir = TestSupport.StartGame();
-        TestSupport.Do("tap Loading/BtnGuest OnBtnEnterGame", "wait 2");
+        TestSupport.Do("tap Loading/BtnGuest", "wait 2");
         Transform page = Program.Find("MapView/0").transform;
         float before = page.localPosition.y;
         TestSupport.Do("swipe MapView/0 0,-30 5");
@@ -47,7 +47,7 @@ public class StartTests
         TestSupport.Do("tap MapView/0/MapPoint#0", "wait 1");
         Assert.True(TestSupport.Window("StartGame").activeSelf);
         Assert.Equal(1, Global.g_SelCurLevel.levelid);
-        TestSupport.Do("tap StartGame/Btn_Start OnBtnClick2", "wait 3");
+        TestSupport.Do("tap StartGame/Btn_Start", "wait 3");
         Assert.Equal(4, Global.g_UserData.TiLi);
 
         TestSupport.StartGame(dir);

@@ -33,7 +33,7 @@ static class TestSupport
         return dir;
     }
 
-    /// <summary>Runs host commands, e.g. "tap Loading/BtnGuest OnBtnEnterGame".</summary>
+    /// <summary>Runs host commands, e.g. "tap Loading/BtnGuest".</summary>
     public static void Do(params string[] lines)
     {
         foreach (string line in lines)

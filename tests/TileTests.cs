@@ -17,12 +17,12 @@ public class TileTests
     static HLHexagonMap Play(int id, Action<HLHexagonMap> setup = null, bool begin = true, params string[] boosters)
     {
         TestSupport.StartGame();
-        TestSupport.Do("tap Loading/BtnGuest OnBtnEnterGame", "wait 2");
+        TestSupport.Do("tap Loading/BtnGuest", "wait 2");
         Global.g_UserData.levelid = id - 1;
         Global.g_MainUI.On_GuanQiaClick(CMapDataManger.i.GetSysLevelItem(id));
         TestSupport.Do("wait 1");
         TestSupport.Do(boosters.Select(b => "tap StartGame/" + b).ToArray());
-        TestSupport.Do("tap StartGame/Btn_Start OnBtnClick2");
+        TestSupport.Do("tap StartGame/Btn_Start");
         while (Global.g_LevelManger == null)
             Engine.Frame();
         HLHexagonMap map = Global.g_LevelManger.GetGameMapClass();
@@ -30,7 +30,7 @@ public class TileTests
             setup(map);
         TestSupport.Do("wait 3");
         if (begin)
-            TestSupport.Do("tap BattleTarget OnBtnClick1", "wait 1");
+            TestSupport.Do("tap BattleTarget", "wait 1");
         return map;
     }
 
@@ -60,7 +60,7 @@ public class TileTests
         // Leaving the level takes its ice with it: each block leaves its layer as its board goes.
         Play(11);
         Assert.Equal(4, HLHexagonMap.mObjectLayer2List.Cast<HGrid>().Count(g => g != null));
-        TestSupport.Do("tap Battle/Setting OnBtnClick1", "wait 1", "tap BattleSetting/Exit OnBtnClick2", "wait 2");
+        TestSupport.Do("tap Battle/Setting", "wait 1", "tap BattleSetting/Exit", "wait 2");
         Assert.All(HLHexagonMap.mObjectLayer2List.Cast<HGrid>(), g => Assert.True(ReferenceEquals(g, null)));
 
         HLHexagonMap map = Play(11);
@@ -226,7 +226,7 @@ public class TileTests
     // Taps the Battle button of slot (1 to 5) and waits for its effect.
     static void UseItem(int slot)
     {
-        TestSupport.Do("tap Battle/Con_battle_up/Shop" + slot + " OnBtnClick2", "wait 2");
+        TestSupport.Do("tap Battle/Con_battle_up/Shop" + slot + "", "wait 2");
     }
 
     [Fact]
@@ -242,7 +242,7 @@ public class TileTests
         Assert.True(TestSupport.Window("BuyItem").activeSelf);
         Assert.Equal(HLHexagonMap.GameStatus.game_pause, map.CurGameStatus);
         Assert.Equal(2, Count(OObjectType.OTypeZhuanQiang));
-        TestSupport.Do("tap BuyItem/BuyOk OnBtnClick2", "wait 1");
+        TestSupport.Do("tap BuyItem/BuyOk", "wait 1");
         Assert.Equal(HLHexagonMap.GameStatus.game_playing, map.CurGameStatus);
         UseItem(2);
         Assert.Equal(1, Count(OObjectType.OTypeZhuanQiang));
@@ -328,7 +328,7 @@ public class TileTests
         Assert.False(tutorial.hand.activeSelf);
         foreach (string c in cells)
             Program.Find("NewPlayer/" + c).transform.localPosition = At(c).transform.localPosition;
-        TestSupport.Do("tap BattleTarget OnBtnClick1", "wait 3");
+        TestSupport.Do("tap BattleTarget", "wait 3");
         Assert.True(tutorial.hand.activeSelf);
         Assert.True(tutorial.tip.activeSelf);
         Assert.Equal("Link three", tutorial.tipTxt.GetComponent<UILabel>().text);

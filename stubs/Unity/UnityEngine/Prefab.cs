@@ -276,6 +276,7 @@ namespace UnityEngine
                 var word = ((Word)v).text;
                 if (word.StartsWith("prefab:")) return Adapt(Load(word.Substring(7).Trim()), type);
                 if (word.StartsWith("obj:")) return Adapt(Select(word.Substring(4).Trim()), type);
+                if (word.StartsWith("call:")) return Call(word.Substring(5).Trim());
                 if (type.IsEnum) return Enum.Parse(type, word);
                 if (type == typeof(bool)) return bool.Parse(word);
                 if (type == typeof(string)) return word;
@@ -287,6 +288,22 @@ namespace UnityEngine
                     return word;
                 }
                 return System.Convert.ChangeType(word, type, CultureInfo.InvariantCulture);
+            }
+
+            // "call:TYPE.METHOD [ARG]": a delegate calling METHOD of this prefab's TYPE script, or of the
+            // scene's (found above the clicked button) when the prefab holds none.
+            EventDelegate Call(string text)
+            {
+                int sp = text.IndexOf(' ');
+                string name = sp < 0 ? text : text.Substring(0, sp);
+                int dot = name.LastIndexOf('.');
+                Type type = dot < 0 ? null : FindType(name.Substring(0, dot));
+                if (type == null || type.GetMethod(name.Substring(dot + 1), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) == null)
+                    throw new InvalidOperationException("no script method " + name);
+                var del = new EventDelegate(null) { methodName = name.Substring(dot + 1), argument = sp < 0 ? null : text.Substring(sp + 1).Trim() };
+                del.target = root.GetComponentsInChildren<MonoBehaviour>(true).FirstOrDefault(type.IsInstanceOfType);
+                if (del.target == null) del.targetType = type.Name;
+                return del;
             }
 
             static object Adapt(GameObject go, Type type)
@@ -304,7 +321,7 @@ namespace UnityEngine
             public string text;
         }
 
-        /// <summary>Values: "text", [a, b], (1, 2, 3) as float[], null, or a bare word (number, bool, enum, prefab:X, obj:X).</summary>
+        /// <summary>Values: "text", [a, b], (1, 2, 3) as float[], null, or a bare word (number, bool, enum, prefab:X, obj:X, call:X).</summary>
         class ValueParser
         {
             readonly string s;
