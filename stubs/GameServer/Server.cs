@@ -7,16 +7,10 @@
 //     updatelevel _id levelid level score      {"code":0}
 //     qiandao _id                              {"code":0,"data":{"qd_award","isqd":1}}, or code 1 when already done today
 //   else the last path segment, the social server (GameNetManger._url + NAME), accounts keyed by account id:
-//     getfriends account=<json of ids>         data: [{"account"}] for the ids the server knows
 //     getinfors account                        data: [{"mailid","accountid","friendid","pf_name","type"}] the account's mail
 //     sendinfor infors={"infors":[{"account","friend","platform","type"}]}
 //                                              data: [mailid, ...]; code 1 when each was already sent today
 //     resolveinfor infors=<json list of mail ids>  data: {"resolved"}
-//     getlevels account friends=<json> level   data: [{"friendid","score"}] the friends' known scores on the level
-//     savehelp account friend                  {"code":0}
-//     gethelp user account=<json of ids>       data: [{"friendid","time"}] the user's asks among those friends
-//     qiandao account                          as api=qiandao, for the account
-//     lingqu account ling                      data: {"ling"}; code 1 when that one was already taken
 //     sendlife account friend                  data: {"mailid"} a type 1 mail (a life) to the friend; code 1 again the same day
 //   and the sign-in provider's graph host (GetPlatformFriendlist's me/friends, the pictures), users being accounts that signed in:
 //     signin id name                           {"access_token","id","name","picture":{"data":{"url"}}} a new token for that user
@@ -49,13 +43,6 @@ namespace GameServer
     public class Account
     {
         public string id;
-        public int qd_award;
-        public string qd_date = "";
-        public List<string> lingqu = new List<string>();
-        // level -> best score, for getlevels (the game itself sends its scores only to the login server, by _id)
-        public Dictionary<string, int> scores = new Dictionary<string, int>();
-        // friend id -> the day this account last asked that friend for help
-        public Dictionary<string, string> help = new Dictionary<string, string>();
         // "type:friend id" -> the day this account last sent that mail
         public Dictionary<string, string> sent = new Dictionary<string, string>();
         // set by signin: the user's name and last access token
@@ -329,9 +316,6 @@ namespace GameServer
             string account = Get(args, "account");
             switch (name)
             {
-                case "getfriends":
-                    return Ok(Ids(account).Where(id => state.accounts.ContainsKey(id))
-                        .Select(id => new Dictionary<string, object> { { "account", id } }).ToList());
                 case "getinfors":
                     Acc(account);
                     return Ok(state.mails.Where(m => m.accountid == account).Select(m => new Dictionary<string, object> {
@@ -353,42 +337,6 @@ namespace GameServer
                     List<string> ids = Ids(Get(args, "infors"));
                     int n = state.mails.RemoveAll(m => ids.Contains(m.mailid.ToString()));
                     return Ok(new Dictionary<string, object> { { "resolved", n } });
-                }
-                case "getlevels":
-                {
-                    string level = Get(args, "level");
-                    Acc(account);
-                    List<Dictionary<string, object>> list = new List<Dictionary<string, object>>();
-                    foreach (string f in Ids(Get(args, "friends")))
-                    {
-                        Account a;
-                        if (state.accounts.TryGetValue(f, out a) && a.scores.ContainsKey(level))
-                            list.Add(new Dictionary<string, object> { { "friendid", f }, { "score", a.scores[level] } });
-                    }
-                    return Ok(list);
-                }
-                case "savehelp":
-                    Acc(account).help[Get(args, "friend")] = Today();
-                    return Ok();
-                case "gethelp":
-                {
-                    Account u = Acc(Get(args, "user"));
-                    return Ok(Ids(account).Where(f => u.help.ContainsKey(f))
-                        .Select(f => new Dictionary<string, object> { { "friendid", f }, { "time", u.help[f] } }).ToList());
-                }
-                case "qiandao":
-                {
-                    Account a = Acc(account);
-                    return CheckIn(ref a.qd_award, ref a.qd_date);
-                }
-                case "lingqu":
-                {
-                    Account a = Acc(account);
-                    string ling = Get(args, "ling");
-                    if (a.lingqu.Contains(ling))
-                        return Fail(1, "already taken");
-                    a.lingqu.Add(ling);
-                    return Ok(new Dictionary<string, object> { { "ling", Int(ling) } });
                 }
                 case "sendlife":
                 {
