@@ -79,19 +79,19 @@ namespace cn.sharesdk.unity3d
 
     public enum PlatformType
     {
-        QZone = 6,
-        WeChat = 22,
-        WeChatMoments = 23,
-        QQ = 24,
-        WeChatFavorite = 37,
-        Any = 99
+        QZone,
+        WeChat,
+        WeChatMoments,
+        QQ,
+        WeChatFavorite,
+        Any
     }
 
     public enum ResponseState
     {
-        Success = 1,
-        Fail = 2,
-        Cancel = 3
+        Success,
+        Fail,
+        Cancel
     }
 
     public enum ContentType
