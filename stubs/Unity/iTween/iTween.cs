@@ -8,18 +8,11 @@ public class iTween : MonoBehaviour
 {
     public enum EaseType
     {
-        easeInQuad, easeOutQuad, easeInOutQuad,
-        easeInCubic, easeOutCubic, easeInOutCubic,
-        easeInQuart, easeOutQuart, easeInOutQuart,
-        easeInQuint, easeOutQuint, easeInOutQuint,
-        easeInSine, easeOutSine, easeInOutSine,
-        easeInExpo, easeOutExpo, easeInOutExpo,
-        easeInCirc, easeOutCirc, easeInOutCirc,
+        easeInQuad,
+        easeOutExpo,
         linear,
-        spring,
-        easeInBounce, easeOutBounce, easeInOutBounce,
-        easeInBack, easeOutBack, easeInOutBack,
-        easeInElastic, easeOutElastic, easeInOutElastic,
+        easeOutBounce,
+        easeOutBack, easeInOutBack,
     }
 
     public enum LoopType
@@ -283,61 +276,13 @@ public class iTween : MonoBehaviour
     {
         switch (ease)
         {
-            case EaseType.easeInQuad: return In(t, 2);
-            case EaseType.easeOutQuad: return Out(t, 2);
-            case EaseType.easeInOutQuad: return InOut(t, 2);
-            case EaseType.easeInCubic: return In(t, 3);
-            case EaseType.easeOutCubic: return Out(t, 3);
-            case EaseType.easeInOutCubic: return InOut(t, 3);
-            case EaseType.easeInQuart: return In(t, 4);
-            case EaseType.easeOutQuart: return Out(t, 4);
-            case EaseType.easeInOutQuart: return InOut(t, 4);
-            case EaseType.easeInQuint: return In(t, 5);
-            case EaseType.easeOutQuint: return Out(t, 5);
-            case EaseType.easeInOutQuint: return InOut(t, 5);
-            case EaseType.easeInSine: return 1f - (float)Math.Cos(t * Math.PI / 2);
-            case EaseType.easeOutSine: return (float)Math.Sin(t * Math.PI / 2);
-            case EaseType.easeInOutSine: return 0.5f - 0.5f * (float)Math.Cos(t * Math.PI);
-            case EaseType.easeInExpo: return t <= 0f ? 0f : (float)Math.Pow(2, 10 * t - 10);
+            case EaseType.easeInQuad: return t * t;
             case EaseType.easeOutExpo: return t >= 1f ? 1f : 1f - (float)Math.Pow(2, -10 * t);
-            case EaseType.easeInOutExpo:
-                if (t <= 0f || t >= 1f) return t;
-                return t < 0.5f ? (float)Math.Pow(2, 20 * t - 10) / 2f : (2f - (float)Math.Pow(2, -20 * t + 10)) / 2f;
-            case EaseType.easeInCirc: return 1f - (float)Math.Sqrt(1 - t * t);
-            case EaseType.easeOutCirc: return (float)Math.Sqrt(1 - (t - 1) * (t - 1));
-            case EaseType.easeInOutCirc:
-                return t < 0.5f
-                    ? (1f - (float)Math.Sqrt(1 - 4 * t * t)) / 2f
-                    : ((float)Math.Sqrt(1 - (2 * t - 2) * (2 * t - 2)) + 1f) / 2f;
-            case EaseType.spring:
-                // A damped swing about the end that settles on it.
-                return 1f - (1f - t) * (float)Math.Exp(-4 * t) * (float)Math.Cos(3 * Math.PI * t);
-            case EaseType.easeInBounce: return 1f - BounceOut(1f - t);
             case EaseType.easeOutBounce: return BounceOut(t);
-            case EaseType.easeInOutBounce: return t < 0.5f ? (1f - BounceOut(1f - 2 * t)) / 2f : (1f + BounceOut(2 * t - 1)) / 2f;
-            case EaseType.easeInBack: return BackIn(t, 1.70158f);
             case EaseType.easeOutBack: return 1f - BackIn(1f - t, 1.70158f);
             case EaseType.easeInOutBack: return t < 0.5f ? BackIn(2 * t, 2.5949f) / 2f : 1f - BackIn(2 - 2 * t, 2.5949f) / 2f;
-            case EaseType.easeInElastic: return 1f - ElasticOut(1f - t);
-            case EaseType.easeOutElastic: return ElasticOut(t);
-            case EaseType.easeInOutElastic: return t < 0.5f ? (1f - ElasticOut(1f - 2 * t)) / 2f : (1f + ElasticOut(2 * t - 1)) / 2f;
             default: return t;
         }
-    }
-
-    static float In(float t, int power)
-    {
-        return (float)Math.Pow(t, power);
-    }
-
-    static float Out(float t, int power)
-    {
-        return 1f - (float)Math.Pow(1 - t, power);
-    }
-
-    static float InOut(float t, int power)
-    {
-        return t < 0.5f ? In(2 * t, power) / 2f : 0.5f + Out(2 * t - 1, power) / 2f;
     }
 
     // Pulls back a little (by overshoot) before going.
@@ -355,12 +300,5 @@ public class iTween : MonoBehaviour
         if (t < 2.5f / 2.75f) { t -= 2.25f / 2.75f; return k * t * t + 0.9375f; }
         t -= 2.625f / 2.75f;
         return k * t * t + 0.984375f;
-    }
-
-    // Shoots past the end and rings down onto it.
-    static float ElasticOut(float t)
-    {
-        if (t <= 0f || t >= 1f) return t;
-        return (float)(Math.Pow(2, -10 * t) * Math.Sin((10 * t - 0.75) * (2 * Math.PI / 3)) + 1);
     }
 }
