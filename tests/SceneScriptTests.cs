@@ -300,21 +300,22 @@ public class SceneScriptTests
     public void EquipItemsEquipsItsListAtStartAndEquipRandomItemEquipsOneOnClick()
     {
         TestSupport.FreshSave();
+        InvBaseItem.Slot slot1 = (InvBaseItem.Slot)1, slot2 = (InvBaseItem.Slot)2;
         InvDatabase database = new GameObject("Database").AddComponent<InvDatabase>();
         database.databaseID = 1;
-        database.items.Add(new InvBaseItem { id16 = 0, slot = InvBaseItem.Slot.Weapon, minItemLevel = 5, maxItemLevel = 5 });
-        database.items.Add(new InvBaseItem { id16 = 1, slot = InvBaseItem.Slot.Shield, minItemLevel = 1, maxItemLevel = 3 });
+        database.items.Add(new InvBaseItem { id16 = 0, slot = slot1, minItemLevel = 5, maxItemLevel = 5 });
+        database.items.Add(new InvBaseItem { id16 = 1, slot = slot2, minItemLevel = 1, maxItemLevel = 3 });
 
         var player = new GameObject("Player");
         player.AddComponent<EquipItems>().itemIDs = new[] { 1 << 16, 1 << 16 | 1, 7 };
         Engine.Frame();
         InvEquipment equipment = player.GetComponent<InvEquipment>();
-        InvGameItem weapon = equipment.GetItem(InvBaseItem.Slot.Weapon);
+        InvGameItem weapon = equipment.GetItem(slot1);
         Assert.Same(database.items[0], weapon.baseItem);
         Assert.Equal(1 << 16, weapon.baseItemID);
         Assert.Equal(5, weapon.itemLevel);
         Assert.InRange((int)weapon.quality, 0, 11);
-        InvGameItem shield = equipment.GetItem(InvBaseItem.Slot.Shield);
+        InvGameItem shield = equipment.GetItem(slot2);
         Assert.Same(database.items[1], shield.baseItem);
         Assert.InRange(shield.itemLevel, 1, 3);
         Assert.Null(player.GetComponent<EquipItems>());
@@ -323,7 +324,7 @@ public class SceneScriptTests
         var button = new GameObject("BtnRandom");
         button.AddComponent<EquipRandomItem>().equipment = equipment;
         UICamera.Click(button);
-        InvGameItem drawn = new[] { equipment.GetItem(InvBaseItem.Slot.Weapon), equipment.GetItem(InvBaseItem.Slot.Shield) }
+        InvGameItem drawn = new[] { equipment.GetItem(slot1), equipment.GetItem(slot2) }
             .Single(item => item.baseItemID < 1 << 16);
         Assert.Same(database.items[drawn.baseItemID], drawn.baseItem);
         Assert.InRange((int)drawn.quality, 0, 11);

@@ -2,16 +2,10 @@
 [System.Serializable]
 public class InvBaseItem
 {
+    // A database gives its slots as numbers (as a scene stores them); only None, never worn, is named.
     public enum Slot
     {
         None,
-        Weapon,
-        Shield,
-        Body,
-        Shoulders,
-        Bracers,
-        Boots,
-        Trinket,
     }
 
     // Id of the item inside its database.

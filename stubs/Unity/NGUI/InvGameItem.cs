@@ -4,18 +4,7 @@ public class InvGameItem
 {
     public enum Quality
     {
-        Broken,
-        Cursed,
-        Damaged,
-        Worn,
         Sturdy,
-        Polished,
-        Improved,
-        Crafted,
-        Superior,
-        Enchanted,
-        Epic,
-        Legendary,
     }
 
     public Quality quality = Quality.Sturdy;
