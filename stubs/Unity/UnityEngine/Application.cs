@@ -54,9 +54,10 @@ namespace UnityEngine
         public static void CaptureScreenshot(string filename) { Engine.Screenshots.Add(filename); }
     }
 
+    // A portrait phone screen, 640 wide as the game is laid out.
     public sealed class Screen
     {
-        public static int width { get { return 960; } }
-        public static int height { get { return 640; } }
+        public static int width { get { return 640; } }
+        public static int height { get { return 960; } }
     }
 }
