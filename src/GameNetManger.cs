@@ -62,6 +62,14 @@ public class GameNetManger
         _i = null;
     }
 
+    // The setting GAME_SERVER_URL, when set, stands for all three server URLs (the social one, the
+    // login one and the graph host's).
+    GameNetManger()
+    {
+        string url = Environment.GetEnvironmentVariable("GAME_SERVER_URL");
+        if (url != null) _url = _url_jalvabex = _url_graph = url;
+    }
+
     bool _IsGuest = true;
 
 	string _platform = "facebook";
@@ -77,8 +85,9 @@ public class GameNetManger
     private int _qd_isqd = 0;
     private int _qd_award = 0;
 
-    string _url = Environment.GetEnvironmentVariable("GAME_SERVER_URL") ?? "http://fruitsocial.example/";
-    string _url_jalvabex = Environment.GetEnvironmentVariable("GAME_SERVER_URL") ?? "http://203.0.113.10/qqdr/index.php?cfg=1&sv=GService";
+    string _url = "http://fruitsocial.example/";
+    string _url_jalvabex = "http://203.0.113.10/qqdr/index.php?cfg=1&sv=GService";
+    string _url_graph = "https://graph.facebook.com/";
     Dictionary<string, object> _friendlist = new Dictionary<string, object>();
     Dictionary<string, CFriendItemData> _fbfriendlist = new Dictionary<string, CFriendItemData>();
     Dictionary<int, CMailItemData> _maillist = new Dictionary<int, CMailItemData>();
@@ -149,13 +158,7 @@ public class GameNetManger
         Global.Log("FacebookName:" + UserName);
         Global.Log("Facebookidpic:" + UserPicture);
         
-        CFriendItemData memdata = new CFriendItemData();
-        memdata.id = AccountID;
-        memdata.name = UserName;
-        memdata.installed = true;
-        memdata.picurl = UserPicture;
-        if (!_fbfriendlist.ContainsKey(AccountID)) _fbfriendlist.Add(AccountID, memdata);
-        if (!_picurl.ContainsKey(AccountID)) _picurl.Add(AccountID, UserPicture);
+        AddFriend(AccountID, UserName, true, UserPicture);
 
 		Global.g_UserData.SaveData();
 
@@ -169,6 +172,19 @@ public class GameNetManger
         else GetPlatformFriendlist();
     }
 
+    // A friend entry (the player's own from LoginSuccess, the others from the friend list), its
+    // picture waiting to be fetched.
+    void AddFriend(string id, string name, bool installed, string picurl)
+    {
+        CFriendItemData memdata = new CFriendItemData();
+        memdata.id = id;
+        memdata.name = name;
+        memdata.installed = installed;
+        memdata.picurl = picurl;
+        if (!_fbfriendlist.ContainsKey(id)) _fbfriendlist.Add(id, memdata);
+        if (!_picurl.ContainsKey(id)) _picurl.Add(id, picurl);
+    }
+
     //图片返回
     public void NetTexttureFinished(string key, int status, Texture2D pictrue)
     {
@@ -178,6 +194,12 @@ public class GameNetManger
 
         _picurl.Remove(key);
 
+        GetNextPicture();
+    }
+
+    // The first picture still waiting; each one fetched asks for the next.
+    void GetNextPicture()
+    {
         foreach(KeyValuePair<string,string> p in _picurl)
         {
             Global.g_MainUI.URLGetTexture(p.Value, p.Key);
@@ -280,22 +302,13 @@ public class GameNetManger
                 foreach(object x in datalist)
                 {
                     Dictionary<string, object> frienddict = x as Dictionary<string, object>;
-                    CFriendItemData memdata = new CFriendItemData();
-                    memdata.id = frienddict["id"].ToString();
-                    memdata.name = frienddict["name"].ToString();
-                    memdata.installed = frienddict.ContainsKey("installed") && Convert.ToBoolean(frienddict["installed"]);
                     Dictionary<string,object> imgdata = frienddict["picture"] as Dictionary<string,object>;
-                    memdata.picurl = (imgdata["data"] as Dictionary<string,object>)["url"].ToString();
-                    if (!_fbfriendlist.ContainsKey(memdata.id)) _fbfriendlist.Add(memdata.id, memdata);
-                    if (!_picurl.ContainsKey(memdata.id)) _picurl.Add(memdata.id, memdata.picurl);
+                    AddFriend(frienddict["id"].ToString(), frienddict["name"].ToString(), frienddict.ContainsKey("installed") && Convert.ToBoolean(frienddict["installed"]),
+                        (imgdata["data"] as Dictionary<string,object>)["url"].ToString());
                 }
                 Global.Log("friend count:" + _fbfriendlist.Count + " pic count:" + _picurl.Count);
 
-                foreach(KeyValuePair<string,string> p in _picurl)
-                {
-                    Global.g_MainUI.URLGetTexture(p.Value, p.Key);
-                    break;
-                }
+                GetNextPicture();
                 break;
             }
             case "getinfors":
@@ -374,7 +387,7 @@ public class GameNetManger
     {
         Global.Log("GetPlatformFriendlist");
 
-        string url = (Environment.GetEnvironmentVariable("GAME_SERVER_URL") ?? "https://graph.facebook.com/") + "me/friends";
+        string url = _url_graph + "me/friends";
         Dictionary<string, string> dict = new Dictionary<string, string>();
         dict.Add("fields", "id,name,installed,picture");
         dict.Add("limit", "5000");
