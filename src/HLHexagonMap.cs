@@ -190,8 +190,7 @@ public partial class HLHexagonMap : UIWidgetContainer
 		game_over_lose,
 		game_over_win,
 		game_stop,
-		game_pause,
-		game_waiting
+		game_pause
 	}
 	public void SetGameStatus(GameStatus eStatus)
 	{
