@@ -221,7 +221,7 @@ public class CUserData
 	{
 		// Gifted stamina outside 0 to 5 is not applied and stays stored; the method always returns
 		// 0.
-		if(_nFriendTiLi <0 || _nFriendTiLi > 5)
+		if(_nFriendTiLi <=0 || _nFriendTiLi > 5)
 			return 0;
 		CostTiLi(-_nFriendTiLi);
 		_nFriendTiLi = 0;
