@@ -6,7 +6,8 @@
 //   send PATH METHOD [ARG]     SendMessage, as a native callback does
 //   swipe PATH DX,DY [N]       an NGUI drag on the object: OnDragStart, N x OnDrag(DX,DY), OnDragEnd
 //   drag R,C R,C ...           a finger drag over board cells (row 0 at the bottom)
-//   show                       the active windows with their labels and sprites, the board, and the player
+//   show                       the active windows with their labels, sprites, progress bars and stars,
+//                              the board, and the player
 //   quit
 // PATH: names from a scene root down ("UI Root/Main/Button_openmail"), quoted if it has spaces; the
 // first name may be any object's, a name also matches its "(Clone)", and NAME#K is the K-th of that name.
@@ -16,6 +17,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using UnityEngine;
 
 public static class Program
@@ -211,7 +213,7 @@ public static class Program
         winBattle battle = Global.g_MainUI.GetwinBattle();
         Say("board " + map.name + ": " + map.levelType + " " + map.CurGameStatus + "  left " + (map.levelStepOrTime - map.CurlevelStepOrTime)
             + " of " + map.levelStepOrTime + " (Battle shows " + battle._Time.GetComponent<UILabel>().text + ")  gold " + map.CurGetGlods
-            + " of " + (int)(map.levelGold * 0.5f) + " (Battle counts " + battle.GetCurGameGetMoney() + ")");
+            + " of " + battle.mLab_MuBiao.GetComponent<UILabel>().text + " (Battle counts " + battle.GetCurGameGetMoney() + ")");
         List<string> walls = new List<string>();
         List<List<string>> rows = new List<List<string>>();
         for (int r = map.rowCount - 1; r >= 0; r--)
@@ -273,7 +275,7 @@ public static class Program
             if (win.GetComponent<HLHexagonMap>() != null)
                 continue;
             List<string> parts = new List<string>();
-            foreach (UIWidget w in win.GetComponentsInChildren<UIWidget>())
+            foreach (Component w in win.GetComponentsInChildren<Component>())
             {
                 if (!Active(w.gameObject))
                     continue;
@@ -281,9 +283,22 @@ public static class Program
                     parts.Add(w.name + "=\"" + ((UILabel)w).text + "\"");
                 else if (w is UISprite)
                     parts.Add(w.name + (string.IsNullOrEmpty(((UISprite)w).spriteName) ? "" : ":" + ((UISprite)w).spriteName));
+                else if (w is UIProgressBar)
+                    parts.Add(w.name + "=" + ((UIProgressBar)w).value.ToString("0.00", CultureInfo.InvariantCulture));
             }
-            if (parts.Count > 0)
-                Say("[" + win.name + "] " + string.Join("  ", parts));
+            if (parts.Count == 0)
+                continue;
+            // Star objects: the ends of the window's branches with a Star in their path, + shown, - hidden.
+            List<string> stars = new List<string>();
+            foreach (Transform t in win.GetComponentsInChildren<Transform>(true))
+            {
+                string below = PathOf(t.gameObject).Substring(PathOf(win).Length);
+                if (t.childCount == 0 && Regex.IsMatch(below, "Star(?![a-z])"))
+                    stars.Add(below.Substring(1) + (Active(t.gameObject) ? "+" : "-"));
+            }
+            if (stars.Count > 0)
+                parts.Add("stars " + string.Join(" ", stars));
+            Say("[" + win.name + "] " + string.Join("  ", parts));
         }
         ShowBoard();
         CUserData u = Global.g_UserData;
