@@ -6,19 +6,19 @@ namespace UnityEngine
 {
     public enum RuntimePlatform
     {
-        OSXEditor = 0,
-        OSXPlayer = 1,
-        WindowsPlayer = 2,
-        WindowsEditor = 7,
-        IPhonePlayer = 8,
-        Android = 11,
+        OSXEditor,
+        OSXPlayer,
+        WindowsPlayer,
+        WindowsEditor,
+        IPhonePlayer,
+        Android,
     }
 
     public enum NetworkReachability
     {
-        NotReachable = 0,
-        ReachableViaCarrierDataNetwork = 1,
-        ReachableViaLocalAreaNetwork = 2,
+        NotReachable,
+        ReachableViaCarrierDataNetwork,
+        ReachableViaLocalAreaNetwork,
     }
 
     public sealed class Application
@@ -54,9 +54,10 @@ namespace UnityEngine
         public static void CaptureScreenshot(string filename) { Engine.Screenshots.Add(filename); }
     }
 
+    // A portrait phone screen, 640 wide as the game is laid out.
     public sealed class Screen
     {
-        public static int width { get { return 960; } }
-        public static int height { get { return 640; } }
+        public static int width { get { return 640; } }
+        public static int height { get { return 960; } }
     }
 }
