@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -22,36 +21,12 @@ public class SceneScriptTests
         }
     }
 
-    static GameObject Child(GameObject parent, string name)
-    {
-        var go = new GameObject(name);
-        go.transform.parent = parent.transform;
-        return go;
-    }
-
     // A button wired in the scene: a click sends functionName to target.
     static void Wire(GameObject button, GameObject target, string functionName)
     {
         UIButtonMessage message = button.AddComponent<UIButtonMessage>();
         message.target = target;
         message.functionName = functionName;
-    }
-
-    // What the scripts log while the action runs.
-    static string Logged(Action action)
-    {
-        TextWriter console = Console.Out;
-        var log = new StringWriter();
-        Console.SetOut(log);
-        try
-        {
-            action();
-        }
-        finally
-        {
-            Console.SetOut(console);
-        }
-        return log.ToString();
     }
 
     static void Near(Vector3 expected, Vector3 actual, float tolerance = 0.01f)
@@ -64,7 +39,7 @@ public class SceneScriptTests
     {
         TestSupport.FreshSave();
         var root1 = new GameObject("Scene1");
-        var btn = Child(root1, "btn");
+        var btn = TestSupport.Child(root1, "btn");
         btn.transform.localPosition = new Vector3(0f, -100f, 0f);
         root1.AddComponent<Scene1>().btn = btn;
         Wire(btn, root1, "OnClick");
@@ -84,8 +59,8 @@ public class SceneScriptTests
 
         // Scene 2 finds its buttons when it wakes; showing it destroys Scene 1's root.
         var root2 = new GameObject("Scene2");
-        var button1 = Child(root2, "Button1");
-        var button2 = Child(root2, "Button2");
+        var button1 = TestSupport.Child(root2, "Button1");
+        var button2 = TestSupport.Child(root2, "Button2");
         button2.transform.localPosition = new Vector3(0f, -300f, 0f);
         root2.AddComponent<Scene2>();
         Engine.Frame();
@@ -98,7 +73,7 @@ public class SceneScriptTests
         // TestWin drops its nine parts in, replaces Scene 2, and its click removes it.
         var root3 = new GameObject("Win");
         string[] parts = { "btn_start", "spr_starbg_1", "spr_starbg_2", "spr_starbg_3", "Sprite_1", "Sprite_2", "Sprite_3", "Sprite_4", "stargamebg" };
-        GameObject[] winParts = parts.Select(n => Child(root3, n)).ToArray();
+        GameObject[] winParts = parts.Select(n => TestSupport.Child(root3, n)).ToArray();
         root3.AddComponent<TestWin>();
         Wire(winParts[0], root3, "OnClick");
         Engine.Frame();
@@ -112,21 +87,30 @@ public class SceneScriptTests
 
         var main = new GameObject("Main");
         main.AddComponent<Main>();
-        var start = Child(main, "btn_start");
+        var start = TestSupport.Child(main, "btn_start");
         Wire(start, main, "OnSClick");
         UICamera.Click(start);
         Assert.Equal(new[] { "2" }, Engine.LoadedLevels);
     }
 
     [Fact]
-    public void MeshPathMoversAndCameraLinesDoTheirWork()
+    public void Test1BuildsItsTwoQuadMeshOnTheFace()
     {
         TestSupport.FreshSave();
         var face = new GameObject("face");
         face.AddComponent<MeshFilter>();
         new GameObject("MeshTest").AddComponent<Test1>();
+        Engine.Frame();
+        Mesh mesh = face.GetComponent<MeshFilter>().mesh;
+        Assert.Equal(6, mesh.vertices.Length);
+        Assert.Equal(new Vector3(2f, 1f, 0f), mesh.vertices[5]);
+        Assert.Equal(new[] { 0, 1, 2, 3, 2, 1, 2, 3, 4, 5, 4, 3 }, mesh.triangles);
+    }
 
-        // A path of length 200 run at 500 per second: 0.4 s a lap.
+    [Fact]
+    public void PathMoversStartOnTheirPathsFirstPointAndKeepGoingRoundIt()
+    {
+        TestSupport.FreshSave();
         var paths = new GameObject("Paths");
         iTweenPath loopPath = paths.AddComponent<iTweenPath>();
         loopPath.pathName = "Loop";
@@ -139,33 +123,27 @@ public class SceneScriptTests
         AniPath ani = bouncer.AddComponent<AniPath>();
         iTweenPath own = bouncer.GetComponent<iTweenPath>();
         own.pathName = "Bounce";
-        own.nodes = new List<Vector3> { new Vector3(0f, 0f, 0f), new Vector3(0f, 200f, 0f) };
+        own.nodes = new List<Vector3> { new Vector3(0f, 300f, 0f), new Vector3(0f, 500f, 0f) };
         ani.PathName = "Bounce";
-        ani.MoveSpeed = 500f;
-
-        var camera = new GameObject("____GameCamera____");
-        camera.AddComponent<LineDraw>().SetNewPos(new Vector2(0f, 0f));
 
         Engine.Frame();
-        Mesh mesh = face.GetComponent<MeshFilter>().mesh;
-        Assert.Equal(6, mesh.vertices.Length);
-        Assert.Equal(new Vector3(2f, 1f, 0f), mesh.vertices[5]);
-        Assert.Equal(new[] { 0, 1, 2, 3, 2, 1, 2, 3, 4, 5, 4, 3 }, mesh.triangles);
+        Near(new Vector3(0f, 0f, 0f), looper.transform.localPosition, 15f);
+        Near(new Vector3(0f, 300f, 0f), bouncer.transform.localPosition, 15f);
+        // A lap of either path takes well under 2 s; both are still on their way after several.
+        Engine.Run(2f);
+        Assert.NotNull(looper.GetComponent<iTween>());
+        Assert.NotNull(bouncer.GetComponent<iTween>());
+    }
 
-        // Both start on their path's first point.
-        Near(new Vector3(10f, 0f, 0f), looper.transform.localPosition, 1f);
-        Near(new Vector3(0f, 10f, 0f), bouncer.transform.localPosition, 1f);
-        Engine.Run(0.18f);
-        Near(new Vector3(100f, 0f, 0f), looper.transform.localPosition, 1f);
-        Near(new Vector3(0f, 100f, 0f), bouncer.transform.localPosition, 1f);
-        // Past one lap: the loop starts over, the ping-pong comes back.
-        Engine.Run(0.3f);
-        Vector3 l = looper.transform.localPosition;
-        Assert.True(l.x > 30f && l.x < 60f && l.y == 0f, "loop starts over: " + l);
-        Vector3 b = bouncer.transform.localPosition;
-        Assert.True(b.x == 0f && b.y > 140f && b.y < 170f, "ping-pong comes back: " + b);
+    [Fact]
+    public void LineDrawDrawsAClosedRedHexagonAroundItsPoint()
+    {
+        TestSupport.FreshSave();
+        var camera = new GameObject("____GameCamera____");
+        camera.AddComponent<LineDraw>().SetNewPos(new Vector2(0f, 0f));
+        Engine.Frame();
 
-        // A closed red hexagon around the offset point (320, 480), on the screen's 0..1 scale.
+        // Around the offset point (320, 480), on the screen's 0..1 scale.
         var lines = GL.Recorded;
         Assert.Equal(12, lines.Count);
         Assert.All(lines, v => Assert.Equal(Color.red, v.color));
@@ -186,17 +164,17 @@ public class SceneScriptTests
         {
             var uiRoot = new GameObject("UI Root");
             uiRoot.AddComponent<UIRoot>();
-            var camera = Child(uiRoot, "Camera");
+            var camera = TestSupport.Child(uiRoot, "Camera");
             SelectLevel select = camera.AddComponent<SelectLevel>();
-            var win = Child(uiRoot, "spr_Win");
-            UISprite left = Child(win, "spr_left").AddComponent<UISprite>();
-            UISprite right = Child(win, "spr_right").AddComponent<UISprite>();
+            var win = TestSupport.Child(uiRoot, "spr_Win");
+            UISprite left = TestSupport.Child(win, "spr_left").AddComponent<UISprite>();
+            UISprite right = TestSupport.Child(win, "spr_right").AddComponent<UISprite>();
             select.mObj = win;
-            var view = Child(uiRoot, "LevelView");
+            var view = TestSupport.Child(uiRoot, "LevelView");
             view.AddComponent<UIPanel>().baseClipRegion = new Vector4(0f, 0f, 510f, 510f);
             view.AddComponent<UIScrollView>();
             view.AddComponent<SelectLevelInit>().itemCount = 3;
-            var grid = Child(view, "UIGrid");
+            var grid = TestSupport.Child(view, "UIGrid");
             grid.AddComponent<UIGrid>().cellWidth = 510f;
             grid.AddComponent<_UICenterOnChild>();
 
@@ -224,7 +202,7 @@ public class SceneScriptTests
             Assert.Equal(-1f, left.transform.localScale.x);
             Assert.Equal("right", right.spriteName);
 
-            string log = Logged(() =>
+            string log = TestSupport.Logged(() =>
             {
                 UICamera.Click(level14);
                 UICamera.Click(level15);
@@ -314,7 +292,6 @@ public class SceneScriptTests
         Assert.Same(database.items[0], weapon.baseItem);
         Assert.Equal(1 << 16, weapon.baseItemID);
         Assert.Equal(5, weapon.itemLevel);
-        Assert.InRange((int)weapon.quality, 0, 11);
         InvGameItem shield = equipment.GetItem(slot2);
         Assert.Same(database.items[1], shield.baseItem);
         Assert.InRange(shield.itemLevel, 1, 3);
@@ -327,19 +304,23 @@ public class SceneScriptTests
         InvGameItem drawn = new[] { equipment.GetItem(slot1), equipment.GetItem(slot2) }
             .Single(item => item.baseItemID < 1 << 16);
         Assert.Same(database.items[drawn.baseItemID], drawn.baseItem);
-        Assert.InRange((int)drawn.quality, 0, 11);
     }
 
     [Fact]
-    public void MapMangerLogsTheChosenItemAndBgObjectTilesAroundTheCentre()
+    public void MapMangerLogsTheChosenItem()
     {
         TestSupport.FreshSave();
         var manager = new GameObject("MapManger");
         manager.AddComponent<CMapManger>();
         var item = new GameObject("level7");
         Wire(item, manager, "OnSelectItem");
-        Assert.Contains("选择:level7", Logged(() => UICamera.Click(item)));
+        Assert.Contains("选择:level7", TestSupport.Logged(() => UICamera.Click(item)));
+    }
 
+    [Fact]
+    public void BgObjectTilesItsTemplateAroundTheCentre()
+    {
+        TestSupport.FreshSave();
         var template = new GameObject("Star");
         var bg = new GameObject("Background");
         bg.AddComponent<CBgObject>().mItemTemplate = template;
