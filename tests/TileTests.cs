@@ -284,10 +284,11 @@ public class TileTests
 
         // A LaoTou cleared where no other piece has its colour wipes nothing, and the board still
         // refills and scores the chain.
-        int c = Enumerable.Range(0, 5).First(k => Enumerable.Range(k, 3).All(x => At("0," + x).oObjectType == OObjectType.OTypeYinBi));
-        HGrid laotou = At("0," + (c + 1));
+        string[] chain = Enumerable.Range(0, 35).Select(k => Enumerable.Range(k % 5, 3).Select(x => k / 5 + "," + x).ToArray())
+            .First(cells => cells.All(x => At(x).oObjectType == OObjectType.OTypeYinBi));
+        HGrid laotou = At(chain[1]);
         laotou.oObjectType = OObjectType.OTypeLaoTou;
-        Chain("0," + c, "0," + (c + 1), "0," + (c + 2));
+        Chain(chain);
         Assert.True(laotou == null);
         Assert.Equal(1500, map.CurGetGlods);
         Assert.Equal(49, Pieces().Count);
