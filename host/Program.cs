@@ -237,6 +237,18 @@ public static class Program
             Say("row " + (map.rowCount - 1 - i) + ": " + string.Join(" ", rows[i].Select(x => x.PadRight(width))).TrimEnd());
         if (walls.Count > 0)
             Say("walls: " + string.Join(", ", walls));
+        // The board's own active widgets off its cells: the tutorial's hand and tip.
+        List<string> own = new List<string>();
+        foreach (UIWidget w in map.GetComponentsInChildren<UIWidget>())
+        {
+            bool onCell = false;
+            for (Transform t = w.transform; t != null && !onCell; t = t.parent)
+                onCell = t.GetComponent<HGrid>() != null;
+            if (!onCell && Active(w.gameObject))
+                own.Add(w is UILabel ? w.name + "=\"" + ((UILabel)w).text + "\"" : w.name + (w is UISprite && !string.IsNullOrEmpty(((UISprite)w).spriteName) ? ":" + ((UISprite)w).spriteName : ""));
+        }
+        if (own.Count > 0)
+            Say("on the board: " + string.Join("  ", own));
     }
 
     static string Kind(HGrid g)
