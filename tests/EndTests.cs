@@ -59,9 +59,10 @@ public class EndTests
         Assert.Equal(1200, map.CurGetGlods);
         Assert.Equal(HLHexagonMap.GameStatus.game_over_win, map.CurGameStatus);
 
-        // The 19 steps left fly as ZhiBi and score, then the board unloads and winWin opens.
+        // The 19 steps left fly as ZhiBi and score, then the board unloads and winWin opens; its
+        // buttons answer once its stars have shown, up to 3 s later.
         WaitFor("Win");
-        TestSupport.Do("wait 3");
+        TestSupport.Do("wait 4");
         Assert.Null(Global.g_LevelManger);
         Assert.False(TestSupport.Window("Battle").activeSelf);
         Assert.Equal(5, Global.g_UserData.TiLi);

@@ -45,6 +45,15 @@ static class TestSupport
         return GameScene.UIRoot.transform.FindChild(name).gameObject;
     }
 
+    /// <summary>Waits for a won level's Win window and closes it once its buttons answer (its stars shown).</summary>
+    public static void CloseWin()
+    {
+        for (int i = 0; i < 60 && !Window("Win").activeSelf; i++)
+            Do("wait 1");
+        for (int i = 0; i < 10 && Window("Win").activeSelf; i++)
+            Do("wait 1", "tap Win/Btn_Close OnBtnClick1", "wait 1");
+    }
+
     public static string Resource(string name)
     {
         return File.ReadAllText(Path.Combine(Engine.ResourcesRoot, name));

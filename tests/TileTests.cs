@@ -293,63 +293,51 @@ public class TileTests
         Assert.Equal(49, Pieces().Count);
     }
 
-    static GameObject Child(GameObject parent, string name)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.parent = parent.transform;
-        return go;
-    }
-
     [Fact]
-    public void TheTutorialShowsItsStepsHidesItsHandSavesItsStatusAndKeepsTheBoostersToItsCells()
+    public void TheTutorialOfLevel1ShowsItsStepsKeepsTheBoostersToItsCellsAndSavesItsStatus()
     {
-        // Level 3 (its blue cells keep it from being won here) carrying a tutorial of two steps, a
-        // chain of three and then a touch, over the cells under the colliders of its overlay
-        // "NewPlayer"; the guest ticks the LaoTou booster.
-        string[] cells = { "1,3", "1,4", "1,5" };
-        NewPlayer tutorial = null;
-        HLHexagonMap map = Play(3, m =>
-        {
-            GameObject overlay = Child(m.gameObject, "NewPlayer");
-            foreach (string c in cells)
-                Child(overlay, c).AddComponent<BoxCollider>();
-            tutorial = m.gameObject.AddComponent<NewPlayer>();
-            tutorial.stepMax = 2;
-            tutorial.msgArray = new[] { "Link three", "Well done" };
-            tutorial.msgIcon = new[] { "1", "2" };
-            tutorial.limitArray = new[] { 3, 0 };
-            tutorial.hand = Child(m.gameObject, "hand");
-            tutorial.tip = Child(m.gameObject, "NewPlayer_Tip");
-            tutorial.tipTxt = Child(tutorial.tip, "Txt");
-            tutorial.tipTxt.AddComponent<UILabel>();
-            tutorial.tipIcon = Child(tutorial.tip, "Icon");
-            tutorial.tipIcon.AddComponent<UISprite>();
-        }, false, "_CheckBtn2");
+        // The shipped level 1 carries a tutorial of two steps, a chain of three over the cells
+        // under the colliders of its overlay "NewPlayer" (its authored coins make that chain), and
+        // then a touch; the guest ticks the ZhiBi booster, whose three ZhiBi land on those cells.
+        string[] cells = { "1,2", "1,3", "1,4" };
+        HLHexagonMap map = Play(1, null, false, "_CheckBtn1");
+        NewPlayer tutorial = map.GetComponent<NewPlayer>();
+        Func<string> tip = () => tutorial.tipTxt.GetComponent<UILabel>().text;
+        Func<string> icon = () => tutorial.tipIcon.GetComponent<UISprite>().spriteName;
         Assert.False(tutorial.hand.activeSelf);
-        foreach (string c in cells)
-            Program.Find("NewPlayer/" + c).transform.localPosition = At(c).transform.localPosition;
         TestSupport.Do("tap BattleTarget OnBtnClick1", "wait 3");
         Assert.True(tutorial.hand.activeSelf);
         Assert.True(tutorial.tip.activeSelf);
-        Assert.Equal("Link three", tutorial.tipTxt.GetComponent<UILabel>().text);
-        Assert.Equal("prompt_Normal", tutorial.tipIcon.GetComponent<UISprite>().spriteName);
-        Assert.Single(cells, c => At(c).oObjectType == OObjectType.OTypeLaoTou);
-        Assert.Equal(1, Count(OObjectType.OTypeLaoTou));
+        Assert.Equal(tutorial.msgArray[0], tip());
+        string first = icon();
+        Assert.StartsWith("prompt_", first);
+        Assert.All(cells, c => Assert.Equal(OObjectType.OTypeZhiBi, At(c).oObjectType));
 
-        Chain(cells);
+        // The ZhiBi win the level at once, the tutorial at its second step.
+        TestSupport.Do("drag " + string.Join(" ", cells), "wait 2");
         Assert.False(tutorial.hand.activeSelf);
         Assert.True(tutorial.tip.activeSelf);
-        Assert.Equal("Well done", tutorial.tipTxt.GetComponent<UILabel>().text);
-        Assert.Equal("prompt_success", tutorial.tipIcon.GetComponent<UISprite>().spriteName);
+        Assert.Equal(tutorial.msgArray[1], tip());
+        Assert.NotEqual(first, icon());
+        Assert.Equal(1, Global.g_UserData.GetUserLevelData(1).ZYStatus);
+
+        // Level 1 again: the tutorial resumes at its second step, a touch ends it, play goes on.
+        TestSupport.CloseWin();
+        TestSupport.Do("wait 2", "tap MapView/0/MapPoint#0", "wait 2", "tap StartGame/Btn_Start OnBtnClick2", "wait 3",
+            "tap BattleTarget OnBtnClick1", "wait 3");
+        map = Global.g_LevelManger.GetGameMapClass();
+        tutorial = map.GetComponent<NewPlayer>();
+        Assert.False(tutorial.hand.activeSelf);
+        Assert.Equal(tutorial.msgArray[1], tip());
         Assert.True(map.mIsNewPlayerComplete);
-        Assert.Equal(1, Global.g_UserData.GetUserLevelData(3).ZYStatus);
         Chain("0,0", "1,0", "2,0");
         Assert.False(tutorial.tip.activeSelf);
         Assert.False(map.mIsNewPlayerComplete);
+        Assert.Equal(HLHexagonMap.GameStatus.game_playing, map.CurGameStatus);
 
         CGameConfig.LogoutGC();
         Global.InitGlobal();
-        Assert.Equal(2, Global.g_UserData.GetUserLevelData(3).ZYStatus);
-        Assert.Equal(0, Global.g_UserData.GetUserLevelData(1).ZYStatus);
+        Assert.Equal(2, Global.g_UserData.GetUserLevelData(1).ZYStatus);
+        Assert.Equal(0, Global.g_UserData.GetUserLevelData(2).ZYStatus);
     }
 }
