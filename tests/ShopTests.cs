@@ -181,7 +181,9 @@ public class ShopTests
         Assert.Equal(10, Global.g_UserData.GetTotalMoney());
     }
 
-    // Level 3 passed with these stars, so level 4 (a lock level needing 6) is the next one.
+    const string Lock4 = "MapView/1/MapPoint#0";
+
+    // Level 3 passed with these stars, so level 4 (a lock level) is the next one.
     static void PassFirstLevels(int stars)
     {
         Global.g_UserData.levelid = 3;
@@ -189,46 +191,73 @@ public class ShopTests
             Global.g_UserData.GetUserLevelData(id).star = stars;
     }
 
-    static string LockMarker()
+    // Levels 1 to 3 won from the map, each with one chain of painted coins (over level 3's blue
+    // rows), back on the map.
+    static void WinFirstLevels()
     {
-        return Program.Find("MapView/1/MapPoint#0").GetComponent<CLevelItem>()._Back.GetComponent<UISprite>().spriteName;
+        string[] chains = { "0,0 0,1 0,2 0,3 0,4 0,5 0,6 1,6 1,5", "0,0 0,1 0,2 0,3 0,4 0,5 0,6 1,6 1,5 1,4 1,3 1,2 1,1 1,0",
+            "2,0 2,1 2,2 2,3 2,4 2,5 2,6 3,6 3,5 3,4 3,3 3,2 3,1 3,0 4,0 4,1 4,2 4,3 4,4 4,5 4,6" };
+        for (int i = 0; i < 3; i++)
+        {
+            TestSupport.Do("tap MapView/0/MapPoint#" + i, "wait 2", "tap StartGame/Btn_Start OnBtnClick2", "wait 3", "tap BattleTarget OnBtnClick1", "wait 1");
+            BoardTests.Paint(OColorType.OColorBlue, chains[i].Split(' '));
+            TestSupport.Do("drag " + chains[i]);
+            TestSupport.CloseWin();
+        }
+        Assert.Equal(3, Global.g_UserData.levelid);
+    }
+
+    static string LockMarker(string path = Lock4)
+    {
+        return Program.Find(path).GetComponent<CLevelItem>()._Back.GetComponent<UISprite>().spriteName;
     }
 
     [Fact]
     public void LockLevelOpensWithEnoughStars()
     {
+        // Level 7, a lock level, with levels 1 to 6 passed (3 stars each, 1 for the lock level 4);
+        // the map scrolled to its page, which the first page's marker holds then.
         string dir = Enter();
-        PassFirstLevels(2);
-        Assert.Equal("Style_maplock_2", LockMarker());
-        TestSupport.Do("tap MapView/1/MapPoint#0", "wait 2");
+        Global.g_UserData.levelid = 6;
+        for (int id = 1; id <= 6; id++)
+            Global.g_UserData.GetUserLevelData(id).star = id == 4 ? 1 : 3;
+        const string lock7 = "MapView/0/MapPoint#0";
+        TestSupport.Do("swipe MapView/1 0,-100 15", "wait 2");
+        Assert.Equal(7, Program.Find(lock7).GetComponent<CLevelItem>().LevelItemData.levelid);
+        Assert.Equal("Style_maplock_2", LockMarker(lock7));
+        TestSupport.Do("tap " + lock7, "wait 2");
         Assert.True(TestSupport.Window("LockOpen").activeSelf);
         Assert.False(TestSupport.Window("LockFailed").activeSelf);
 
         TestSupport.Do("tap LockOpen/Btn_OK OnBtnClick2", "wait 2");
         Assert.False(TestSupport.Window("LockOpen").activeSelf);
-        Assert.Equal(4, Global.g_UserData.levelid);
-        Assert.Equal(1, Global.g_UserData.GetUserLevelData(4).star);
-        Assert.Equal("Style_maplock_1", LockMarker());
+        Assert.Equal(7, Global.g_UserData.levelid);
+        Assert.Equal(1, Global.g_UserData.GetUserLevelData(7).star);
+        Assert.Equal("Style_maplock_1", LockMarker(lock7));
         Assert.Equal(20, Global.g_UserData.GetTotalMoney());
 
         Enter(dir);
-        Assert.Equal(4, Global.g_UserData.levelid);
-        Assert.Equal("Style_maplock_1", LockMarker());
+        Assert.Equal(7, Global.g_UserData.levelid);
+        TestSupport.Do("swipe MapView/1 0,-100 15", "wait 2");
+        Assert.Equal("Style_maplock_1", LockMarker(lock7));
     }
 
     [Fact]
     public void LockLevelWithoutTheStarsShowsWhatIsMissingLeadsToHelpAndTipsAndOpensForTenCoins()
     {
+        // Levels 1 to 3 won leave level 4 short of stars.
         string dir = Enter();
-        PassFirstLevels(1);
-        TestSupport.Do("tap MapView/1/MapPoint#0", "wait 2");
+        WinFirstLevels();
+        TestSupport.Do("tap " + Lock4, "wait 2");
         Assert.True(TestSupport.Window("LockFailed").activeSelf);
-        Assert.Equal("你还需要 3 个小星星才能开启限制关卡", Label("LockFailed/_Des"));
+        int need = CMapDataManger.i.GetSysLevelItem(4).levelStepOrTime - Global.g_UserData.GetUserGetAllStarNum();
+        string missing = "你还需要 " + need + " 个小星星才能开启限制关卡";
+        Assert.Equal(missing, Label("LockFailed/_Des"));
 
         TestSupport.Do("tap LockFailed/Btn_Tips OnBtnClick4", "wait 2");
         Assert.True(TestSupport.Window("LockTip").activeSelf);
         Assert.False(TestSupport.Window("LockFailed").activeSelf);
-        Assert.Equal("你还需要 3 个小星星才能开启限制关卡", Label("LockTip/_Des"));
+        Assert.Equal(missing, Label("LockTip/_Des"));
         TestSupport.Do("tap LockTip/Btn_OK OnBtnClick2", "wait 2");
         Assert.False(TestSupport.Window("LockTip").activeSelf);
         Assert.True(TestSupport.Window("LockFailed").activeSelf);
