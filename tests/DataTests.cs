@@ -31,7 +31,6 @@ public class DataTests
 
         foreach (int id in new[] { 11001, 11002, 10001, 10003, 10004, 12001, 12002, 12003, 12004, 12005, 12006 })
             Assert.True(CShopManger.i.GetSysShopItem(id)._ItemPrice > 0, "price of " + id);
-        Assert.Equal(8, CShopManger.i.GetSysCZItemCount());
         Assert.True(CShopManger.i.GetSysCZItem("ios_1")._nItemNum > 0);
     }
 

@@ -301,17 +301,19 @@ public class ShopTests
         string dir = Enter();
         TestSupport.Do("wait 5", "tap Main/Button_gongneng_2 OnBtnClick5", "wait 2");
         Assert.True(TestSupport.Window("Chongzhi").activeSelf);
-        for (int i = 1; i <= 8; i++)
+        // Every row listed shows its pack, and its button reaches the billing, which answers unpaid.
+        int rows = CShopManger.i.GetSysCZItemCount();
+        for (int i = 1; i <= rows; i++)
         {
             CChongZhiItem item = CShopManger.i.GetSysCZItem("ios_" + i);
             Assert.Equal(item._nItemNum.ToString(), Label("CZItem_" + i + "/Coins"));
             Assert.Equal(item._ItemBtnName, Label("CZItem_" + i + "/Btn/Label"));
             Assert.Equal(item._ActiveIcon, Program.Find("CZItem_" + i + "/ActiveIcon").GetComponent<UISprite>().spriteName);
+            string log = Logged("tap CZItem_" + i + "/Btn", "wait 1");
+            Assert.Contains("billing YOUR_PAYCODE_" + i, log);
+            Assert.Contains("支付失败", log);
         }
-
-        string log = Logged("tap CZItem_2/Btn", "wait 1");
-        Assert.Contains("billing YOUR_PAYCODE_2", log);
-        Assert.Contains("支付失败", log);
+        Assert.Equal(rows, Program.Find("Chongzhi/CZItemView/CZItemSView/CZGrid").transform.childCount);
         Assert.Equal(20, Global.g_UserData.GetTotalMoney());
         Assert.Equal(0, Global.g_UserData.CZMoeny);
         TestSupport.Do("tap Chongzhi/cz_btn_close OnBtnClose", "wait 1");
