@@ -11,21 +11,7 @@ using Xunit;
 public class BoardTests
 {
     const string Level1 = "MapView/0/MapPoint#0";
-    const string Level2 = "MapView/0/MapPoint#1";
     const string Level3 = "MapView/0/MapPoint#2";
-
-    // A guest who has reached level `reached` taps the marker, starts the level and, with begin,
-    // closes its goal pop-up, which starts play.
-    static HLHexagonMap Play(string marker, int reached = 0, bool begin = true)
-    {
-        TestSupport.StartGame();
-        TestSupport.Do("tap Loading/BtnGuest", "wait 2");
-        Global.g_UserData.levelid = reached;
-        TestSupport.Do("tap " + marker, "wait 1", "tap StartGame/Btn_Start", "wait 3");
-        if (begin)
-            TestSupport.Do("tap BattleTarget", "wait 1");
-        return Global.g_LevelManger.GetGameMapClass();
-    }
 
     internal static HGrid At(string cell)
     {
@@ -96,7 +82,7 @@ public class BoardTests
         Assert.True(TestSupport.Window("BuyTiLi").activeSelf);
         Assert.False(TestSupport.Window("StartGame").activeSelf);
 
-        HLHexagonMap map = Play(Level1, 0, false);
+        HLHexagonMap map = TestSupport.Play(1, false);
         Assert.True(TestSupport.Window("Battle").activeSelf);
         Assert.True(TestSupport.Window("BattleTarget").activeSelf);
         Assert.Equal(4, Global.g_UserData.TiLi);
@@ -111,7 +97,7 @@ public class BoardTests
     [Fact]
     public void ThreeLikeCoinsClearScoreUseAStepAndNewCoinsFallInFromAbove()
     {
-        HLHexagonMap map = Play(Level1);
+        HLHexagonMap map = TestSupport.Play(1);
         Paint(OColorType.OColorRed, "1,3", "1,4", "1,5");
         HGrid above = At("2,3");
         Transform layer = above.transform.parent;
@@ -148,7 +134,7 @@ public class BoardTests
     [Fact]
     public void TwoCoinsUnlikeColoursOrALinkThroughAWallClearNothing()
     {
-        HLHexagonMap map = Play(Level1);
+        HLHexagonMap map = TestSupport.Play(1);
         Paint(OColorType.OColorRed, "1,0", "1,1", "5,0", "5,2");
         Paint(OColorType.OColorBlue, "5,1");
         // The wall of level 1 stands on side 0 of 3,3, towards 4,3.
@@ -166,7 +152,7 @@ public class BoardTests
     public void FourLinkedLeaveAZhiBiThatFliesOnInItsDirectionWhenCleared()
     {
         // Level 3's blue cells keep the level from being won by these clears.
-        HLHexagonMap map = Play(Level3, 2);
+        HLHexagonMap map = TestSupport.Play(3);
         Paint(OColorType.OColorRed, "0,0", "1,0", "2,0", "3,0");
         TestSupport.Do("drag 0,0 1,0 2,0 3,0");
         HGrid zhibi = At("3,0");
@@ -193,7 +179,7 @@ public class BoardTests
     [Fact]
     public void TenLinkedLeaveTwoZhiBiAndALaoTouThatWipesItsColourWhenCleared()
     {
-        HLHexagonMap map = Play(Level3, 2);
+        HLHexagonMap map = TestSupport.Play(3);
         string[] path = { "0,0", "1,0", "2,0", "3,0", "4,0", "5,0", "6,0", "6,1", "5,1", "4,1" };
         Paint(OColorType.OColorRed, path);
         TestSupport.Do("drag " + string.Join(" ", path));
@@ -232,7 +218,7 @@ public class BoardTests
     [Fact]
     public void ATimeLevelCountsSecondsWhilePlayingOnlyAndAClearCostsNone()
     {
-        HLHexagonMap map = Play(Level2, 1);
+        HLHexagonMap map = TestSupport.Play(2);
         Assert.Equal(OLevelType.TimeLevel, map.levelType);
         NextSecond(map);
         int left = map.levelStepOrTime - map.CurlevelStepOrTime;
@@ -256,7 +242,7 @@ public class BoardTests
     [Fact]
     public void ABoardWithNoMoveIsReshuffled()
     {
-        HLHexagonMap map = Play(Level1, 0, false);
+        HLHexagonMap map = TestSupport.Play(1, false);
         // Three colours in rows and column parity: no two neighbours alike, so no chain anywhere.
         foreach (HGrid g in Pieces())
             Paint((OColorType)(1 + (g.rowInMap + 2 * (g.colInMap % 2)) % 3), g.rowInMap + "," + g.colInMap);
@@ -270,7 +256,7 @@ public class BoardTests
     [Fact]
     public void PauseHoldsTheBoardSavesTheSoundTogglesOffersHelpAndResumes()
     {
-        HLHexagonMap map = Play(Level1);
+        HLHexagonMap map = TestSupport.Play(1);
         bool music = Global.g_UserData.BgAudio, sound = Global.g_UserData.AudioEffect;
         TestSupport.Do("tap Battle/Setting", "wait 1");
         Assert.True(TestSupport.Window("BattleSetting").activeSelf);
@@ -299,7 +285,7 @@ public class BoardTests
     [InlineData(true, 4)]
     public void QuitLosesTheLevelBackToTheMapRefundingStaminaOnlyWithoutAMove(bool move, int stamina)
     {
-        HLHexagonMap map = Play(Level1);
+        HLHexagonMap map = TestSupport.Play(1);
         if (move)
         {
             Paint(OColorType.OColorRed, "1,3", "1,4", "1,5");

@@ -24,14 +24,19 @@ public class DataTests
     }
 
     [Fact]
-    public void ShippedShopConfigGivesPricesAndTopUps()
+    public void ShopConfigReadsItemsAndTopUpsTheFirstOfARepeatedIdKept()
     {
         TestSupport.FreshSave();
-        CShopManger.i.InitShopItemData(TestSupport.Resource("xml/gameconfig.xml"));
+        CShopManger.i.InitShopItemData("<config><faceui><shopping>"
+            + "<item id=\"11001\" price=\"10\" num=\"5\" icon=\"a\" des=\"b\" detaildes=\"c\" btnname=\"d\"/>"
+            + "<item id=\"11001\" price=\"99\" num=\"1\" icon=\"a\" des=\"b\" detaildes=\"c\" btnname=\"d\"/>"
+            + "</shopping><chongzhi><item id=\"ios_1\" coins=\"60\" icon=\"a\" ActiveIcon=\"e\" des=\"b\" btnname=\"d\"/>"
+            + "<item id=\"ios_1\" coins=\"1\" icon=\"a\" ActiveIcon=\"e\" des=\"b\" btnname=\"d\"/></chongzhi></faceui></config>");
 
-        foreach (int id in new[] { 11001, 11002, 10001, 10003, 10004, 12001, 12002, 12003, 12004, 12005, 12006 })
-            Assert.True(CShopManger.i.GetSysShopItem(id)._ItemPrice > 0, "price of " + id);
-        Assert.True(CShopManger.i.GetSysCZItem("ios_1")._nItemNum > 0);
+        Assert.Equal(10, CShopManger.i.GetSysShopItem(11001)._ItemPrice);
+        Assert.Equal(1, CShopManger.i.GetSysCZItemCount());
+        Assert.Equal(60, CShopManger.i.GetSysCZItem("ios_1")._nItemNum);
+        Assert.Equal("e", CShopManger.i.GetSysCZItem("ios_1")._ActiveIcon);
     }
 
     [Fact]

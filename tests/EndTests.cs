@@ -9,16 +9,7 @@ using Xunit;
 /// </summary>
 public class EndTests
 {
-    const string Level1 = "MapView/0/MapPoint#0";
     const string Level2 = "MapView/0/MapPoint#1";
-
-    static HLHexagonMap Play(string marker, int reached = 0)
-    {
-        TestSupport.Do("tap Loading/BtnGuest", "wait 2");
-        Global.g_UserData.levelid = reached;
-        TestSupport.Do("tap " + marker, "wait 1", "tap StartGame/Btn_Start", "wait 3", "tap BattleTarget", "wait 1");
-        return Global.g_LevelManger.GetGameMapClass();
-    }
 
     // A chain of like coins over these cells, dragged: the game clears and scores it and uses a step.
     static void Chain(params string[] cells)
@@ -53,8 +44,8 @@ public class EndTests
     [Fact]
     public void AWinCountsTheMoneyLightsTheRunsStarsAndSavesThemWithTheNextLevel()
     {
-        string dir = TestSupport.StartGame();
-        HLHexagonMap map = Play(Level1);
+        HLHexagonMap map = TestSupport.Play(1);
+        string dir = Application.persistentDataPath;
         Chain("0,0", "0,1", "0,2", "0,3", "0,4", "0,5", "0,6", "1,6");
         Assert.Equal(1200, map.CurGetGlods);
         Assert.Equal(HLHexagonMap.GameStatus.game_over_win, map.CurGameStatus);
@@ -91,10 +82,21 @@ public class EndTests
     }
 
     [Fact]
+    public void WinsShareButtonSharesAndTheGameHearsThatNoServiceIsHere()
+    {
+        TestSupport.Play(1);
+        Chain("0,0", "0,1", "0,2", "0,3", "0,4", "0,5", "0,6", "1,6");
+        WaitFor("Win");
+        TestSupport.Do("wait 4");
+        string log = TestSupport.Logged(() => TestSupport.Do("tap Win/Btn_joinfriend", "wait 1"));
+        Assert.Contains("fail! error code = -1", log);
+        Assert.True(TestSupport.Window("Win").activeSelf);
+    }
+
+    [Fact]
     public void OutOfStepsARevivalCostsTheCoinsOf11002ThenRechargeOpensAndGivingUpRetries()
     {
-        TestSupport.StartGame();
-        HLHexagonMap map = Play(Level1);
+        HLHexagonMap map = TestSupport.Play(1);
         Global.g_UserData.CostMoney(-10);
         int price = CShopManger.i.GetSysShopItem(11002)._ItemPrice;
         map.CostStepOne(0, map.levelStepOrTime - 1);
@@ -133,8 +135,7 @@ public class EndTests
     [Fact]
     public void OutOfSecondsARevivalGivesTenSecondsAndARetryWithoutStaminaOpensBuyTiLi()
     {
-        TestSupport.StartGame();
-        HLHexagonMap map = Play(Level2, 1);
+        HLHexagonMap map = TestSupport.Play(2);
         Global.g_UserData.CostMoney(-10);
         Chain("0,0", "0,1", "0,2");
         TestSupport.Do("wait 60");

@@ -54,9 +54,9 @@ public class ServerLoginTests : IDisposable
     }
 
     [Fact]
-    public void CheckInGrantsTheDaysRewardOnceADay()
+    public void CheckInGrantsTheDaysRewardAndIsNotOfferedAgainThatDay()
     {
-        Login(server.Url);
+        string dir = Login(server.Url);
         int money = Global.g_UserData.GetTotalMoney();
         TestSupport.Do("tap Qiandao/Btn_Qiandao", "wait 1");
         Assert.Equal(money + 10, Global.g_UserData.GetTotalMoney());
@@ -67,7 +67,15 @@ public class ServerLoginTests : IDisposable
         TestSupport.Do("tap Qiandao_Tips", "wait 1");
         Assert.True(tips == null);
 
-        TestSupport.Do("tap Qiandao/Btn_Qiandao", "wait 1");
+        TestSupport.Do("tap Qiandao/Btn_Help", "wait 1");
+        GameObject help = GameObject.Find("Qiandao_Help(Clone)");
+        Assert.NotNull(help);
+        TestSupport.Do("tap Qiandao_Help/qdh_Close", "tap Qiandao/Btn_Close", "wait 1");
+        Assert.True(help == null);
+        Assert.Null(Global.g_MainUI._qiandao);
+
+        Login(server.Url, dir);
+        Assert.Null(Global.g_MainUI._qiandao);
         Assert.Equal(money + 10, Global.g_UserData.GetTotalMoney());
     }
 }

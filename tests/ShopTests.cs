@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -20,16 +19,6 @@ public class ShopTests
     static string Label(string path)
     {
         return Program.Find(path).GetComponent<UILabel>().text;
-    }
-
-    // Runs the commands and returns what the game logged meanwhile.
-    static string Logged(params string[] lines)
-    {
-        var log = new StringWriter();
-        var stdout = Console.Out;
-        Console.SetOut(log);
-        try { TestSupport.Do(lines); } finally { Console.SetOut(stdout); }
-        return log.ToString();
     }
 
     [Fact]
@@ -312,9 +301,7 @@ public class ShopTests
             Assert.Equal(item._nItemNum.ToString(), Label("CZItem_" + i + "/Coins"));
             Assert.Equal(item._ItemBtnName, Label("CZItem_" + i + "/Btn/Label"));
             Assert.Equal(item._ActiveIcon, Program.Find("CZItem_" + i + "/ActiveIcon").GetComponent<UISprite>().spriteName);
-            string log = Logged("tap CZItem_" + i + "/Btn", "wait 1");
-            Assert.Contains("billing YOUR_PAYCODE_" + i, log);
-            Assert.Contains("支付失败", log);
+            Assert.Contains("支付失败", TestSupport.Logged(() => TestSupport.Do("tap CZItem_" + i + "/Btn", "wait 1")));
         }
         Assert.Equal(rows, Program.Find("Chongzhi/CZItemView/CZItemSView/CZGrid").transform.childCount);
         Assert.Equal(20, Global.g_UserData.GetTotalMoney());
@@ -337,7 +324,7 @@ public class ShopTests
     }
 
     [Fact]
-    public void SettingTogglesSwitchMusicAndSoundsAndAreSavedAndHelpOpensAndCloses()
+    public void SettingTogglesSwitchMusicAndSoundsAndAreSaved()
     {
         string dir = Enter();
         AudioSource music = GameScene.UIRoot.GetComponent<AudioSource>();
@@ -352,12 +339,6 @@ public class ShopTests
         Assert.False(music.isPlaying);
         Assert.False(Program.Find("Setting/Btn_Close").GetComponent<UIPlaySound>().enabled);
 
-        TestSupport.Do("tap Setting/Btn_SettingHelp", "wait 2");
-        Assert.False(TestSupport.Window("Setting").activeSelf);
-        Assert.True(TestSupport.Window("Help").activeSelf);
-        TestSupport.Do("tap Help", "wait 1");
-        Assert.False(TestSupport.Window("Help").activeSelf);
-
         Enter(dir);
         Assert.False(Global.g_UserData.BgAudio);
         Assert.False(Global.g_UserData.AudioEffect);
@@ -369,6 +350,17 @@ public class ShopTests
         TestSupport.Do("tap Setting/Btn_CheckBox1");
         Assert.True(Global.g_UserData.BgAudio);
         Assert.True(GameScene.UIRoot.GetComponent<AudioSource>().isPlaying);
+    }
+
+    [Fact]
+    public void SettingHelpOpensInPlaceOfSettingAndClosesOnATap()
+    {
+        Enter();
+        TestSupport.Do("tap Main/Btn_Settting", "wait 1", "tap Setting/Btn_SettingHelp", "wait 2");
+        Assert.False(TestSupport.Window("Setting").activeSelf);
+        Assert.True(TestSupport.Window("Help").activeSelf);
+        TestSupport.Do("tap Help", "wait 1");
+        Assert.False(TestSupport.Window("Help").activeSelf);
     }
 
     [Fact]

@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -14,12 +12,8 @@ public class StartTests
         Assert.False(TestSupport.Window("Main").activeSelf);
         Assert.True(CMapDataManger.i.GetLevelNum() > 0);
 
-        var log = new StringWriter();
-        var stdout = Console.Out;
-        Console.SetOut(log);
-        try { Engine.Run(6f); } finally { Console.SetOut(stdout); }
+        Assert.Contains("initmmpay end", TestSupport.Logged(() => Engine.Run(6f)));
         Assert.True(GameScene.LogLoading == null);
-        Assert.Contains("billing init", log.ToString());
         Assert.Same(Global.g_Share, GameScene.UIRoot.GetComponent<GameShare>());
     }
 

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
@@ -38,6 +39,22 @@ static class TestSupport
     {
         foreach (string line in lines)
             Program.Do(line);
+    }
+
+    /// <summary>A guest who has reached level id before opens it (as its map marker does), ticks the given
+    /// StartGame boosters and starts it; with begin, the goal pop-up is tapped away and play begins.</summary>
+    public static HLHexagonMap Play(int id, bool begin = true, params string[] boosters)
+    {
+        StartGame();
+        Do("tap Loading/BtnGuest", "wait 2");
+        Global.g_UserData.levelid = id - 1;
+        Global.g_MainUI.On_GuanQiaClick(CMapDataManger.i.GetSysLevelItem(id));
+        Do("wait 1");
+        Do(boosters.Select(b => "tap StartGame/" + b).ToArray());
+        Do("tap StartGame/Btn_Start", "wait 3");
+        if (begin)
+            Do("tap BattleTarget", "wait 1");
+        return Global.g_LevelManger.GetGameMapClass();
     }
 
     public static GameObject Window(string name)

@@ -12,28 +12,6 @@ using static BoardTests;
 /// </summary>
 public class TileTests
 {
-    // A guest who has reached the level before plays level id from the map with the given StartGame
-    // boosters ticked; setup runs on the board before its first frame; with begin, play begins.
-    static HLHexagonMap Play(int id, Action<HLHexagonMap> setup = null, bool begin = true, params string[] boosters)
-    {
-        TestSupport.StartGame();
-        TestSupport.Do("tap Loading/BtnGuest", "wait 2");
-        Global.g_UserData.levelid = id - 1;
-        Global.g_MainUI.On_GuanQiaClick(CMapDataManger.i.GetSysLevelItem(id));
-        TestSupport.Do("wait 1");
-        TestSupport.Do(boosters.Select(b => "tap StartGame/" + b).ToArray());
-        TestSupport.Do("tap StartGame/Btn_Start");
-        while (Global.g_LevelManger == null)
-            Engine.Frame();
-        HLHexagonMap map = Global.g_LevelManger.GetGameMapClass();
-        if (setup != null)
-            setup(map);
-        TestSupport.Do("wait 3");
-        if (begin)
-            TestSupport.Do("tap BattleTarget", "wait 1");
-        return map;
-    }
-
     // Paints the chain red over an all-blue board, drags it and lets the board settle.
     static void Chain(params string[] cells)
     {
@@ -58,12 +36,12 @@ public class TileTests
     public void IceCracksByItsStagesFromClearsBesideItHoldsItsCoinAndBlocksLinks()
     {
         // Leaving the level takes its ice with it: each block leaves its layer as its board goes.
-        Play(11);
+        TestSupport.Play(11);
         Assert.Equal(4, HLHexagonMap.mObjectLayer2List.Cast<HGrid>().Count(g => g != null));
         TestSupport.Do("tap Battle/Setting", "wait 1", "tap BattleSetting/Exit", "wait 2");
         Assert.All(HLHexagonMap.mObjectLayer2List.Cast<HGrid>(), g => Assert.True(ReferenceEquals(g, null)));
 
-        HLHexagonMap map = Play(11);
+        HLHexagonMap map = TestSupport.Play(11);
         HGrid thick = Ice(2, 5), held = At("2,3");
         // The coin under the ice at 4,3 takes no link, and a press there lands on the ice.
         Chain("4,2", "4,3", "4,4");
@@ -97,7 +75,7 @@ public class TileTests
     [Fact]
     public void AQuestionMarkClearedInAChainTurnsIntoALaoTouOrAZhiBiOfAColour()
     {
-        Play(9);
+        TestSupport.Play(9);
         HGrid mark = At("3,3");
         Assert.Equal(OObjectType.OTypeWenHao, mark.oObjectType);
         Chain("3,3", "3,4", "3,5");
@@ -111,7 +89,7 @@ public class TileTests
     [Fact]
     public void StonesBreakFromClearsBesideThemBlueOnesTurningGreenFirstAndRoundOnesFall()
     {
-        Play(8);
+        TestSupport.Play(8);
         HGrid blue = At("3,1"), red = At("3,5"), round = At("5,3");
         Chain("4,0", "5,0", "6,0");
         Assert.Equal(OColorType.OColorGreed, blue.oColorType);
@@ -130,7 +108,7 @@ public class TileTests
     [Fact]
     public void AKeyFallsUnlocksTheLocksItLandsOnOrIsCollectedAtTheBottom()
     {
-        Play(12);
+        TestSupport.Play(12);
         HGrid key = At("6,2"), other = At("6,5");
         Chain("3,2", "4,2", "5,2");
         Assert.True(key == null);
@@ -149,7 +127,7 @@ public class TileTests
     [Fact]
     public void ABombCountsDownEachSettleAndLosesTheLevelAtZeroOrBlastsItsNeighboursWhenCleared()
     {
-        HLHexagonMap map = Play(12);
+        HLHexagonMap map = TestSupport.Play(12);
         HGrid bomb = At("4,4"), last = At("3,0");
         Chain("0,5", "0,6", "1,6");
         Assert.Equal(5, bomb.zhaDanNum);
@@ -172,7 +150,7 @@ public class TileTests
     [Fact]
     public void ATimerClearedGivesBackItsSecondsOrItsSteps()
     {
-        HLHexagonMap map = Play(9);
+        HLHexagonMap map = TestSupport.Play(9);
         NextSecond(map);
         int used = map.CurlevelStepOrTime;
         Paint(OColorType.OColorRed, "4,1", "5,1", "6,1");
@@ -182,7 +160,7 @@ public class TileTests
         Assert.Equal((map.levelStepOrTime - used + 5).ToString(), Global.g_MainUI.GetwinBattle()._Time.GetComponent<UILabel>().text);
 
         // On level 8 the last step clears the timer, which gives back three steps: play goes on.
-        map = Play(8);
+        map = TestSupport.Play(8);
         map.CurlevelStepOrTime = map.levelStepOrTime - 1;
         Chain("5,5", "5,6", "6,6");
         Assert.Equal(map.levelStepOrTime - 3, map.CurlevelStepOrTime);
@@ -194,7 +172,7 @@ public class TileTests
     [Fact]
     public void TheNetsClearWhenTheProgressReachesTheLevelsLevelGird()
     {
-        HLHexagonMap map = Play(9);
+        HLHexagonMap map = TestSupport.Play(9);
         Assert.Equal(0.3f, Global.g_SelCurLevel.fGirdPos);
         Assert.True(Global.g_MainUI._WangGe.activeSelf);
         Chain("6,0", "6,1", "6,2");
@@ -210,7 +188,7 @@ public class TileTests
     [Fact]
     public void WallsBlockLinksAndATurningOneTurnsOneSideOnAfterEachMove()
     {
-        HLHexagonMap map = Play(8);
+        HLHexagonMap map = TestSupport.Play(8);
         HGrid wall = HLHexagonMap.mObstacleLayerList[3, 3];
         // Sides 0 and 3 of 3,3 stand between it and 4,3 and 2,3.
         Chain("4,3", "3,3", "3,4");
@@ -233,7 +211,7 @@ public class TileTests
     public void AnOwnedItemActsOnTheBoardFromItsBattleButtonElseBuyItemOpensAndPausesTheGame()
     {
         // Level 8's buttons are 12003 (a stone) and 12004 (a brick wall, which the guest has not).
-        HLHexagonMap map = Play(8);
+        HLHexagonMap map = TestSupport.Play(8);
         Global.g_UserData.AddItemNum(12003, 1);
         UseItem(1);
         Assert.Equal(2, Count(OObjectType.OTypeShiKuai) + Count(OObjectType.OTypeShiKuai2));
@@ -248,18 +226,26 @@ public class TileTests
         Assert.Equal(1, Count(OObjectType.OTypeZhuanQiang));
         Assert.Equal(0, Global.g_UserData.GetItemNum(12004));
         Assert.Equal(8, Global.g_UserData.GetTotalMoney());
+    }
 
-        // Level 11's are 12001 (three blue cells turn yellow; the guest starts with one) and 12006 (an ice block).
-        map = Play(11);
+    [Fact]
+    public void ItemsOfLevel11TurnBlueCellsYellowAndTakeAnIceBlock()
+    {
+        // Level 11's buttons are 12001 (three blue cells turn yellow; the guest starts with one) and 12006 (an ice block).
+        HLHexagonMap map = TestSupport.Play(11);
         Global.g_UserData.AddItemNum(12006, 1);
         UseItem(1);
         Assert.Equal(11, map.BgCount());
         Assert.Equal(0, Global.g_UserData.GetItemNum(12001));
         UseItem(2);
         Assert.Equal(3, HLHexagonMap.mObjectLayer2List.Cast<HGrid>().Count(g => g != null));
+    }
 
-        // Level 12's are 12002 (a lock) and 12005 (a bomb, which goes off where it stands).
-        map = Play(12);
+    [Fact]
+    public void ItemsOfLevel12TakeALockAndABomb()
+    {
+        // Level 12's buttons are 12002 (a lock) and 12005 (a bomb, which goes off where it stands).
+        HLHexagonMap map = TestSupport.Play(12);
         Global.g_UserData.AddItemNum(12002, 1);
         Global.g_UserData.AddItemNum(12005, 1);
         UseItem(1);
@@ -274,7 +260,7 @@ public class TileTests
     public void StartingBoostersActWhenPlayBeginsALaoTouThreeZhiBiAndOneColourLess()
     {
         // Level 3, whose blue cells keep these clears from winning it.
-        HLHexagonMap map = Play(3, null, true, "_CheckBtn1", "_CheckBtn2", "_CheckBtn3");
+        HLHexagonMap map = TestSupport.Play(3, true, "_CheckBtn1", "_CheckBtn2", "_CheckBtn3");
         Assert.Equal(0, Global.g_UserData.GetItemNum(10001) + Global.g_UserData.GetItemNum(10003) + Global.g_UserData.GetItemNum(10004));
         Engine.Run(6f);
         Assert.Equal(1, Count(OObjectType.OTypeLaoTou));
@@ -301,7 +287,7 @@ public class TileTests
         // under the colliders of its overlay "NewPlayer" (its authored coins make that chain), and
         // then a touch; the guest ticks the ZhiBi booster, whose three ZhiBi land on those cells.
         string[] cells = { "1,2", "1,3", "1,4" };
-        HLHexagonMap map = Play(1, null, false, "_CheckBtn1");
+        HLHexagonMap map = TestSupport.Play(1, false, "_CheckBtn1");
         NewPlayer tutorial = map.GetComponent<NewPlayer>();
         Func<string> tip = () => tutorial.tipTxt.GetComponent<UILabel>().text;
         Func<string> icon = () => tutorial.tipIcon.GetComponent<UISprite>().spriteName;
