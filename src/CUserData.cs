@@ -219,7 +219,7 @@ public class CUserData
 	//使用好友赠送的体力
 	public int CostFriendTiLi()
 	{
-		// Gifted stamina outside 0 to 5 is not applied and stays stored; the method always returns
+		// Gifted stamina outside 1 to 5 (none, too much) is not applied and stays stored; the method always returns
 		// 0.
 		if(_nFriendTiLi <=0 || _nFriendTiLi > 5)
 			return 0;

@@ -67,6 +67,11 @@ public class ShopTests
         Enter(dir);
         Assert.Equal(4, Global.g_UserData.TiLi);
         Assert.Equal(0, Global.g_UserData._nFriendTiLi);
+
+        // With nothing stored the button changes nothing: the running countdown goes on.
+        long begun = Global.g_UserData.TimerBegin;
+        TestSupport.Do("tap Main/Button_tili_add", "wait 1", "tap BuyTiLi/Btn_FriendTiLi", "wait 2");
+        Assert.Equal(begun, Global.g_UserData.TimerBegin);
     }
 
     [Fact]
