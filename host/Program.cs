@@ -208,7 +208,7 @@ public static class Program
             for (Transform t = w.transform; t != null && !onCell; t = t.parent)
                 onCell = t.GetComponent<HGrid>() != null;
             if (!onCell && Active(w.gameObject))
-                own.Add(w is UILabel ? w.name + "=\"" + ((UILabel)w).text + "\"" : w.name + (w is UISprite && !string.IsNullOrEmpty(((UISprite)w).spriteName) ? ":" + ((UISprite)w).spriteName : ""));
+                own.Add(Describe(w) ?? w.name);
         }
         if (own.Count > 0)
             Say("on the board: " + string.Join("  ", own));
@@ -224,6 +224,18 @@ public static class Program
         if (g.oObjectType == OObjectType.OTypeZhaDan || g.oObjectType == OObjectType.OTypeTimer)
             return (g.oObjectType == OObjectType.OTypeZhaDan ? "b" : "t") + g.zhaDanNum;
         return ((int)g.oObjectType).ToString();
+    }
+
+    // A label as its text, a sprite with its sprite name, a progress bar with its value; null for anything else.
+    static string Describe(Component w)
+    {
+        if (w is UILabel)
+            return w.name + "=\"" + ((UILabel)w).text + "\"";
+        if (w is UISprite)
+            return w.name + (string.IsNullOrEmpty(((UISprite)w).spriteName) ? "" : ":" + ((UISprite)w).spriteName);
+        if (w is UIProgressBar)
+            return w.name + "=" + ((UIProgressBar)w).value.ToString("0.00", CultureInfo.InvariantCulture);
+        return null;
     }
 
     static void Show()
@@ -250,22 +262,18 @@ public static class Program
             List<string> parts = new List<string>();
             foreach (Component w in win.GetComponentsInChildren<Component>())
             {
-                if (!Active(w.gameObject))
-                    continue;
-                if (w is UILabel)
-                    parts.Add(w.name + "=\"" + ((UILabel)w).text + "\"");
-                else if (w is UISprite)
-                    parts.Add(w.name + (string.IsNullOrEmpty(((UISprite)w).spriteName) ? "" : ":" + ((UISprite)w).spriteName));
-                else if (w is UIProgressBar)
-                    parts.Add(w.name + "=" + ((UIProgressBar)w).value.ToString("0.00", CultureInfo.InvariantCulture));
+                string part = Active(w.gameObject) ? Describe(w) : null;
+                if (part != null)
+                    parts.Add(part);
             }
             if (parts.Count == 0)
                 continue;
             // Star objects: the ends of the window's branches with a Star in their path, + shown, - hidden.
             List<string> stars = new List<string>();
+            int winPath = PathOf(win).Length;
             foreach (Transform t in win.GetComponentsInChildren<Transform>(true))
             {
-                string below = PathOf(t.gameObject).Substring(PathOf(win).Length);
+                string below = PathOf(t.gameObject).Substring(winPath);
                 if (t.childCount == 0 && Regex.IsMatch(below, "Star(?![a-z])"))
                     stars.Add(below.Substring(1) + (Active(t.gameObject) ? "+" : "-"));
             }

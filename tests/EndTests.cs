@@ -18,12 +18,6 @@ public class EndTests
         TestSupport.Do("drag " + string.Join(" ", cells), "wait 3");
     }
 
-    static void WaitFor(string window)
-    {
-        for (int i = 0; i < 60 && !TestSupport.Window(window).activeSelf; i++)
-            TestSupport.Do("wait 1");
-    }
-
     static string Text(GameObject label)
     {
         return label.GetComponentInChildren<UILabel>().text;
@@ -52,7 +46,7 @@ public class EndTests
 
         // The 19 steps left fly as ZhiBi and score, then the board unloads and winWin opens; its
         // buttons answer once its stars have shown, up to 3 s later.
-        WaitFor("Win");
+        TestSupport.WaitFor("Win");
         TestSupport.Do("wait 4");
         Assert.Null(Global.g_LevelManger);
         Assert.False(TestSupport.Window("Battle").activeSelf);
@@ -86,7 +80,7 @@ public class EndTests
     {
         TestSupport.Play(1);
         Chain("0,0", "0,1", "0,2", "0,3", "0,4", "0,5", "0,6", "1,6");
-        WaitFor("Win");
+        TestSupport.WaitFor("Win");
         TestSupport.Do("wait 4");
         string log = TestSupport.Logged(() => TestSupport.Do("tap Win/Btn_joinfriend", "wait 1"));
         Assert.Contains("fail! error code = -1", log);

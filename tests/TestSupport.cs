@@ -62,11 +62,17 @@ static class TestSupport
         return GameScene.UIRoot.transform.FindChild(name).gameObject;
     }
 
+    /// <summary>Runs the game a second at a time, up to a minute, until the window is shown.</summary>
+    public static void WaitFor(string window)
+    {
+        for (int i = 0; i < 60 && !Window(window).activeSelf; i++)
+            Do("wait 1");
+    }
+
     /// <summary>Waits for a won level's Win window and closes it once its buttons answer (its stars shown).</summary>
     public static void CloseWin()
     {
-        for (int i = 0; i < 60 && !Window("Win").activeSelf; i++)
-            Do("wait 1");
+        WaitFor("Win");
         for (int i = 0; i < 10 && Window("Win").activeSelf; i++)
             Do("wait 1", "tap Win/Btn_Close", "wait 1");
     }
