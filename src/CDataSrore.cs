@@ -15,9 +15,9 @@ public class CDataSrore {
         return null;
     }
     public string ReadData() {
-        _filePath = CGameConfig.i.DataFolder + CGameConfig.i.DataFile;
+        _filePath = CGameConfig.i.DataFolder + "/" + CGameConfig.i.DataFile;
         string json = string.Empty;
-        // The path needs a '/' separator; the folder is created on first use.
+        // The folder is created on first use.
         string _tDir = _filePath.Substring(0, _filePath.LastIndexOf('/'));
         if (!Directory.Exists(_tDir)) {
             Directory.CreateDirectory(_tDir);
@@ -43,5 +43,9 @@ public class CDataSrore {
         _sw.Flush();
     }
     public void Dispose() {
+        if (_sw != null) {
+            _sw.Close();
+            _sr.Close();
+        }
     }
 }

@@ -86,9 +86,9 @@ public class CShopManger {
                         {
                             CChongZhiItem mapItem = new CChongZhiItem();
                             czID = mapItem.InitCZItemData(itemNode);
-                            // Same first-wins rule for top-up ids. An item with no id attribute
-                            // returns a null key, and Dictionary throws on a null key.
-                            if (_czitemdic.ContainsKey(czID))
+                            // Same first-wins rule for top-up ids; an item with no id attribute
+                            // returns a null key and is skipped.
+                            if (czID == null || _czitemdic.ContainsKey(czID))
                                 continue;
                             _czitemdic.Add(czID, mapItem);
                         }

@@ -406,9 +406,9 @@ public class CUserData
 					break;
 				}
 				else
-					Global.g_UserData.TimerBegin += m *10000000;
+					Global.g_UserData.TimerBegin += CGameConfig.i.TiLiBackTime *10000000L;
 			}
-			if (m > 0 && Global.g_UserData.TiLi < 5)
+			if (m >= 0 && Global.g_UserData.TiLi < 5)
 			{
 				Global.g_UserData.TimeCount = CGameConfig.i.TiLiBackTime - m;
 				_timernumber = xiantten;
@@ -770,8 +770,8 @@ public class XMLManager
 				}
 				//先计算倒计时时间
 				long sysTime = System.DateTime.Now.Ticks;
-				// Offline catch-up: whole seconds since TimerBegin.
-				int iPass = (int)((sysTime-Global.g_UserData.TimerBegin)/10000000);
+				// Offline catch-up: whole seconds since TimerBegin, none when it is 0 (nothing timed).
+				int iPass = Global.g_UserData.TimerBegin == 0 ? 0 : (int)((sysTime-Global.g_UserData.TimerBegin)/10000000);
 				if (iPass<CGameConfig.i.TiLiBackTime)
 				{
 					// Within one period the countdown is only shortened, when more time has passed
@@ -790,14 +790,14 @@ public class XMLManager
 						Global.g_UserData.TiLi ++;
 						if (Global.g_UserData.TiLi >= 5)
 						{
-							Global.g_UserData.TimerBegin = Global.g_UserData.TimerBegin;
+							Global.g_UserData.TimerBegin = 0;
 							Global.g_UserData.TimeCount = 0;
 							break;
 						}
 						else
-							Global.g_UserData.TimerBegin += iPass*10000000;
+							Global.g_UserData.TimerBegin += CGameConfig.i.TiLiBackTime*10000000L;
 					}
-					if (iPass>0 && Global.g_UserData.TiLi<5)
+					if (iPass>=0 && Global.g_UserData.TiLi<5)
 					{
 						Global.g_UserData.TimeCount = CGameConfig.i.TiLiBackTime-iPass;
 					}

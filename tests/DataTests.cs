@@ -27,10 +27,12 @@ public class DataTests
     public void ShopConfigReadsItemsAndTopUpsTheFirstOfARepeatedIdKept()
     {
         TestSupport.FreshSave();
+        // A top-up without an id is passed over.
         CShopManger.i.InitShopItemData("<config><faceui><shopping>"
             + "<item id=\"11001\" price=\"10\" num=\"5\" icon=\"a\" des=\"b\" detaildes=\"c\" btnname=\"d\"/>"
             + "<item id=\"11001\" price=\"99\" num=\"1\" icon=\"a\" des=\"b\" detaildes=\"c\" btnname=\"d\"/>"
-            + "</shopping><chongzhi><item id=\"ios_1\" coins=\"60\" icon=\"a\" ActiveIcon=\"e\" des=\"b\" btnname=\"d\"/>"
+            + "</shopping><chongzhi><item coins=\"5\" icon=\"a\" ActiveIcon=\"e\" des=\"b\" btnname=\"d\"/>"
+            + "<item id=\"ios_1\" coins=\"60\" icon=\"a\" ActiveIcon=\"e\" des=\"b\" btnname=\"d\"/>"
             + "<item id=\"ios_1\" coins=\"1\" icon=\"a\" ActiveIcon=\"e\" des=\"b\" btnname=\"d\"/></chongzhi></faceui></config>");
 
         Assert.Equal(10, CShopManger.i.GetSysShopItem(11001)._ItemPrice);
@@ -64,5 +66,8 @@ public class DataTests
         Assert.Equal(2, back.GetItemNum(12003));
         Assert.Equal(2, back.GetUserLevelData(1).star);
         Assert.Equal(1500, back.GetUserLevelData(1).nMaxMoney);
+
+        // The stream store opens its own file, in the data folder.
+        Assert.True(back.LoadData());
     }
 }

@@ -95,12 +95,34 @@ public class ShopTests
         Assert.True(TestSupport.Window("Main").GetComponent<winMain>()._tili3.activeSelf);
         Assert.False(TestSupport.Window("Main").GetComponent<winMain>()._tili4.activeSelf);
 
+        // Saved and read again at once, the time away is not counted twice.
+        u.SaveData();
+        Enter(dir);
+        u = Global.g_UserData;
+        Assert.Equal(4, u.TiLi);
+        Assert.InRange(u.TimeCount, 590, 600);
+
         u.TimerBegin -= 2000L * 10000000;
         u.SaveData();
         Enter(dir);
         Assert.Equal(5, Global.g_UserData.TiLi);
         Assert.Equal(0, Global.g_UserData.TimeCount);
         Assert.Equal("", TestSupport.Window("Main").GetComponent<winMain>()._lable_time.GetComponent<UILabel>().text);
+        Global.g_UserData.SaveData();
+        Enter(dir);
+        Assert.Equal(5, Global.g_UserData.TiLi);
+
+        // 2000 s paused while the game runs: two points, not counted again after a restart.
+        u = Global.g_UserData;
+        for (int i = 0; i < 3; i++)
+            u.CostTiLi(1);
+        TestSupport.Do("wait 1");
+        u.TimerBegin -= 2100L * 10000000;
+        u._timernumber = DateTime.Now.Ticks - 2000L * 10000000;
+        TestSupport.Do("wait 1");
+        Assert.Equal(4, u.TiLi);
+        Enter(dir);
+        Assert.Equal(4, Global.g_UserData.TiLi);
     }
 
     [Fact]
