@@ -212,9 +212,9 @@ public class CMapScrollView : winBase {
                 //上移
                 UIWidget dragBorder = mItemList[0].transform.localPosition.y < mItemList[1].transform.localPosition.y ? mItemList[0] : mItemList[1];
                 UIWidget normalBorder = mItemList[0].transform.localPosition.y < mItemList[1].transform.localPosition.y ? mItemList[1] : mItemList[0];
-                // On the page limited by player progress, upward drag stops once the lower page
-                // reaches -50, so unopened pages cannot be scrolled to.
-                if (_CurMinIndex == (GetLimitedPage()))
+                // On the page limited by player progress, or on the last page, upward drag stops
+                // once the lower page reaches -50, so unopened or missing pages cannot be scrolled to.
+                if (_CurMinIndex == (GetLimitedPage()) || _CurMinIndex == mMaxCount - 1)
 				{
 					if (dragBorder.transform.localPosition.y <= -50)
 						return;

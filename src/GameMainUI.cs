@@ -799,13 +799,12 @@ public class GameMainUI : MonoBehaviour
     }
 
     /// <summary>
-    /// OnApplicationPause is declared here without its bool parameter, so this toggle assumes pause
-    /// and resume calls strictly alternate. Notifications are pushed only on the calls treated as
-    /// pauses.
+    /// The engine calls this with false once after Awake, then with true on each pause and false on
+    /// each resume. Notifications are pushed only on pauses.
     /// </summary>
-    void OnApplicationPause()
+    void OnApplicationPause(bool pauseStatus)
     {
-        if (!_IsGamePause)
+        if (pauseStatus)
         {
             Global.Log("Main OnApplicationPause");
             Global.PushNotify();

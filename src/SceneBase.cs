@@ -119,6 +119,8 @@ public class  SceneBase : MonoBehaviour {
                 	break;
         	}
     	}
+    	// The exit tweens take 1 s; the recorded scene is loaded once they end.
+    	Invoke("OnLastActionComplete", 1f);
 	}
 
     private void AnimationUpdate(bool f)

@@ -73,9 +73,8 @@ public class SelectLevelInit : MonoBehaviour {
                 localPos.y -= row * 165;
                 col++;
 
-                // Level numbers assume ten per page, e.g. page 2 slot 1 is 11; with 3×3 slots each
-                // page skips its tenth number.
-                count = (p - 1) * 10 + i;
+                // Levels are numbered on from page to page, e.g. with 3×3 slots page 2 slot 1 is 10.
+                count = (p - 1) * rowInItem * colInItem + i;
                 // Levels up to Global.nLevel get the normal prefab and click handler; the rest get
                 // the lock prefab.
                 if (count <= Global.nLevel)
@@ -113,7 +112,7 @@ public class SelectLevelInit : MonoBehaviour {
 
         // Integer division picks the page holding nLevel, e.g. 25 gives page 2 and an x of -1020
         // with width 510.
-        int index = Mathf.FloorToInt(Global.nLevel / 10);
+        int index = Mathf.FloorToInt((Global.nLevel - 1) / (rowInItem * colInItem));
 
         Vector3 target = mScrollView.panel.cachedTransform.localPosition;
         target.x = -itemWidth * index;
@@ -177,9 +176,9 @@ public class SelectLevelInit : MonoBehaviour {
     {
         print(level);
 
-        // Adding 10 and taking the leading digits gives the page number, e.g. level 7 → "17" →
-        // "1", level 95 → "105" → "10". Level 0 would give page "1".
-        int count = level + 10;
+        // Ten times the page number, whose leading digits give the page, e.g. with 3×3 slots
+        // level 7 → "10" → "1", level 19 → "30" → "3", level 82 → "100" → "10".
+        int count = (level - 1) / (rowInItem * colInItem) * 10 + 10;
         string i = count.ToString();
         if (i.Length < 3)
         {
@@ -210,9 +209,9 @@ public class SelectLevelInit : MonoBehaviour {
         message.target = GameObject.Find("Camera");
         message.functionName = "OnSelectLevelClick";
 
-        // When the first level of a new page, such as 11 or 21, is unlocked, the view moves one
-        // page width and recenters.
-        if (level % 10 == 1 && level != 1)
+        // When the first level of a new page, such as 10 or 19 with 3×3 slots, is unlocked, the
+        // view moves one page width and recenters.
+        if (level % (rowInItem * colInItem) == 1 && level != 1)
         {
             localPos = mScrollView.panel.cachedTransform.localPosition;
             localPos.x = -itemWidth;

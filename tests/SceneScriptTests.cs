@@ -56,6 +56,7 @@ public class SceneScriptTests
         Engine.Run(1.1f);
         Near(new Vector3(0f, -100f, 0f), btn.transform.localPosition);
         Assert.Null(btn.GetComponent<iTween>());
+        Assert.Equal(new[] { "2" }, Engine.LoadedLevels);
 
         // Scene 2 finds its buttons when it wakes; showing it destroys Scene 1's root.
         var root2 = new GameObject("Scene2");
@@ -90,7 +91,7 @@ public class SceneScriptTests
         var start = TestSupport.Child(main, "btn_start");
         Wire(start, main, "OnSClick");
         UICamera.Click(start);
-        Assert.Equal(new[] { "2" }, Engine.LoadedLevels);
+        Assert.Equal(new[] { "2", "2" }, Engine.LoadedLevels);
     }
 
     [Fact]
@@ -183,13 +184,13 @@ public class SceneScriptTests
                 Enumerable.Range(0, 3).Select(i => grid.transform.GetChild(i).name));
             Transform page2 = grid.transform.GetChild(1);
             Assert.Equal(510f, page2.localPosition.x);
-            Assert.Equal(Enumerable.Range(11, 9).Select(n => "level" + n),
+            Assert.Equal(Enumerable.Range(10, 9).Select(n => "level" + n),
                 Enumerable.Range(0, 9).Select(i => page2.GetChild(i).name));
 
             // Levels up to the player's go to OnSelectLevelClick, those past it are locked.
             GameObject level14 = page2.FindChild("level14").gameObject;
             GameObject level15 = page2.FindChild("level15").gameObject;
-            Assert.Equal(new Vector3(-164f, -43f, 0f), level14.transform.localPosition);
+            Assert.Equal(new Vector3(1f, -43f, 0f), level14.transform.localPosition);
             Assert.Equal("14", level14.transform.FindChild("txt_1").GetComponent<UILabel>().text);
             Assert.Equal("OnSelectLevelClick", level14.GetComponent<UIButtonMessage>().functionName);
             Assert.Same(camera, level14.GetComponent<UIButtonMessage>().target);

@@ -15,6 +15,10 @@ public class StartTests
         Assert.Contains("initmmpay end", TestSupport.Logged(() => Engine.Run(6f)));
         Assert.True(GameScene.LogLoading == null);
         Assert.Same(Global.g_Share, GameScene.UIRoot.GetComponent<GameShare>());
+
+        // The engine's not-paused call after Awake pushes no notifications; a real pause does.
+        Assert.DoesNotContain("Main OnApplicationPause", TestSupport.Logged(() => GameScene.UIRoot.SendMessage("OnApplicationPause", false)));
+        Assert.Contains("Main OnApplicationPause", TestSupport.Logged(() => GameScene.UIRoot.SendMessage("OnApplicationPause", true)));
     }
 
     [Fact]
@@ -47,5 +51,10 @@ public class StartTests
         TestSupport.StartGame(dir);
         Assert.Equal(4, Global.g_UserData.TiLi);
         Assert.Equal(20, Global.g_UserData.GetTotalMoney());
+
+        // Started on the last page, as for a player whose highest level is there, an upward drag keeps it in view.
+        Program.Find("MapView").GetComponent<CMapScrollView>().ScrollToIndex(CMapDataManger.i.GetMapList().Count - 1);
+        TestSupport.Do("swipe MapView/3 0,-100 15");
+        Assert.InRange(Program.Find("MapView/3").transform.localPosition.y, -1278f, 0f);
     }
 }
