@@ -380,10 +380,10 @@ public class HGrid : UIWidgetContainer
         if (!IsNoTouoch())
         {
             hexagonMap.OnGridEnd(this);
-            // The touch is released only when the tile is still touchable. If the tile became
-            // blocked mid-drag, mTouchID stays set.
-            mTouchID = int.MinValue;
         }
+        // The chain ends only while the tile is still touchable, but the touch is released even
+        // if the tile became blocked mid-drag.
+        mTouchID = int.MinValue;
     }
     #endregion
 

@@ -249,6 +249,7 @@ public partial class HLHexagonMap : UIWidgetContainer
                     }
                 }
                 mTouchLine = null;
+                mIsDragFlag = false;
             }
             //购物车中的则清除
             if(null != mTouchItem)
@@ -342,15 +343,15 @@ public partial class HLHexagonMap : UIWidgetContainer
                                     }
                                 }
                             }
-                            if (mObjectLayerList[curRow, curCol].oObjectType == OObjectType.OTypeYinBi)
+                            if (lastGrid.oObjectType == OObjectType.OTypeYinBi)
                             {
                                 mLineYingbiCount--;
                             }
-                            if (mObjectLayerList[curRow, curCol].oObjectType == OObjectType.OTypeZhiBi)
+                            if (lastGrid.oObjectType == OObjectType.OTypeZhiBi)
                             {
                                 mLineZhibiCount--;
                             }
-                            if (mObjectLayerList[curRow, curCol].oObjectType == OObjectType.OTypeLaoTou)
+                            if (lastGrid.oObjectType == OObjectType.OTypeLaoTou)
                             {
                                 mLineLaotouCount--;
                             }

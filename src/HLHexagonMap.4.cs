@@ -476,9 +476,9 @@ public partial class HLHexagonMap : UIWidgetContainer
     /// </summary>
     public void ClearShiBan()
     {
-        bool flag = false;
         for (int num = 0; num < tempList.Count; num++)
         {
+            bool flag = false;
             for (int rr = 0; rr < mZhiBiFlyList.Count; rr++)
             {
                 for (int cc = 0; cc < mZhiBiFlyList[rr].Count; cc++)

@@ -20,13 +20,26 @@ public partial class HLHexagonMap : UIWidgetContainer
     /// </summary>
     public void DoItemXiaoGuo(string skname)
     {
+        // The coins inside the player grids within rows and columns 0..6: the cells 10003 and
+        // 10004 draw from.
+        int free = 0;
+        for (int i = 0; i < 7; i++)
+        {
+            for (int j = 0; j < 7; j++)
+            {
+                if (mObjectLayerList[i, j] != null && mObjectLayerList[i, j].oObjectType == OObjectType.OTypeYinBi && IsInPlayerGrids(i, j))
+                {
+                    free++;
+                }
+            }
+        }
         if (skname == "item_10003")
 	    {
 		    int row = 0;
             int col = 0;
-            // Only a hit leaves this loop, so the loop keeps drawing until it finds a YinBi cell
-            // inside the player grids.
-            while (true)
+            // With a coin to draw, only a hit leaves this loop, so the loop keeps drawing until it
+            // finds a YinBi cell inside the player grids.
+            while (free > 0)
             {
                  // Integer Random.Range excludes the upper bound, so row and col are each 0..6,
                  // whatever rowCount and colCount are.
@@ -45,6 +58,8 @@ public partial class HLHexagonMap : UIWidgetContainer
                     // Depth -1 marks the grid as mid-effect; OnClearXiaoGuoActionSelf puts it back
                     // to 2 when it sees -1.
                     grid.GetComponent<UIWidget>().depth = -1;
+                    // Both effects below count this down, so the next item effect runs once.
+                    zhibicount = 2;
 
 				    //默认的特效
                     PlayEffect("default", "animation", grid.gameObject, mFab_LineItem_Shan2,null, new Global.AnimationCallBack(OnClearXiaoGuoActionSelf), 0, 0, true);
@@ -55,17 +70,22 @@ public partial class HLHexagonMap : UIWidgetContainer
                     break;
                 }
             }
+            // With no coin to draw, nothing counts down and the next item effect runs at once.
+            if (free == 0)
+            {
+                DoItemXiaoGuoEffect();
+            }
 	    }
 	    else if (skname == "item_10004")
 	    {
 		    int row = 0;
             int col = 0;
             HGrid[] list = new HGrid[3];
-            // OnClearXiaoGuoActionSelf counts this down and runs DoItemXiaoGuoEffect when it
-            // reaches zero.
-            zhibicount = 3;
+            // Both effects of each pick call OnClearXiaoGuoActionSelf, which counts this down and
+            // runs DoItemXiaoGuoEffect when it reaches zero. Fewer than three coins are all picked.
+            zhibicount = 2 * Mathf.Min(3, free);
             int listindex = 0;
-		    while (listindex < 3)
+		    while (listindex < 3 && listindex < free)
             {
                 row = UnityEngine.Random.Range(0, 7);
                 col = UnityEngine.Random.Range(0, 7);
@@ -94,6 +114,10 @@ public partial class HLHexagonMap : UIWidgetContainer
                     objShadow.SetActive(true);
                     list[listindex++] = grid;
                 }
+            }
+            if (free == 0)
+            {
+                DoItemXiaoGuoEffect();
             }
 	    }
         else if (skname == "item_10001")
@@ -474,7 +498,7 @@ public partial class HLHexagonMap : UIWidgetContainer
         List<HGrid> clist = new List<HGrid>();
         for (int i = 0; i < rowCount; i++)
         {
-            for (int j = 0; j < rowCount; j++)
+            for (int j = 0; j < colCount; j++)
             {
                 if (null != mObjectLayerList[i, j] && OObjectType.OTypeZhaDan == mObjectLayerList[i, j].oObjectType )
                 {
@@ -513,7 +537,7 @@ public partial class HLHexagonMap : UIWidgetContainer
         List<HGrid> clist = new List<HGrid>();
         for (int i = 0; i < rowCount; i++)
         {
-            for (int j = 0; j < rowCount; j++)
+            for (int j = 0; j < colCount; j++)
             {
                 if (null != mObjectLayerList[i, j] && OObjectType.OTypeZhaDan == mObjectLayerList[i, j].oObjectType)
                 {

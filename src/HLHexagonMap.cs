@@ -530,8 +530,9 @@ public partial class HLHexagonMap : UIWidgetContainer
 		mFab_DaojuShadow = GameManager.I._ResManager["Spr_black_shadow"];
 		mFab_Wei_Blue = GameManager.I._ResManager["wei_blue"];
 
-		// This 70 offset is added on every Start. Positions computed afterwards include it.
-		mOffsetY += 70;
+		// This 70 offset is added on every Start in play, not in the editor, where it would move the
+		// board again on each run. Positions computed afterwards include it.
+		if (Application.isPlaying) mOffsetY += 70;
 
 		bool tempFind = false;
 		for (int i1 = 0; i1 < rowCount; i1++)

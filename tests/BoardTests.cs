@@ -207,6 +207,53 @@ public class BoardTests
         Assert.Equal(1700 + 1500 + 200, map.CurGetGlods);
     }
 
+    [Fact]
+    public void SteppingBackOffAZhiBiUndoesItsLinkAndItsScore()
+    {
+        // Onto the ZhiBi and back, then on along row 0: a chain of three coins, scored as such.
+        HLHexagonMap map = TestSupport.Play(3);
+        Paint(OColorType.OColorRed, "0,0", "1,0", "0,1", "0,2");
+        At("1,0").oObjectType = OObjectType.OTypeZhiBi;
+        At("1,0").UpdateForData();
+        TestSupport.Do("drag 0,0 1,0 0,0 0,1 0,2", "wait 2");
+        Assert.Equal(OObjectType.OTypeZhiBi, At("0,0").oObjectType);
+        Assert.Equal(300, map.CurGetGlods);
+    }
+
+    // A finger pressed on a cell's piece, as the host's drag presses it, and held.
+    static HGrid Press(string cell)
+    {
+        UICamera.currentTouchID = 0;
+        At(cell).SendMessage("OnDragStart", null, SendMessageOptions.DontRequireReceiver);
+        return At(cell);
+    }
+
+    [Fact]
+    public void APieceHeldThroughAPauseOrWhileItFallsTakesTheNextChain()
+    {
+        // Held through a pause, still moving once play resumes: the chain is dropped.
+        HLHexagonMap map = TestSupport.Play(3);
+        HGrid held = Press("0,0");
+        TestSupport.Do("tap Battle/Setting", "wait 1");
+        held.SendMessage("OnDrag", Vector2.zero);
+        TestSupport.Do("tap BattleSetting/Btn_Close", "wait 2");
+        held.SendMessage("OnDrag", Vector2.zero);
+        held.SendMessage("OnDragEnd");
+        Paint(OColorType.OColorRed, "0,0", "0,1", "0,2");
+        TestSupport.Do("drag 0,0 0,1 0,2");
+        // Pressed as that chain clears, let go while it falls into the cleared cell.
+        held = Press("1,0");
+        for (int i = 0; i < 100 && !held.mIsMoveY; i++)
+            Engine.Frame();
+        held.SendMessage("OnDragEnd");
+        Engine.Run(2f);
+        Assert.Equal(300, map.CurGetGlods);
+        Assert.Same(held, At("0,0"));
+        Paint(OColorType.OColorRed, "0,0", "1,0", "2,0");
+        TestSupport.Do("drag 0,0 1,0 2,0", "wait 2");
+        Assert.Equal(600, map.CurGetGlods);
+    }
+
     // Runs frames until the clock of a time level takes its next second.
     internal static void NextSecond(HLHexagonMap map)
     {

@@ -281,6 +281,26 @@ public class TileTests
     }
 
     [Fact]
+    public void StartingBoostersTakeTheCoinsThereAreAndKeepTheBoardCoveredTillTheLastIsDone()
+    {
+        // The tutorial's three cells: the LaoTou takes one, the ZhiBi the other two.
+        HLHexagonMap map = TestSupport.Play(1, true, "_CheckBtn1", "_CheckBtn2");
+        for (int i = 0; i < 300 && Count(OObjectType.OTypeZhiBi) < 2; i++)
+            Engine.Frame();
+        Assert.True(map.objBox != null);
+        Engine.Run(3f);
+        Assert.True(map.objBox == null);
+        Assert.Equal(1, Count(OObjectType.OTypeLaoTou));
+        Assert.Equal(2, Count(OObjectType.OTypeZhiBi));
+
+        // The colour booster turns its coins after the three ZhiBi, still under the cover.
+        map = TestSupport.Play(3, true, "_CheckBtn1", "_CheckBtn3");
+        for (int i = 0; i < 600 && !Pieces().Any(g => g.oColorType1 != OColorType.None); i++)
+            Engine.Frame();
+        Assert.True(map.objBox != null);
+    }
+
+    [Fact]
     public void TheTutorialOfLevel1ShowsItsStepsKeepsTheBoostersToItsCellsAndSavesItsStatus()
     {
         // The shipped level 1 carries a tutorial of two steps, a chain of three over the cells
