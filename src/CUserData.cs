@@ -408,7 +408,7 @@ public class CUserData
 				else
 					Global.g_UserData.TimerBegin += CGameConfig.i.TiLiBackTime *10000000L;
 			}
-			if (m >= 0 && Global.g_UserData.TiLi < 5)
+			if (Global.g_UserData.TiLi < 5)
 			{
 				Global.g_UserData.TimeCount = CGameConfig.i.TiLiBackTime - m;
 				_timernumber = xiantten;
@@ -797,7 +797,7 @@ public class XMLManager
 						else
 							Global.g_UserData.TimerBegin += CGameConfig.i.TiLiBackTime*10000000L;
 					}
-					if (iPass>=0 && Global.g_UserData.TiLi<5)
+					if (Global.g_UserData.TiLi<5)
 					{
 						Global.g_UserData.TimeCount = CGameConfig.i.TiLiBackTime-iPass;
 					}
