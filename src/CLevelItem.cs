@@ -122,8 +122,8 @@ public class CLevelItem : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Replays the star reveal: the first star spins 0.4 s, then Next chains the second and third
-	/// star. Returns true when the level has any star.
+	/// Replays the star reveal: the first star, when earned, spins 0.4 s, then Next chains the
+	/// second and third star. Returns true when the level has any star.
 	/// </summary>
 	public bool UpdateLevelInfo()
 	{
@@ -160,8 +160,11 @@ public class CLevelItem : MonoBehaviour
 				hashtable.Add("oncompleteparams", 1);
 				hashtable.Add("oncompletetarget", base.gameObject);
 			}
-			this._Starmanger[0].SetActive(true);
-			iTween.RotateTo(this._Starmanger[0], hashtable);
+			if (this.nCurStarLevel > 0)
+			{
+				this._Starmanger[0].SetActive(true);
+				iTween.RotateTo(this._Starmanger[0], hashtable);
+			}
 		}
 		this.HideMyHeader();
 		return this.nCurStarLevel > 0;

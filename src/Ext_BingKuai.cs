@@ -254,14 +254,14 @@ public class Ext_BingKuai:HBase
 				hg.oColorType=OColorType.OColorGreed;
 				hg.UpdateForData();
 				_HexagonMap.ShitouSmall2(hg.transform.localPosition,"16x13_2");
-				return 1;
+				return 2;
 			}
 			else if(hg.oColorType==OColorType.OColorGreed)
 			{
 				hg.oColorType=OColorType.OColorRed;
 				hg.UpdateForData();
 				_HexagonMap.ShitouSmall2(hg.transform.localPosition,"16x13_3");
-				return 2;
+				return 1;
 			}
 			else if(hg.oColorType==OColorType.OColorRed)
 			{

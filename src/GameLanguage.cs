@@ -232,7 +232,7 @@ public struct GameLanguage
 	public struct Share
 	{	
 		public const string  content = "全球只有4000人通关的游戏，智商达到240才有机会见到最终关卡。快来试试吧！";
-		public const string  image = "http://203.0.113.10/download/sm_ch,jpg";
+		public const string  image = "http://203.0.113.10/download/sm_ch.jpg";
 		public const string  title = "抢钱达人";
 		public const string  description = "抢钱达人";
 		public const string  url = "http://203.0.113.10/page/index.html";

@@ -47,7 +47,7 @@ public class GameShare : MonoBehaviour
 
 		Hashtable content = new Hashtable ();
 		content ["content"] = "全球只有4000人通关的游戏，智商达到240才有机会见到最终关卡。快来试试吧！";
-		content ["image"] = "http://203.0.113.1/download/sm_ch,jpg";
+		content ["image"] = "http://203.0.113.1/download/sm_ch.jpg";
 		content ["title"] = "抢钱达人";
 		content ["description"] = "抢钱达人";
 		content ["url"] = "http://203.0.113.1/page/index.html";

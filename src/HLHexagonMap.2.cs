@@ -157,9 +157,9 @@ public partial class HLHexagonMap : UIWidgetContainer
 				continue;
 			for (int j = 0; j < 6; j++)
 			{
-				if(paddingRow[j] == grid.rowInMap && resCol[j] == grid.colInMap)
+				if(paddingRow[j] == grid.rowInMap && paddingCol[j] == grid.colInMap)
 					continue;
-				if(paddingRow[j] == curPos.row && resCol[j] == curPos.col)
+				if(paddingRow[j] == curPos.row && paddingCol[j] == curPos.col)
 					continue;
 				if (IsIndexEmpty(paddingRow[j], paddingCol[j]))
 					continue;
@@ -280,8 +280,6 @@ public partial class HLHexagonMap : UIWidgetContainer
 		GridPostion curPos = ScenePostionToGridPostion(pos);
 		int curCol = curPos.col;
 		int curRow = curPos.row;
-		//清空
-		curPos.SetNull();
 		if (!IsIndexEmpty(curRow, curCol) && !IsIndexEmpty(lastGrid.rowInMap, lastGrid.colInMap))
 		{
 			if (lastGrid.rowInMap != curRow || lastGrid.colInMap != curCol)
@@ -291,13 +289,15 @@ public partial class HLHexagonMap : UIWidgetContainer
 				if (!IsHexagonIndex(lastGrid.rowInMap, lastGrid.colInMap, curRow, curCol)
 				    || (lastGrid.oColorType != mObjectLayerList[curRow, curCol].oColorType))
 				{
-					curPos = SmartLine(pos, lastGrid, curPos);
-					curCol = curPos.col;
-					curRow = curPos.row;
-					curPos.SetNull();
+					GridPostion smartPos = SmartLine(pos, lastGrid, curPos);
+					curCol = smartPos.col;
+					curRow = smartPos.row;
+					smartPos.SetNull();
 				}
 			}
 		}
+		//清空
+		curPos.SetNull();
 
 		if (!IsIndexEmpty(curRow, curCol) && !IsIndexEmpty(lastGrid.rowInMap, lastGrid.colInMap))
 		{

@@ -607,9 +607,12 @@ public partial class HLHexagonMap : UIWidgetContainer
 
 		// This replaces the inspector value of downSpeedY.
 		downSpeedY = 44 * 2;
-		Global.g_MainUI.GetwinBattle().UpdateItemInfo();
+		if (Global.g_MainUI != null)
+		{
+			Global.g_MainUI.GetwinBattle().UpdateItemInfo();
+		}
 
-		AudioSource m_refAudio = Global.g_MainUI.GetComponent<AudioSource>();
+		AudioSource m_refAudio = Global.g_MainUI != null ? Global.g_MainUI.GetComponent<AudioSource>() : null;
 		if (m_refAudio != null)
 		{
 			// The menu music clip is kept, and the board music replaces it while the board is

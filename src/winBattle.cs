@@ -745,7 +745,7 @@ public class winBattle : winBase
 			long t = _money % 1000;
 			if (t > 0)
 			{
-				_money1.GetComponent<UILabel>().text = t.ToString("D3");
+				_money1.GetComponent<UILabel>().text = t.ToString(_money > 999 ? "D3" : "");
 			}
 			else if (t == 0)
 			{

@@ -149,6 +149,7 @@ public class winBuyItem : winBase
 			_Main.HideWinPanel("BuyItem");
 		}
 		else{
+			UIButton.current.isEnabled = true;
 			_Main.GetwinMain().PopChongZhi();
 		}
 	}

@@ -203,12 +203,12 @@ public class winLose : winBase
 			}
 			
 			// The lowest group is zero-padded only when higher groups exist. Example: 1005 shows
-			// "005" and "1", while 5 shows just "005".
+			// "005" and "1", while 5 shows just "5".
 			long num = _money%1000;
 			
 			if(num > 0)
 			{						
-				_money1.GetComponent<UILabel>().text = num.ToString("D3");				
+				_money1.GetComponent<UILabel>().text = num.ToString(_money > 999 ? "D3" : "");				
 			}
 			else if(num == 0)
 			{

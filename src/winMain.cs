@@ -307,7 +307,7 @@ public class winMain : winBase
 			
 			if(num > 0)
 			{						
-				_money1.GetComponent<UILabel>().text = num.ToString("D3");				
+				_money1.GetComponent<UILabel>().text = num.ToString(_money > 999 ? "D3" : "");				
 			}
 			else if(num == 0)
 			{

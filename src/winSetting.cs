@@ -48,9 +48,10 @@ public class winSetting : winBase {
                 break;
             case "Btn_CheckBox2":
                 Global.g_UserData.AudioEffect = obj.GetComponent<UIToggle>().value;
-                // Sound effects only mute this panel's own buttons here; other panels pick up the
-                // flag when they next run their own SetAudioEffect.
+                // Sound effects mute this panel's and the main window's buttons here; other panels
+                // pick up the flag when they next run their own SetAudioEffect.
                 SetAudioEffect();
+                Global.g_MainUI.GetwinMain().SetAudioEffect();
                 break;
             case "Btn_CheckBox3":
                 Global.Log(obj.GetComponent<UIToggle>().value.ToString());

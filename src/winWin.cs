@@ -271,7 +271,7 @@ public class winWin : winBase
 			long num = (long)(this._money % 1000);
 			if (num > 0L)
 			{
-				this._money1.GetComponent<UILabel>().text = num.ToString("D3");
+				this._money1.GetComponent<UILabel>().text = num.ToString(this._money > 999 ? "D3" : "");
 			}
 			else if (num == 0L)
 			{
