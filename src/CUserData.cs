@@ -354,12 +354,12 @@ public class CUserData
 		long xiantten = System.DateTime.Now.Ticks;
 		// Whole seconds since the reference; while under one second the reference is left alone so
 		// fractions build up.
-		int m = (int)((xiantten - _timernumber) / 10000000);
+		int iPass = (int)((xiantten - _timernumber) / 10000000);
 
 		//一次++一次考虑
-		if (m <= CGameConfig.i.TiLiBackTime && m >= 1)
+		if (iPass <= CGameConfig.i.TiLiBackTime && iPass >= 1)
 		{
-			_nTimeCount -= m;
+			_nTimeCount -= iPass;
 			if (_nTimeCount <= 0)
 			{
 				_nTiLi ++ ;
@@ -387,14 +387,14 @@ public class CUserData
 				_timernumber = xiantten;
 			}
 		}
-		else if (m > CGameConfig.i.TiLiBackTime)
+		else if (iPass > CGameConfig.i.TiLiBackTime)
 		{
 			//超过一次
-			while (m >= CGameConfig.i.TiLiBackTime)
+			while (iPass >= CGameConfig.i.TiLiBackTime)
 			{
 				// One stamina per full period, stopping at 5. Example: period 300, 700 seconds
 				// gone, 2 stamina: stamina 4, 100 seconds left, countdown 200.
-				m -= CGameConfig.i.TiLiBackTime;
+				iPass -= CGameConfig.i.TiLiBackTime;
 				Global.g_UserData.TiLi ++;
 				if (Global.g_UserData.TiLi >= 5)
 				{
@@ -410,7 +410,7 @@ public class CUserData
 			}
 			if (Global.g_UserData.TiLi < 5)
 			{
-				Global.g_UserData.TimeCount = CGameConfig.i.TiLiBackTime - m;
+				Global.g_UserData.TimeCount = CGameConfig.i.TiLiBackTime - iPass;
 				_timernumber = xiantten;
 			}
 			if (Global.g_MainUI.GetwinMain().gameObject.activeSelf)
@@ -425,12 +425,12 @@ public class CUserData
 	//获取玩家一共获取的星星数
 	public int GetUserGetAllStarNum()
 	{
-		int num = 0;
+		int starNum = 0;
 		foreach(KeyValuePair<int, CUserLeveItemData> kvp in UserLevelData)
 		{
-			num += kvp.Value.star;
+			starNum += kvp.Value.star;
 		}
-		return num;
+		return starNum;
 	}
 	//获取玩家通过最大关卡ID数
 	public int GetUserMaxLevelID()
@@ -519,15 +519,15 @@ public class CUserData
 		// Environment.TickCount is milliseconds since boot; times 10000 gives ticks. Wall clock
 		// minus uptime, in seconds, is the boot moment, which changes only when the clock is
 		// changed or the device restarts.
-		System.TimeSpan ts1 = new System.TimeSpan (Convert.ToInt64(Environment.TickCount)*10000);
+		System.TimeSpan upTime = new System.TimeSpan (Convert.ToInt64(Environment.TickCount)*10000);
 		
-		long intA = System.DateTime.Now.Ticks/10000000;
-		long intC = ts1.Ticks / 10000000;
-		long intB = intA - intC;
+		long nowSeconds = System.DateTime.Now.Ticks/10000000;
+		long upSeconds = upTime.Ticks / 10000000;
+		long bootTime = nowSeconds - upSeconds;
 
 		// 60 seconds of tolerance absorbs rounding. Example: clock 1,000,000 s, uptime 3,600 s,
 		// boot 996,400; stored values from 996,340 to 996,460 pass.
-		if(_SysStartTime >= intB-60 && _SysStartTime <= intB+60)
+		if(_SysStartTime >= bootTime-60 && _SysStartTime <= bootTime+60)
 		{
 			return false;
 		}
@@ -538,17 +538,17 @@ public class CUserData
 
 	private void ResetSysTime()
 	{
-		System.TimeSpan ts1 = new System.TimeSpan (Convert.ToInt64(Environment.TickCount)*10000);
+		System.TimeSpan upTime = new System.TimeSpan (Convert.ToInt64(Environment.TickCount)*10000);
 		
-		long intA = System.DateTime.Now.Ticks/10000000;
-		long intC = ts1.Ticks / 10000000;
-		long intB = intA - intC;
+		long nowSeconds = System.DateTime.Now.Ticks/10000000;
+		long upSeconds = upTime.Ticks / 10000000;
+		long bootTime = nowSeconds - upSeconds;
 		
-		Global.Log("开机时间差:"+ _SysStartTime+"_"+intB);
+		Global.Log("开机时间差:"+ _SysStartTime+"_"+bootTime);
 
-		_SysStartTime = intB;//重新设置一下开机时间
+		_SysStartTime = bootTime;//重新设置一下开机时间
 		
-		Global.Log("重置后开机时间差:"+ _SysStartTime+"_"+intB);
+		Global.Log("重置后开机时间差:"+ _SysStartTime+"_"+bootTime);
 
 		SaveData();
 
@@ -702,7 +702,7 @@ public class XMLManager
 				XmlElement xe = (XmlElement)node;
 				foreach (XmlAttribute xa in xe.Attributes) 
 				{	
-					string temp = xa.Value as string;						
+					string temp = xa.Value;						
 					// The token value is masked in the log.
 					Global.Log(xa.Name+"="+(xa.Name == "tokenid" ? "***" : temp));
 					
