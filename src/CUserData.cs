@@ -629,56 +629,56 @@ public class XMLManager
 		_xmlDoc.Load(xmlpath);
 		
 		_xmlDoc.DocumentElement.RemoveAll();
-		XmlElement xmlelem1 =_xmlDoc.CreateElement("user");
-		xmlelem1.SetAttribute("userid", ""+GameNetManger.i.UserID_Jalvabex);
-		xmlelem1.SetAttribute("userid_sina", ""+GameNetManger.i.UserID_Sina);
-		xmlelem1.SetAttribute("tokenid", ""+GameNetManger.i.UserToken);
-		xmlelem1.SetAttribute("fb_account", ""+GameNetManger.i.AccountID);
-		xmlelem1.SetAttribute("fb_username", ""+GameNetManger.i.UserName);
-		xmlelem1.SetAttribute("fb_picurl", ""+GameNetManger.i.UserPicture);
+		XmlElement userElem =_xmlDoc.CreateElement("user");
+		userElem.SetAttribute("userid", ""+GameNetManger.i.UserID_Jalvabex);
+		userElem.SetAttribute("userid_sina", ""+GameNetManger.i.UserID_Sina);
+		userElem.SetAttribute("tokenid", ""+GameNetManger.i.UserToken);
+		userElem.SetAttribute("fb_account", ""+GameNetManger.i.AccountID);
+		userElem.SetAttribute("fb_username", ""+GameNetManger.i.UserName);
+		userElem.SetAttribute("fb_picurl", ""+GameNetManger.i.UserPicture);
 		
-		xmlelem1.SetAttribute("name", ""+userData.Name);
-		xmlelem1.SetAttribute("levelid", ""+userData.levelid);
-		xmlelem1.SetAttribute("GameTimer", ""+userData.GameTimer);
-		xmlelem1.SetAttribute("CZMoney", ""+userData.CZMoeny);
-		xmlelem1.SetAttribute("ZSMoney", ""+userData.ZSMoeny);
-		xmlelem1.SetAttribute("GameMoney", ""+userData.GameMoney);
-		xmlelem1.SetAttribute("TiLi", ""+userData.TiLi);
-		xmlelem1.SetAttribute("nFriendTiLi", ""+userData._nFriendTiLi);
-		xmlelem1.SetAttribute("TimerBegin", ""+userData.TimerBegin);
-		xmlelem1.SetAttribute("nTimeCount", ""+userData.TimeCount);
+		userElem.SetAttribute("name", ""+userData.Name);
+		userElem.SetAttribute("levelid", ""+userData.levelid);
+		userElem.SetAttribute("GameTimer", ""+userData.GameTimer);
+		userElem.SetAttribute("CZMoney", ""+userData.CZMoeny);
+		userElem.SetAttribute("ZSMoney", ""+userData.ZSMoeny);
+		userElem.SetAttribute("GameMoney", ""+userData.GameMoney);
+		userElem.SetAttribute("TiLi", ""+userData.TiLi);
+		userElem.SetAttribute("nFriendTiLi", ""+userData._nFriendTiLi);
+		userElem.SetAttribute("TimerBegin", ""+userData.TimerBegin);
+		userElem.SetAttribute("nTimeCount", ""+userData.TimeCount);
 		// Booleans are written as True or False, which Convert.ToBoolean reads back.
-		xmlelem1.SetAttribute("BgAudio", ""+userData.BgAudio);
-		xmlelem1.SetAttribute("AudioEffect", ""+userData.AudioEffect);
-		xmlelem1.SetAttribute("SysStartTime", ""+userData.SysStartTime);
+		userElem.SetAttribute("BgAudio", ""+userData.BgAudio);
+		userElem.SetAttribute("AudioEffect", ""+userData.AudioEffect);
+		userElem.SetAttribute("SysStartTime", ""+userData.SysStartTime);
 
-		_xmlDoc.DocumentElement.AppendChild(xmlelem1);
+		_xmlDoc.DocumentElement.AppendChild(userElem);
 			//道具数据
 		XmlElement xmlelemItem =_xmlDoc.CreateElement("ItemData");
 		// ItemData must be appended before leveldata: ReadUserData finds them by position, child 0
 		// and child 1.
-		xmlelem1.AppendChild(xmlelemItem);
+		userElem.AppendChild(xmlelemItem);
 		foreach(KeyValuePair<int, int> kvp in userData.GameItemData)
 		{
-			XmlElement xmlelem2 =_xmlDoc.CreateElement("item");
-			xmlelem2.SetAttribute("id", ""+kvp.Key);
-			xmlelem2.SetAttribute("value",""+kvp.Value);
-			xmlelemItem.AppendChild(xmlelem2);
+			XmlElement itemElem =_xmlDoc.CreateElement("item");
+			itemElem.SetAttribute("id", ""+kvp.Key);
+			itemElem.SetAttribute("value",""+kvp.Value);
+			xmlelemItem.AppendChild(itemElem);
 		}
 		//关卡数据
-		XmlElement xmlelem =_xmlDoc.CreateElement("leveldata");
-		xmlelem1.AppendChild(xmlelem);
+		XmlElement levelDataElem =_xmlDoc.CreateElement("leveldata");
+		userElem.AppendChild(levelDataElem);
 		foreach(KeyValuePair<int, CUserLeveItemData> kvp in userData.UserLevelData)
 		{
-			XmlElement xmlelem2 =_xmlDoc.CreateElement("levelitem");
+			XmlElement levelElem =_xmlDoc.CreateElement("levelitem");
 			// The id comes from the record, not the dictionary key; ReadUserData keys by this
 			// value.
-			xmlelem2.SetAttribute("id", ""+kvp.Value.levelid);
-			xmlelem2.SetAttribute("star",""+kvp.Value.star);
-			xmlelem2.SetAttribute("MaxMoney",""+kvp.Value.nMaxMoney);
-			xmlelem2.SetAttribute("ZYStatus",""+kvp.Value.nZYStatus);
-			xmlelem2.SetAttribute("ZYStatus6",""+kvp.Value.nZYStatus6);
-			xmlelem.AppendChild(xmlelem2);
+			levelElem.SetAttribute("id", ""+kvp.Value.levelid);
+			levelElem.SetAttribute("star",""+kvp.Value.star);
+			levelElem.SetAttribute("MaxMoney",""+kvp.Value.nMaxMoney);
+			levelElem.SetAttribute("ZYStatus",""+kvp.Value.nZYStatus);
+			levelElem.SetAttribute("ZYStatus6",""+kvp.Value.nZYStatus6);
+			levelDataElem.AppendChild(levelElem);
 		}
 		_xmlDoc.Save(xmlpath);
 	}
@@ -695,9 +695,9 @@ public class XMLManager
 		_xmlDoc.Load(xmlpath);
 		if (_xmlDoc.DocumentElement.HasChildNodes) 
 		{
-			XmlNodeList xmlNode = _xmlDoc.DocumentElement.ChildNodes;
+			XmlNodeList userNodes = _xmlDoc.DocumentElement.ChildNodes;
 			
-			foreach (XmlNode node in xmlNode) 
+			foreach (XmlNode node in userNodes) 
 			{	
 				XmlElement xe = (XmlElement)node;
 				foreach (XmlAttribute xa in xe.Attributes) 
