@@ -515,21 +515,21 @@ public class GameNetManger
         Dictionary<string, object> pdict = new Dictionary<string, object>();
         pdict.Add("infors", list);
 
-        Dictionary<string, string> dict1 = new Dictionary<string, string>();
-        dict1.Add("infors", Json.Serialize(pdict));
-		dict1.Add("platform", _platform);
-		dict1.Add("app", _appname);
-        Global.g_MainUI.URLPost(_url + "sendinfor", dict1, "sendinfor");
+        Dictionary<string, string> post = new Dictionary<string, string>();
+        post.Add("infors", Json.Serialize(pdict));
+		post.Add("platform", _platform);
+		post.Add("app", _appname);
+        Global.g_MainUI.URLPost(_url + "sendinfor", post, "sendinfor");
     }
 
     //取消删除消息
     public void DeldMails(string mailids)
     {
-        Dictionary<string, string> dict1 = new Dictionary<string, string>();
-        dict1.Add("infors", mailids);
-		dict1.Add("platform", _platform);
-		dict1.Add("app", _appname);
-        Global.g_MainUI.URLPost(_url + "resolveinfor", dict1, "resolveinfor");
+        Dictionary<string, string> dict = new Dictionary<string, string>();
+        dict.Add("infors", mailids);
+		dict.Add("platform", _platform);
+		dict.Add("app", _appname);
+        Global.g_MainUI.URLPost(_url + "resolveinfor", dict, "resolveinfor");
     }
 
     public string GetFrinedName(string friendid)
@@ -597,9 +597,8 @@ public class GameNetManger
     //取得好友列表
     public string GetFriendsList()
     {
-        string instring = Json.Serialize(_friendlist);
-        string outstring = instring.Replace(" ","");
-        return outstring;
+        string json = Json.Serialize(_friendlist);
+        return json.Replace(" ","");
     }
 
     //求助列表
