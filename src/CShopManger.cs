@@ -67,15 +67,15 @@ public class CShopManger {
                     //商城
                     if (ChildNode.Name == "shopping")
                     {
-                        XmlNodeList rootNodeList1 = ChildNode.ChildNodes;
-                        foreach (XmlElement itemNode in rootNodeList1)
+                        XmlNodeList itemNodeList = ChildNode.ChildNodes;
+                        foreach (XmlElement itemNode in itemNodeList)
                         {
-                            CShopItem mapItem = new CShopItem();
-                            nItemID = mapItem.InitItemData(itemNode);
+                            CShopItem shopItem = new CShopItem();
+                            nItemID = shopItem.InitItemData(itemNode);
                             // On a repeated id the first item is kept and later ones are dropped.
                             if (_shopitemdic.ContainsKey(nItemID))
                                 continue;
-                            _shopitemdic.Add(nItemID, mapItem);
+                            _shopitemdic.Add(nItemID, shopItem);
                         }
                     }
                         //充值
