@@ -18,9 +18,9 @@ public class CDataSrore {
         _filePath = CGameConfig.i.DataFolder + "/" + CGameConfig.i.DataFile;
         string json = string.Empty;
         // The folder is created on first use.
-        string _tDir = _filePath.Substring(0, _filePath.LastIndexOf('/'));
-        if (!Directory.Exists(_tDir)) {
-            Directory.CreateDirectory(_tDir);
+        string folder = _filePath.Substring(0, _filePath.LastIndexOf('/'));
+        if (!Directory.Exists(folder)) {
+            Directory.CreateDirectory(folder);
         }
         _fs = new FileStream(_filePath, FileMode.OpenOrCreate, FileAccess.ReadWrite);
         if (_fs == null) {
