@@ -803,12 +803,12 @@ public class XMLManager
 					}
 				}
 				//加载道具
-				foreach (XmlNode node2 in xe.ChildNodes[0]) 
+				foreach (XmlNode itemNode in xe.ChildNodes[0]) 
 				{	
-					XmlElement xe2 = (XmlElement)node2;
-					Global.Log(xe2.Name);
-					int nitemid = Convert.ToInt32(xe2.GetAttributeNode("id").Value);
-					int nValue = Convert.ToInt32(xe2.GetAttributeNode("value").Value);
+					XmlElement itemElem = (XmlElement)itemNode;
+					Global.Log(itemElem.Name);
+					int nitemid = Convert.ToInt32(itemElem.GetAttributeNode("id").Value);
+					int nValue = Convert.ToInt32(itemElem.GetAttributeNode("value").Value);
 					Global.g_UserData.GameItemData[nitemid] = nValue;
 				}
 				//加载关卡ID数据
@@ -817,20 +817,20 @@ public class XMLManager
 				int Money = 0;
 				int nZYStatus =0;
 				int nZYStatus6 =0;
-				foreach (XmlNode node2 in xe.ChildNodes[1]) 
+				foreach (XmlNode levelNode in xe.ChildNodes[1]) 
 				{	
-					XmlElement xe2 = (XmlElement)node2;
-					Global.Log(xe2.Name);
-					lvId = Convert.ToInt32(xe2.GetAttributeNode("id").Value);
-					star = Convert.ToInt32(xe2.GetAttributeNode("star").Value);
-					Money = Convert.ToInt32(xe2.GetAttributeNode("MaxMoney").Value);
+					XmlElement levelElem = (XmlElement)levelNode;
+					Global.Log(levelElem.Name);
+					lvId = Convert.ToInt32(levelElem.GetAttributeNode("id").Value);
+					star = Convert.ToInt32(levelElem.GetAttributeNode("star").Value);
+					Money = Convert.ToInt32(levelElem.GetAttributeNode("MaxMoney").Value);
 					nZYStatus =0;
 					// Files without the ZYStatus attributes load them as 0.
-					if(xe2.GetAttributeNode("ZYStatus")!=null)
-						nZYStatus = Convert.ToInt32(xe2.GetAttributeNode("ZYStatus").Value);
+					if(levelElem.GetAttributeNode("ZYStatus")!=null)
+						nZYStatus = Convert.ToInt32(levelElem.GetAttributeNode("ZYStatus").Value);
 					nZYStatus6 =0;
-					if(xe2.GetAttributeNode("ZYStatus6")!=null)
-						nZYStatus6 = Convert.ToInt32(xe2.GetAttributeNode("ZYStatus6").Value);						
+					if(levelElem.GetAttributeNode("ZYStatus6")!=null)
+						nZYStatus6 = Convert.ToInt32(levelElem.GetAttributeNode("ZYStatus6").Value);						
 
 					CUserLeveItemData data = new CUserLeveItemData(lvId);
 					data.star = star;
