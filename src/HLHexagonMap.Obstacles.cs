@@ -16,7 +16,7 @@ public partial class HLHexagonMap : UIWidgetContainer
         }
         HGrid grid = curobj.GetComponent<HGrid>();
 
-        bool flag = false;
+        bool isTouchItem = false;
         if (null != mTouchItem)
         {
 
@@ -27,7 +27,7 @@ public partial class HLHexagonMap : UIWidgetContainer
             {
                 if (one == grid)
                 {
-                    flag = true;
+                    isTouchItem = true;
                     mTouchItem.Remove(one);
                     break;
                 }
@@ -58,83 +58,83 @@ public partial class HLHexagonMap : UIWidgetContainer
 
         // This branch runs only for grids that were not in mTouchItem. A touched grid skips the
         // effects and destruction and only has its clear status reset.
-        if (!flag)
+        if (!isTouchItem)
         {
             if (grid.oObjectType == OObjectType.OTypeZhiBi && grid.mClearStaus != 2)
             {
                 //粒子
 
-                DataObject dataconfig = (DataObject)(object)grid.mConfig;
+                DataObject dataconfig = (DataObject)grid.mConfig;
                 //小块飞向纸币
                 ZhiBiFlyFormFangXiang(grid, dataconfig.mZhiBiIndex);
 
-                // The integer Random.Range excludes its upper bound, so num is 1 to 3. That never
-                // exceeds the four offsets in Lowz.
-                int num = UnityEngine.Random.Range(1, 4);
-                Vector2[] Lowz = new Vector2[4];
-                Lowz[0].x = 50; Lowz[0].y = 20;
-                Lowz[1].x = -50; Lowz[1].y = -20;
-                Lowz[2].x = 20; Lowz[2].y = 10;
-                Lowz[3].x = -20; Lowz[3].y = -10;
+                // The integer Random.Range excludes its upper bound, so effectCount is 1 to 3. That
+                // never exceeds the four entries of offsets.
+                int effectCount = UnityEngine.Random.Range(1, 4);
+                Vector2[] offsets = new Vector2[4];
+                offsets[0].x = 50; offsets[0].y = 20;
+                offsets[1].x = -50; offsets[1].y = -20;
+                offsets[2].x = 20; offsets[2].y = 10;
+                offsets[3].x = -20; offsets[3].y = -10;
 
 
 
                 // Slots start at -1 so that no unfilled slot can equal a real animation index of 1
                 // to 6 during the duplicate check.
-                int[] tpp = new int[num];
-                for (int i = 0; i < num; i++)
+                int[] animIndexes = new int[effectCount];
+                for (int i = 0; i < effectCount; i++)
                 {
-                    tpp[i] = -1;
+                    animIndexes[i] = -1;
                 }
 
                 int count = 0;
-                while (count < num)
+                while (count < effectCount)
                 {
-                    // This picks distinct animation indices from 1 to 6. Because num is at most 3,
+                    // This picks distinct animation indices from 1 to 6. Because effectCount is at most 3,
                     // the rejection loop always finds free values and ends.
-                    int temp = UnityEngine.Random.Range(1, 7);
-                    bool flagtemp = false;
-                    for (int i = 0; i < num; i++)
+                    int animIndex = UnityEngine.Random.Range(1, 7);
+                    bool taken = false;
+                    for (int i = 0; i < effectCount; i++)
                     {
-                        if (tpp[i] == temp)
+                        if (animIndexes[i] == animIndex)
                         {
-                            flagtemp = true;
+                            taken = true;
                             break;
                         }
 
                     }
-                    if (flagtemp == false)
+                    if (taken == false)
                     {
-                        tpp[count] = temp;
+                        animIndexes[count] = animIndex;
                         count++;
                     }
                 }
 
-                // Effect kk uses the kk-th offset from Lowz. For example, with num 2, the effects
+                // Effect kk uses offsets[kk]. For example, with effectCount 2, the effects
                 // sit at (50,20) and (-50,-20) from the grid. Colours other than the four listed
                 // play no effect.
-                for (int kk = 0; kk < num; kk++)
+                for (int kk = 0; kk < effectCount; kk++)
                 {
 
                     if (grid.oColorType == OColorType.OColorBlue)
                     {
-                        PlayEffect("blue", "animation" + tpp[kk].ToString(), grid.gameObject, mFab_ZBDL, null,
-                            OnClearActionSelf, Lowz[kk].x, Lowz[kk].y);
+                        PlayEffect("blue", "animation" + animIndexes[kk].ToString(), grid.gameObject, mFab_ZBDL, null,
+                            OnClearActionSelf, offsets[kk].x, offsets[kk].y);
                     }
                     else if (grid.oColorType == OColorType.OColorGreed)
                     {
-                        PlayEffect("green", "animation" + tpp[kk].ToString(), grid.gameObject, mFab_ZBDL, null,
-                            OnClearActionSelf, Lowz[kk].x, Lowz[kk].y);
+                        PlayEffect("green", "animation" + animIndexes[kk].ToString(), grid.gameObject, mFab_ZBDL, null,
+                            OnClearActionSelf, offsets[kk].x, offsets[kk].y);
                     }
                     else if (grid.oColorType == OColorType.OColorRed)
                     {
-                        PlayEffect("red", "animation" + tpp[kk].ToString(), grid.gameObject, mFab_ZBDL, null,
-                            OnClearActionSelf, Lowz[kk].x, Lowz[kk].y);
+                        PlayEffect("red", "animation" + animIndexes[kk].ToString(), grid.gameObject, mFab_ZBDL, null,
+                            OnClearActionSelf, offsets[kk].x, offsets[kk].y);
                     }
                     else if (grid.oColorType == OColorType.OColorYello)
                     {
-                        PlayEffect("yellow", "animation" + tpp[kk].ToString(), grid.gameObject, mFab_ZBDL, null,
-                            OnClearActionSelf, Lowz[kk].x, Lowz[kk].y);
+                        PlayEffect("yellow", "animation" + animIndexes[kk].ToString(), grid.gameObject, mFab_ZBDL, null,
+                            OnClearActionSelf, offsets[kk].x, offsets[kk].y);
 
                     }
                 }
