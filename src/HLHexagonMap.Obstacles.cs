@@ -285,20 +285,20 @@ public partial class HLHexagonMap : UIWidgetContainer
     public void OnWangClaer()
     {
         // mIsGameOverFlag is raised only if at least one OTypeWangGe was found and cleared.
-        bool flag = false;
+        bool found = false;
         for (int rr = 0; rr < rowCount; rr++)
         {
             for (int cc = 0; cc < colCount; cc++)
             {
                 if (mObjectLayerList[rr, cc] != null && mObjectLayerList[rr, cc].oObjectType == OObjectType.OTypeWangGe)
                 {
-                    flag = true;
+                    found = true;
                     ClearOne(mObjectLayerList[rr, cc], 0.3f);
                 }
 
             }
         }
-        if (flag)
+        if (found)
         {
             mIsGameOverFlag = true;
         }
@@ -322,7 +322,7 @@ public partial class HLHexagonMap : UIWidgetContainer
         {
             return false;
         }
-        bool flag = false;
+        bool found = false;
         for (int rr = 0; rr < rowCount; rr++)
         {
             if (mObjectLayerList[rr, cc] == null)
@@ -332,12 +332,12 @@ public partial class HLHexagonMap : UIWidgetContainer
 
             if (mObjectLayerList[rr, cc].oObjectType == OObjectType.OTypeSuoTou)
             {
-                flag = true;
+                found = true;
                 bIsExistYaoShi = true;
                 break;
             }
         }
-        return flag;
+        return found;
     }
     /// <summary>
     /// The cache is per column. Only the first call that finds an OTypeZhuanQiang in column cc
@@ -353,7 +353,7 @@ public partial class HLHexagonMap : UIWidgetContainer
         {
             return false;
         }
-        bool flag = false;
+        bool found = false;
         for (int rr = 0; rr < rowCount; rr++)
         {
             if (mObjectLayerList[rr, cc] == null)
@@ -362,13 +362,13 @@ public partial class HLHexagonMap : UIWidgetContainer
             }
             if (mObjectLayerList[rr, cc].oObjectType == OObjectType.OTypeZhuanQiang)
             {
-                flag = true;
+                found = true;
                 bIsExistStone[cc] = true;
                 break;
             }
 
         }
-        return flag;
+        return found;
 
     }
 
@@ -423,15 +423,15 @@ public partial class HLHexagonMap : UIWidgetContainer
     /// </summary>
     public int IsCheckIsKong(int rr,int cc)
     {
-        int num = 0;
+        int emptyCount = 0;
         for (int dd = 0; dd < rowCount; dd++)
         {
             if (mBgLayerList[dd, cc]!=null && mObjectLayerList[dd,cc]==null)
             {
-                num++;
+                emptyCount++;
             }
         }
-        return num;
+        return emptyCount;
 
     }
     //清理石板
@@ -476,32 +476,32 @@ public partial class HLHexagonMap : UIWidgetContainer
     /// </summary>
     public void ClearShiBan()
     {
-        for (int num = 0; num < tempList.Count; num++)
+        for (int i = 0; i < tempList.Count; i++)
         {
-            bool flag = false;
-            for (int rr = 0; rr < mZhiBiFlyList.Count; rr++)
+            bool flying = false;
+            for (int k = 0; k < mZhiBiFlyList.Count; k++)
             {
-                for (int cc = 0; cc < mZhiBiFlyList[rr].Count; cc++)
+                for (int n = 0; n < mZhiBiFlyList[k].Count; n++)
                 {
-                    int a, b;
-                    a = mZhiBiFlyList[rr][cc].row;
-                    b = mZhiBiFlyList[rr][cc].col;
-                    if (mObjectLayerList[a, b] == tempList[num])
+                    int row, col;
+                    row = mZhiBiFlyList[k][n].row;
+                    col = mZhiBiFlyList[k][n].col;
+                    if (mObjectLayerList[row, col] == tempList[i])
                     {
-                        flag = true;
+                        flying = true;
                         break;
                     }
 
                 }
-                if (flag)
+                if (flying)
                 {
                     break;
                 }
             }
             //表示没有飞小片
-            if (flag == false)
+            if (flying == false)
             {
-                ClearShiBanExe(tempList[num]);
+                ClearShiBanExe(tempList[i]);
             }
         }
         tempList.Clear();
@@ -821,9 +821,9 @@ public partial class HLHexagonMap : UIWidgetContainer
 
     public bool CheckLineExits(int rr, int cc)
     {
-        for (int num = 0; num < mCheckLine.Count; num++)
+        for (int i = 0; i < mCheckLine.Count; i++)
         {
-            if (mObjectLayerList[rr, cc] == mCheckLine[num])
+            if (mObjectLayerList[rr, cc] == mCheckLine[i])
             {
                 return true;
             }
@@ -974,18 +974,18 @@ public partial class HLHexagonMap : UIWidgetContainer
     /// </summary>
     private bool IsZuDangForFX(int rr,int cc,int rr1,int cc1,int fangxiang)
     {
-        int ua = IsZuDangForFangXiang(rr, cc, fangxiang);
-        int ub = IsZuDangForFangXiang(rr1, cc1, fangxiang);
-        bool flag = true;
-        if (ua ==0 || ua ==1)
+        int srcZuDang = IsZuDangForFangXiang(rr, cc, fangxiang);
+        int dstZuDang = IsZuDangForFangXiang(rr1, cc1, fangxiang);
+        bool blocked = true;
+        if (srcZuDang ==0 || srcZuDang ==1)
         {
-            if (ub == 0 || ub == 2)
+            if (dstZuDang == 0 || dstZuDang == 2)
             {
-                flag = false;
+                blocked = false;
             }
         }
 
-        return flag;
+        return blocked;
     }
     /// <summary>
     /// The source grid, grids already clearing, the listed blocker types, and cells with
