@@ -165,16 +165,16 @@ public partial class HLHexagonMap : UIWidgetContainer
 					continue;
 				if (resRow[i] == paddingRow[j] && resCol[i] == paddingCol[j])
 				{
-					bool flag = false;
+					bool inLine = false;
 					for (int k = 0; k < mTouchLine.Count; k ++ )
 					{
 						if (mTouchLine[k].rowInMap == resRow[i] && mTouchLine[k].colInMap == resCol[i])
 						{
-							flag = true;
+							inLine = true;
 							break;
 						}
 					}
-					if (!flag)
+					if (!inLine)
 					{
 						listResult.Add(GridPostion.get().init(resRow[i], resCol[i]));
 						// Stops the inner loop once a candidate is accepted, so each cell is added
@@ -186,43 +186,43 @@ public partial class HLHexagonMap : UIWidgetContainer
 		}
 		
 		// Only tiles of the chain end's colour can be linked.
-		List<GridPostion> listTmp = new List<GridPostion>();
+		List<GridPostion> listSameColor = new List<GridPostion>();
 		for (int n = 0; n < listResult.Count; n++)
 		{
 			if (mObjectLayerList[listResult[n].row, listResult[n].col] != null 
 			    && mObjectLayerList[listResult[n].row, listResult[n].col].oColorType == grid.oColorType)
 			{
-				listTmp.Add(listResult[n]);
+				listSameColor.Add(listResult[n]);
 			}
 		}
 
 		// Picks the matching candidate nearest the finger. It is accepted only within 60 local
 		// units, so a swipe far from any shared neighbour adds nothing.
-		if (listTmp.Count > 0)
+		if (listSameColor.Count > 0)
 		{
-			int tmpRow = listTmp[0].row;
-			int tmpCol = listTmp[0].col;
+			int tmpRow = listSameColor[0].row;
+			int tmpCol = listSameColor[0].col;
 			float tmpdx = pos.x - mObjectLayerList[tmpRow, tmpCol].transform.localPosition.x;
 			float tmpdy = pos.y - mObjectLayerList[tmpRow, tmpCol].transform.localPosition.y;
 			int resultRow = tmpRow;
 			int resultCol = tmpCol;
-			float temp = Mathf.Sqrt(tmpdx * tmpdx + tmpdy * tmpdy);
-			for (int i = 0; i < listTmp.Count; i++)
+			float nearestDistance = Mathf.Sqrt(tmpdx * tmpdx + tmpdy * tmpdy);
+			for (int i = 0; i < listSameColor.Count; i++)
 			{
-				tmpRow = listTmp[i].row;
-				tmpCol = listTmp[i].col;
+				tmpRow = listSameColor[i].row;
+				tmpCol = listSameColor[i].col;
 				tmpdx = pos.x - mObjectLayerList[tmpRow, tmpCol].transform.localPosition.x;
 				tmpdy = pos.y - mObjectLayerList[tmpRow, tmpCol].transform.localPosition.y;
 				float tempDistance = Mathf.Sqrt(tmpdx * tmpdx + tmpdy * tmpdy);
-				if (tempDistance < temp)
+				if (tempDistance < nearestDistance)
 				{
 					resultRow = tmpRow;
 					resultCol = tmpCol;
-					temp = tempDistance;
+					nearestDistance = tempDistance;
 				}
 			}
 
-			if(temp < 60)
+			if(nearestDistance < 60)
 			{
 				return GridPostion.get().init(resultRow, resultCol);
 			}
@@ -772,7 +772,7 @@ public partial class HLHexagonMap : UIWidgetContainer
 		{
 			return;
 		}
-		bool flag = false;
+		bool cleared = false;
         foreach(HGrid grid in mTouchLine) 
 		{
 			//线条消除
@@ -784,7 +784,7 @@ public partial class HLHexagonMap : UIWidgetContainer
 			// Chains shorter than three are not cleared, but their lines are still destroyed.
 			if ((mTouchLine.Count >= 3))
 			{
-				flag = true;
+				cleared = true;
                 ClearOne(grid,0.3f);
 
 				// Each tile triggers its own ShiBan and BingKuai checks first. The argument-less
@@ -806,7 +806,7 @@ public partial class HLHexagonMap : UIWidgetContainer
             }
         }
 		//消除命中，分数计算
-		if (flag)
+		if (cleared)
 		{
 			//记录步骤
 			CostStepOne(0,1);
@@ -1005,9 +1005,9 @@ public partial class HLHexagonMap : UIWidgetContainer
 	/// 格子索引是否错误
 	/// </summary>
 	/// <returns></returns>
-	private bool IsIndexEmpty(int x, int y)
+	private bool IsIndexEmpty(int row, int col)
 	{
-		if (x < 0 || y < 0 || x >= rowCount || y >= colCount)
+		if (row < 0 || col < 0 || row >= rowCount || col >= colCount)
 			return true;
 		else
 			return false;
@@ -1017,13 +1017,13 @@ public partial class HLHexagonMap : UIWidgetContainer
 	/// 格子索引是否存在
 	/// </summary>
 	/// <returns></returns>
-	private bool IsIndexExist(int x, int y)
+	private bool IsIndexExist(int row, int col)
 	{
 		// Linear scan of the current chain. It needs mTouchLine to be non-null, which holds only
 		// during a drag.
 		foreach(HGrid grid in mTouchLine)
 		{
-			if (grid.rowInMap == x && grid.colInMap == y)
+			if (grid.rowInMap == row && grid.colInMap == col)
 				return true;
 		}
 		return false;
