@@ -154,21 +154,21 @@ public partial class HLHexagonMap : UIWidgetContainer
         {
             // An old-man tile that is in mTouchItem plays no sound or effect. It completes through
             // a 0.1s timer instead.
-            bool IsContinu = false;
+            bool isTouchItem = false;
             if (mTouchItem != null)
             {
                 foreach (var item in mTouchItem)
                 {
                     if (item == grid)
                     {
-                        IsContinu = true;
+                        isTouchItem = true;
                         break;
                     }
                 }
             }
 
 
-            if (IsContinu == false)
+            if (isTouchItem == false)
             {
                 PlayLaoTouSound(grid.oObjectType, grid.oColorType, true);
                 // The four colour checks are separate ifs, not else-ifs. A colour outside these
@@ -440,7 +440,7 @@ public partial class HLHexagonMap : UIWidgetContainer
     /// <returns></returns>
     public int BgCount()
     {
-        int iNum = 0;
+        int count = 0;
         for (int r = 0; r < rowCount; r++)
         {
             for (int c = 0; c < colCount; c++)
@@ -452,17 +452,17 @@ public partial class HLHexagonMap : UIWidgetContainer
                     {
                         if (mBgLayerList[r, c].mTransType == 0)
                         {
-                            iNum++;
+                            count++;
                         }
                     }
                     else
                     {
-                        iNum++;
+                        count++;
                     }
                 }
             }
         }
-        return iNum;
+        return count;
     }
 
     /// <summary>
@@ -755,7 +755,7 @@ public partial class HLHexagonMap : UIWidgetContainer
     /// <returns></returns>
     public int FlyZhiBi(int step)
     {
-        int num = 0;
+        int count = 0;
         // 需要制造步数
         if (step > 0)
         {
@@ -787,7 +787,7 @@ public partial class HLHexagonMap : UIWidgetContainer
                     }
                     if (mObjectLayerList[r, c].oObjectType == OObjectType.OTypeZhiBi && mObjectLayerList[r, c].mClearStaus != 2)
                     {
-                        num++;
+                        count++;
                         // The fly direction is read from mConfig, cast to DataObject, not from the
                         // mZhiBiIndex just written to the grid. This assumes UpdateForData keeps
                         // the two in step.
@@ -797,9 +797,9 @@ public partial class HLHexagonMap : UIWidgetContainer
                     step--;
                 }
             }
-            // Steps are charged once for the whole batch, with num counting only the tiles that
+            // Steps are charged once for the whole batch, with count holding only the tiles that
             // actually flew.
-            CostStepOne(2, num);
+            CostStepOne(2, count);
              
         }
         else
@@ -813,19 +813,19 @@ public partial class HLHexagonMap : UIWidgetContainer
                     // while mClearStaus is 0, so repeated calls do not clear it twice.
                     if (mListZhiBi[i].oObjectType == OObjectType.OTypeZhiBi && mListZhiBi[i].mClearStaus != 2)
                     {
-                        num++;
+                        count++;
                         DataObject tempDataObj = (DataObject)mListZhiBi[i].mConfig;
                         ZhiBiFlyFormFangXiang(mListZhiBi[i], tempDataObj.mZhiBiIndex);
                     }
                     if (mListZhiBi[i].oObjectType == OObjectType.OTypeLaoTou && mListZhiBi[i].mClearStaus == 0)
                     {
-                        num++;
+                        count++;
                         ClearOne(mListZhiBi[i], 0.3f);
                     }
                 }
             }
         }
-        return num;
+        return count;
     }
 
 
@@ -843,21 +843,21 @@ public partial class HLHexagonMap : UIWidgetContainer
         listXiaoGuo.Clear();
 
         //本关中使用的道具
-        int itemid = 0;
-        itemid = Global.GetUsingItemNum(10003);
-        if (itemid > 0)
+        int usingNum = 0;
+        usingNum = Global.GetUsingItemNum(10003);
+        if (usingNum > 0)
         {
             listXiaoGuo.Enqueue("item_" + 10003);
         }
 
-        itemid = Global.GetUsingItemNum(10004);
-        if (itemid > 0)
+        usingNum = Global.GetUsingItemNum(10004);
+        if (usingNum > 0)
         {
             listXiaoGuo.Enqueue("item_" + 10004);
         }
 
-        itemid = Global.GetUsingItemNum(10001);
-        if (itemid > 0)
+        usingNum = Global.GetUsingItemNum(10001);
+        if (usingNum > 0)
         {
             listXiaoGuo.Enqueue("item_" + 10001);
         }
