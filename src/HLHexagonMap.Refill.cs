@@ -13,28 +13,28 @@ public partial class HLHexagonMap : UIWidgetContainer
 	/// </summary>
 	public int IsCreateOneObjForGrid(int col)
 	{
-		int num = 0;
+		int count = 0;
 		for (int r = rowCount - 1; r >= 0; r--)
 		{
 			if (mBgLayerList[r, col] == null)
 			{
 				continue;
 			}
-			HGrid obj2 = mObjectLayer2List[r, col];
+			HGrid layer2 = mObjectLayer2List[r, col];
 			if (mObjectLayerList[r, col] == null)
 			{
-				if (obj2 != null && obj2.oObjectType == OObjectType.OTypeBingKuai)
+				if (layer2 != null && layer2.oObjectType == OObjectType.OTypeBingKuai)
 				{
 					break;
 				}
-				num++;
+				count++;
 			}
-			else if (mObjectLayerList[r, col].IsNoMove() || (obj2 != null && obj2.IsNoMove()))
+			else if (mObjectLayerList[r, col].IsNoMove() || (layer2 != null && layer2.IsNoMove()))
 			{
 				break;
 			}
 		}
-		return num;
+		return count;
 	}
 
 	/// <summary>
