@@ -16,7 +16,7 @@ public partial class HLHexagonMap : UIWidgetContainer
         }
         HGrid grid = curobj.GetComponent<HGrid>();
 
-        bool flag = false;
+        bool isTouchItem = false;
         if (null != mTouchItem)
         {
 
@@ -27,7 +27,7 @@ public partial class HLHexagonMap : UIWidgetContainer
             {
                 if (one == grid)
                 {
-                    flag = true;
+                    isTouchItem = true;
                     mTouchItem.Remove(one);
                     break;
                 }
@@ -58,83 +58,83 @@ public partial class HLHexagonMap : UIWidgetContainer
 
         // This branch runs only for grids that were not in mTouchItem. A touched grid skips the
         // effects and destruction and only has its clear status reset.
-        if (!flag)
+        if (!isTouchItem)
         {
             if (grid.oObjectType == OObjectType.OTypeZhiBi && grid.mClearStaus != 2)
             {
                 //粒子
 
-                DataObject dataconfig = (DataObject)(object)grid.mConfig;
+                DataObject dataconfig = (DataObject)grid.mConfig;
                 //小块飞向纸币
                 ZhiBiFlyFormFangXiang(grid, dataconfig.mZhiBiIndex);
 
-                // The integer Random.Range excludes its upper bound, so num is 1 to 3. That never
-                // exceeds the four offsets in Lowz.
-                int num = UnityEngine.Random.Range(1, 4);
-                Vector2[] Lowz = new Vector2[4];
-                Lowz[0].x = 50; Lowz[0].y = 20;
-                Lowz[1].x = -50; Lowz[1].y = -20;
-                Lowz[2].x = 20; Lowz[2].y = 10;
-                Lowz[3].x = -20; Lowz[3].y = -10;
+                // The integer Random.Range excludes its upper bound, so effectCount is 1 to 3. That
+                // never exceeds the four entries of offsets.
+                int effectCount = UnityEngine.Random.Range(1, 4);
+                Vector2[] offsets = new Vector2[4];
+                offsets[0].x = 50; offsets[0].y = 20;
+                offsets[1].x = -50; offsets[1].y = -20;
+                offsets[2].x = 20; offsets[2].y = 10;
+                offsets[3].x = -20; offsets[3].y = -10;
 
 
 
                 // Slots start at -1 so that no unfilled slot can equal a real animation index of 1
                 // to 6 during the duplicate check.
-                int[] tpp = new int[num];
-                for (int i = 0; i < num; i++)
+                int[] animIndexes = new int[effectCount];
+                for (int i = 0; i < effectCount; i++)
                 {
-                    tpp[i] = -1;
+                    animIndexes[i] = -1;
                 }
 
                 int count = 0;
-                while (count < num)
+                while (count < effectCount)
                 {
-                    // This picks distinct animation indices from 1 to 6. Because num is at most 3,
+                    // This picks distinct animation indices from 1 to 6. Because effectCount is at most 3,
                     // the rejection loop always finds free values and ends.
-                    int temp = UnityEngine.Random.Range(1, 7);
-                    bool flagtemp = false;
-                    for (int i = 0; i < num; i++)
+                    int animIndex = UnityEngine.Random.Range(1, 7);
+                    bool taken = false;
+                    for (int i = 0; i < effectCount; i++)
                     {
-                        if (tpp[i] == temp)
+                        if (animIndexes[i] == animIndex)
                         {
-                            flagtemp = true;
+                            taken = true;
                             break;
                         }
 
                     }
-                    if (flagtemp == false)
+                    if (taken == false)
                     {
-                        tpp[count] = temp;
+                        animIndexes[count] = animIndex;
                         count++;
                     }
                 }
 
-                // Effect kk uses the kk-th offset from Lowz. For example, with num 2, the effects
+                // Effect kk uses offsets[kk]. For example, with effectCount 2, the effects
                 // sit at (50,20) and (-50,-20) from the grid. Colours other than the four listed
                 // play no effect.
-                for (int kk = 0; kk < num; kk++)
+                for (int kk = 0; kk < effectCount; kk++)
                 {
 
                     if (grid.oColorType == OColorType.OColorBlue)
                     {
-                        PlayEffect("blue", "animation" + tpp[kk].ToString(), grid.gameObject, mFab_ZBDL, null,
-                            OnClearActionSelf, Lowz[kk].x, Lowz[kk].y);
+                        PlayEffect("blue", "animation" + animIndexes[kk].ToString(), grid.gameObject, mFab_ZBDL, null,
+                            OnClearActionSelf, offsets[kk].x, offsets[kk].y);
                     }
                     else if (grid.oColorType == OColorType.OColorGreed)
                     {
-                        PlayEffect("green", "animation" + tpp[kk].ToString(), grid.gameObject, mFab_ZBDL, null,
-                            OnClearActionSelf, Lowz[kk].x, Lowz[kk].y);
+                        PlayEffect("green", "animation" + animIndexes[kk].ToString(), grid.gameObject, mFab_ZBDL, null,
+                            OnClearActionSelf, offsets[kk].x, offsets[kk].y);
                     }
                     else if (grid.oColorType == OColorType.OColorRed)
                     {
-                        PlayEffect("red", "animation" + tpp[kk].ToString(), grid.gameObject, mFab_ZBDL, null,
-                            OnClearActionSelf, Lowz[kk].x, Lowz[kk].y);
+                        PlayEffect("red", "animation" + animIndexes[kk].ToString(), grid.gameObject, mFab_ZBDL, null,
+                            OnClearActionSelf, offsets[kk].x, offsets[kk].y);
                     }
                     else if (grid.oColorType == OColorType.OColorYello)
                     {
-                        PlayEffect("yellow", "animation" + tpp[kk].ToString(), grid.gameObject, mFab_ZBDL, null,
-                            OnClearActionSelf, Lowz[kk].x, Lowz[kk].y);
+                        PlayEffect("yellow", "animation" + animIndexes[kk].ToString(), grid.gameObject, mFab_ZBDL, null,
+                            OnClearActionSelf, offsets[kk].x, offsets[kk].y);
 
                     }
                 }
@@ -285,20 +285,20 @@ public partial class HLHexagonMap : UIWidgetContainer
     public void OnWangClaer()
     {
         // mIsGameOverFlag is raised only if at least one OTypeWangGe was found and cleared.
-        bool flag = false;
+        bool found = false;
         for (int rr = 0; rr < rowCount; rr++)
         {
             for (int cc = 0; cc < colCount; cc++)
             {
                 if (mObjectLayerList[rr, cc] != null && mObjectLayerList[rr, cc].oObjectType == OObjectType.OTypeWangGe)
                 {
-                    flag = true;
+                    found = true;
                     ClearOne(mObjectLayerList[rr, cc], 0.3f);
                 }
 
             }
         }
-        if (flag)
+        if (found)
         {
             mIsGameOverFlag = true;
         }
@@ -322,7 +322,7 @@ public partial class HLHexagonMap : UIWidgetContainer
         {
             return false;
         }
-        bool flag = false;
+        bool found = false;
         for (int rr = 0; rr < rowCount; rr++)
         {
             if (mObjectLayerList[rr, cc] == null)
@@ -332,12 +332,12 @@ public partial class HLHexagonMap : UIWidgetContainer
 
             if (mObjectLayerList[rr, cc].oObjectType == OObjectType.OTypeSuoTou)
             {
-                flag = true;
+                found = true;
                 bIsExistYaoShi = true;
                 break;
             }
         }
-        return flag;
+        return found;
     }
     /// <summary>
     /// The cache is per column. Only the first call that finds an OTypeZhuanQiang in column cc
@@ -353,7 +353,7 @@ public partial class HLHexagonMap : UIWidgetContainer
         {
             return false;
         }
-        bool flag = false;
+        bool found = false;
         for (int rr = 0; rr < rowCount; rr++)
         {
             if (mObjectLayerList[rr, cc] == null)
@@ -362,13 +362,13 @@ public partial class HLHexagonMap : UIWidgetContainer
             }
             if (mObjectLayerList[rr, cc].oObjectType == OObjectType.OTypeZhuanQiang)
             {
-                flag = true;
+                found = true;
                 bIsExistStone[cc] = true;
                 break;
             }
 
         }
-        return flag;
+        return found;
 
     }
 
@@ -423,15 +423,15 @@ public partial class HLHexagonMap : UIWidgetContainer
     /// </summary>
     public int IsCheckIsKong(int rr,int cc)
     {
-        int num = 0;
+        int emptyCount = 0;
         for (int dd = 0; dd < rowCount; dd++)
         {
             if (mBgLayerList[dd, cc]!=null && mObjectLayerList[dd,cc]==null)
             {
-                num++;
+                emptyCount++;
             }
         }
-        return num;
+        return emptyCount;
 
     }
     //清理石板
@@ -476,32 +476,32 @@ public partial class HLHexagonMap : UIWidgetContainer
     /// </summary>
     public void ClearShiBan()
     {
-        for (int num = 0; num < tempList.Count; num++)
+        for (int i = 0; i < tempList.Count; i++)
         {
-            bool flag = false;
-            for (int rr = 0; rr < mZhiBiFlyList.Count; rr++)
+            bool flying = false;
+            for (int k = 0; k < mZhiBiFlyList.Count; k++)
             {
-                for (int cc = 0; cc < mZhiBiFlyList[rr].Count; cc++)
+                for (int n = 0; n < mZhiBiFlyList[k].Count; n++)
                 {
-                    int a, b;
-                    a = mZhiBiFlyList[rr][cc].row;
-                    b = mZhiBiFlyList[rr][cc].col;
-                    if (mObjectLayerList[a, b] == tempList[num])
+                    int row, col;
+                    row = mZhiBiFlyList[k][n].row;
+                    col = mZhiBiFlyList[k][n].col;
+                    if (mObjectLayerList[row, col] == tempList[i])
                     {
-                        flag = true;
+                        flying = true;
                         break;
                     }
 
                 }
-                if (flag)
+                if (flying)
                 {
                     break;
                 }
             }
             //表示没有飞小片
-            if (flag == false)
+            if (flying == false)
             {
-                ClearShiBanExe(tempList[num]);
+                ClearShiBanExe(tempList[i]);
             }
         }
         tempList.Clear();
@@ -821,9 +821,9 @@ public partial class HLHexagonMap : UIWidgetContainer
 
     public bool CheckLineExits(int rr, int cc)
     {
-        for (int num = 0; num < mCheckLine.Count; num++)
+        for (int i = 0; i < mCheckLine.Count; i++)
         {
-            if (mObjectLayerList[rr, cc] == mCheckLine[num])
+            if (mObjectLayerList[rr, cc] == mCheckLine[i])
             {
                 return true;
             }
@@ -974,18 +974,18 @@ public partial class HLHexagonMap : UIWidgetContainer
     /// </summary>
     private bool IsZuDangForFX(int rr,int cc,int rr1,int cc1,int fangxiang)
     {
-        int ua = IsZuDangForFangXiang(rr, cc, fangxiang);
-        int ub = IsZuDangForFangXiang(rr1, cc1, fangxiang);
-        bool flag = true;
-        if (ua ==0 || ua ==1)
+        int srcZuDang = IsZuDangForFangXiang(rr, cc, fangxiang);
+        int dstZuDang = IsZuDangForFangXiang(rr1, cc1, fangxiang);
+        bool blocked = true;
+        if (srcZuDang ==0 || srcZuDang ==1)
         {
-            if (ub == 0 || ub == 2)
+            if (dstZuDang == 0 || dstZuDang == 2)
             {
-                flag = false;
+                blocked = false;
             }
         }
 
-        return flag;
+        return blocked;
     }
     /// <summary>
     /// The source grid, grids already clearing, the listed blocker types, and cells with
