@@ -101,7 +101,7 @@ public class winBuyItem : winBase
 	public IEnumerator CreateBuyItem(){
 		yield return new WaitForSeconds(1);
 
-		GameObject _obj = GameManager.I._ResManager["Item_"+_GameID] as GameObject;
+		GameObject _obj = GameManager.I._ResManager["Item_"+_GameID];
 		_GameItem=NGUITools.AddChild(gameObject, _obj);
 		_GameItem.transform.localPosition = new Vector3(0,0,0);
 		_Des.GetComponent<UILabel>().text = CShopManger.i.GetSysShopItem(_GameID)._ItemDetailDes;

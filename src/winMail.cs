@@ -114,7 +114,7 @@ public class winMail : winBase
 			
 			}						
 			
-			GameObject itemgo = NGUITools.AddChild(viewgo,GameManager.I._ResManager["MailItem"]) as GameObject;
+			GameObject itemgo = NGUITools.AddChild(viewgo,GameManager.I._ResManager["MailItem"]);
 			
 			// Each item is named by its mail key so it can be found again by id.
 			itemgo.name = kvp.Key.ToString();				

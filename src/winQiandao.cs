@@ -112,7 +112,7 @@ public class winQiandao : MonoBehaviour
 	{
 		Debug.Log("Click Help OnBtnClick2");
 		
-		GameObject go = NGUITools.AddChild(((Component)_Main).gameObject,GameManager.I._ResManager["Qiandao_Help"]) as GameObject;		
+		GameObject go = NGUITools.AddChild(_Main.gameObject,GameManager.I._ResManager["Qiandao_Help"]);		
 	}
 
 	public void OnBtnClick3()
