@@ -84,8 +84,8 @@ public class winFaildTip : winBase
 		_btn2.GetComponentInChildren<UIButton>().isEnabled = true;
 	}
 	public void SetAudioEffect(){
-		GameObject _label3 = GameObject.Find("Faild_Btn_OK");
-		_label3.GetComponent<UIPlaySound>().enabled = Global.g_UserData.AudioEffect;
+		GameObject _btn = GameObject.Find("Faild_Btn_OK");
+		_btn.GetComponent<UIPlaySound>().enabled = Global.g_UserData.AudioEffect;
 	}
 
 	void Awake() {
@@ -102,14 +102,13 @@ public class winFaildTip : winBase
 			_timeUpdate += Time.deltaTime;
 			if(_timeUpdate >= _timeInterval && _aniplaying == false){
 				_aniplaying = true;
-				Vector3 bigScale = _BtnBigScale;
 				Hashtable hash = new Hashtable();
 				hash.Add("easeType",iTween.EaseType.easeInOutBack);
 				hash.Add("time",_ToBitgTime);
 				hash.Add("oncomplete","AnimationToBig");
 				hash.Add("oncompleteparams","end");
 				hash.Add("oncompletetarget",this.gameObject);
-				hash.Add("scale",bigScale);
+				hash.Add("scale",_BtnBigScale);
 				iTween.ScaleTo(_mbtn,hash);
 			}
 		}
@@ -127,14 +126,14 @@ public class winFaildTip : winBase
 		GameObject.Find("Faild_Btn_Quit").GetComponentInChildren<UILabel>().text = "退出";
 
 		_Tips.GetComponent<UILabel>().text = "真可惜，失败了!";
-		string s1 = string.Empty;
-		s1 = string.Format("距胜利目标还少${0}！",money);
-		_Dst1.GetComponentInChildren<UILabel>().text = s1;
+		string text = string.Empty;
+		text = string.Format("距胜利目标还少${0}！",money);
+		_Dst1.GetComponentInChildren<UILabel>().text = text;
 
 		if(Global.g_SelCurLevel.isHaveBlue == 1){
 			_Dst2.GetComponent<UISprite>().depth = 5;
-			s1 = string.Format(" 还存在{0}个蓝色背景！",blue);
-			_Dst2.GetComponentInChildren<UILabel>().text = s1;
+			text = string.Format(" 还存在{0}个蓝色背景！",blue);
+			_Dst2.GetComponentInChildren<UILabel>().text = text;
 		}
 		else{
 			_Dst2.GetComponent<UISprite>().depth = 0;
@@ -203,7 +202,6 @@ public class winFaildTip : winBase
 	}
 	
 	void AnimationToBig(string f){
-		Vector3 normalScale = _BtnNormalScale;
 		Hashtable hash = new Hashtable();
 		hash.Add("easeType",iTween.EaseType.linear);
 		hash.Add("time",_ToNormalTime);
@@ -211,7 +209,7 @@ public class winFaildTip : winBase
 		hash.Add("oncomplete","AnimationToNormal");
 		hash.Add("oncompleteparams","end");
 		hash.Add("oncompletetarget",this.gameObject);
-		hash.Add("scale",normalScale);
+		hash.Add("scale",_BtnNormalScale);
 		iTween.ScaleTo(_mbtn,hash);
 	}
 	
