@@ -115,14 +115,13 @@ public class winBuyTiLi : winBase {
 			_timeUpdate += Time.deltaTime;
 			if(_timeUpdate >= _timeInterval && _aniplaying == false){
 				_aniplaying = true;
-				Vector3 bigScale = _BtnBigScale;
 				Hashtable hash = new Hashtable();
 				hash.Add("easeType",iTween.EaseType.easeInOutBack);
 				hash.Add("time",_ToBitgTime);
 				hash.Add("oncomplete","AnimationToBig");
 				hash.Add("oncompleteparams","end");
 				hash.Add("oncompletetarget",this.gameObject);
-				hash.Add("scale",bigScale);
+				hash.Add("scale",_BtnBigScale);
 				iTween.ScaleTo(_mbtn,hash);
 			}
 		}
@@ -152,8 +151,7 @@ public class winBuyTiLi : winBase {
 		string _allstr = string.Empty;
 		if(Global.g_UserData.TimeCount > 0 && Global.g_UserData.TiLi < CGameConfig.i.TiLiMax){
 			TimeSpan ts = new TimeSpan(0,0,Global.g_UserData.TimeCount);
-			string ss = ts.ToString();
-			_shijiancuo = ss.Substring(3);
+			_shijiancuo = ts.ToString().Substring(3);
 			_allstr = string.Format("{0}后恢复一点体力",_shijiancuo);
 		}
 		else{
@@ -195,7 +193,6 @@ public class winBuyTiLi : winBase {
 	}
 	
 	void AnimationToBig(string f){
-		Vector3 normalScale = _BtnNormalScale;
 		Hashtable hash = new Hashtable();
 		hash.Add("easeType",iTween.EaseType.linear);
 		hash.Add("time",_ToNormalTime);
@@ -203,7 +200,7 @@ public class winBuyTiLi : winBase {
 		hash.Add("oncomplete","AnimationToNormal");
 		hash.Add("oncompleteparams","end");
 		hash.Add("oncompletetarget",this.gameObject);
-		hash.Add("scale",normalScale);
+		hash.Add("scale",_BtnNormalScale);
 		iTween.ScaleTo(_mbtn,hash);
 	}
 	
