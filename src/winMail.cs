@@ -93,22 +93,22 @@ public class winMail : winBase
 				
 		Color color;
 		
-		string str = string.Empty;
-		string str1 = string.Empty;
+		string text = string.Empty;
+		string friendname = string.Empty;
 		foreach(KeyValuePair<int ,CMailItemData> kvp in GameNetManger.i.MailDic)
 		{
-			str1 = GameNetManger.i.GetFrinedName(kvp.Value.friendid);
+			friendname = GameNetManger.i.GetFrinedName(kvp.Value.friendid);
 			
 			// Type 1 means a friend gave a life. Every other type is treated as a request.
 			if(kvp.Value.type ==1)//give
 			{
-				str = string.Format("Friend {0} send you 1 life", str1);
+				text = string.Format("Friend {0} send you 1 life", friendname);
 				
 				color = new Color(1f,1f,1f);				
 			}
 			else
 			{
-				str = string.Format("Friend {0} ask life for you", str1);			
+				text = string.Format("Friend {0} ask life for you", friendname);			
 				
 				color = new Color(0f,0f,0f);
 			
@@ -119,25 +119,25 @@ public class winMail : winBase
 			// Each item is named by its mail key so it can be found again by id.
 			itemgo.name = kvp.Key.ToString();				
 			Global.Log("Add"+kvp.Key);
-			Transform[] gos = itemgo.GetComponentsInChildren<Transform>();
+			Transform[] children = itemgo.GetComponentsInChildren<Transform>();
 			
-			foreach(Transform go in gos)
+			foreach(Transform child in children)
 			{
-				Global.Log("Tag:"+go.gameObject.tag);
+				Global.Log("Tag:"+child.gameObject.tag);
 				// Only child objects tagged "FriendLable" get the text. The tag string must match
 				// the prefab exactly.
-				if(go.gameObject.tag == "FriendLable")
+				if(child.gameObject.tag == "FriendLable")
 				{
-					UILabel label = go.gameObject.GetComponent<UILabel>();
-					label.text = str;					
+					UILabel label = child.gameObject.GetComponent<UILabel>();
+					label.text = text;					
 					label.color = color;
 				}				
 			}			
 		}
 		
 		viewgrid.repositionNow = true;
-		GameObject go1 = GameObject.Find("ClearAll");
-		go1.GetComponent<UIButton>().isEnabled = GameNetManger.i.MailDic.Count>0;
+		GameObject go = GameObject.Find("ClearAll");
+		go.GetComponent<UIButton>().isEnabled = GameNetManger.i.MailDic.Count>0;
 	}	
 	
 	public void ClearMailList()
