@@ -82,9 +82,9 @@ public class winFriend : winBase {
                     }
                     else if (child.gameObject.tag == "FriendBtnRec")
                     {
-                        UILabel _ItemPrice = child.gameObject.GetComponentInChildren<UILabel>();
-                         _ItemPrice.text = "Ask Friends";                       
-                        Global.Log("value:" + _ItemPrice.text);
+                        UILabel _BtnLabel = child.gameObject.GetComponentInChildren<UILabel>();
+                         _BtnLabel.text = "Ask Friends";                       
+                        Global.Log("value:" + _BtnLabel.text);
                             UIButton ub = child.gameObject.GetComponent<UIButton>();
                           // The button object is renamed to the friend's key, and the click
                           // handlers read it back from UIButton.current.name. Renaming it breaks
@@ -106,9 +106,9 @@ public class winFriend : winBase {
 
                     else if (child.gameObject.tag == "FriendBtnSend")
                     {
-                        UILabel _ItemPrice = child.gameObject.GetComponentInChildren<UILabel>();
-                        _ItemPrice.text = "Send";
-                        Global.Log("value:" + _ItemPrice.text);
+                        UILabel _BtnLabel = child.gameObject.GetComponentInChildren<UILabel>();
+                        _BtnLabel.text = "Send";
+                        Global.Log("value:" + _BtnLabel.text);
                         UIButton ub = child.gameObject.GetComponent<UIButton>();
                         ub.name = kvp.Key;
                         EventDelegate.Add(ub.onClick, OnBtnRecSend);
@@ -171,15 +171,15 @@ public class winFriend : winBase {
         string rec_id =  UIButton.current.name;
 
         Global.Log("Rec"+rec_id);
-        Dictionary<string, CFriendItemData> f = GameNetManger.i.FriendDic;
+        Dictionary<string, CFriendItemData> friends = GameNetManger.i.FriendDic;
      
         // Unknown keys are ignored. The flag is set before SendMail, so a repeated click cannot
         // send twice.
-        if (f.ContainsKey(rec_id))
+        if (friends.ContainsKey(rec_id))
         {
-            if (f[rec_id].gettili == true)
+            if (friends[rec_id].gettili == true)
                 return;
-            f[rec_id].gettili = true;
+            friends[rec_id].gettili = true;
             GameNetManger.i.SendMail(rec_id, 0);
             UIButton.current.isEnabled = false;
         }
@@ -194,15 +194,15 @@ public class winFriend : winBase {
 
         string send_id = UIButton.current.name;
         Global.Log("Send" + send_id);
-        Dictionary<string, CFriendItemData> f = GameNetManger.i.FriendDic;
+        Dictionary<string, CFriendItemData> friends = GameNetManger.i.FriendDic;
 
-        if (f.ContainsKey(send_id))
+        if (friends.ContainsKey(send_id))
         {
-            if (f[send_id].sendtili == true)
+            if (friends[send_id].sendtili == true)
                 return;           
             // sendlife takes the entry's id field, not the dictionary key used as the button name.
-            GameNetManger.i.sendlife(f[send_id].id);
-            f[send_id].sendtili = true;
+            GameNetManger.i.sendlife(friends[send_id].id);
+            friends[send_id].sendtili = true;
             UIButton.current.isEnabled = false;
 
         }
