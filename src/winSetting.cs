@@ -81,27 +81,27 @@ public class winSetting : winBase {
         AddMoveObj(winExTitels, Pos, DescPos, 0.5f, 0.2f, "easeInOutBack");
 
 
-        GameObject winExMailTitle = GameObject.Find("Btn_CheckBox1");
-        Pos = winExMailTitle.transform.localPosition;
-        DescPos = new Vector3(winExMailTitle.transform.localPosition.x, winExMailTitle.transform.localPosition.y + 960, winExMailTitle.transform.localPosition.z);
-        AddMoveObj(winExMailTitle, Pos, DescPos, 0.3f, 0.5f, "easeInOutBack");
+        GameObject checkboxMusic = GameObject.Find("Btn_CheckBox1");
+        Pos = checkboxMusic.transform.localPosition;
+        DescPos = new Vector3(checkboxMusic.transform.localPosition.x, checkboxMusic.transform.localPosition.y + 960, checkboxMusic.transform.localPosition.z);
+        AddMoveObj(checkboxMusic, Pos, DescPos, 0.3f, 0.5f, "easeInOutBack");
 
 
-        GameObject winExMailContext = GameObject.Find("Btn_CheckBox2");
-        Pos = winExMailContext.transform.localPosition;
-        DescPos = new Vector3(winExMailContext.transform.localPosition.x, winExMailContext.transform.localPosition.y + 960, winExMailContext.transform.localPosition.z);
-        AddMoveObj(winExMailContext, Pos, DescPos, 0.3f, 0.45f, "easeInOutBack");
+        GameObject checkbox = GameObject.Find("Btn_CheckBox2");
+        Pos = checkbox.transform.localPosition;
+        DescPos = new Vector3(checkbox.transform.localPosition.x, checkbox.transform.localPosition.y + 960, checkbox.transform.localPosition.z);
+        AddMoveObj(checkbox, Pos, DescPos, 0.3f, 0.45f, "easeInOutBack");
 
 
-        winExMailContext = GameObject.Find("Btn_CheckBox3");
-        Pos = winExMailContext.transform.localPosition;
-        DescPos = new Vector3(winExMailContext.transform.localPosition.x, winExMailContext.transform.localPosition.y + 960, winExMailContext.transform.localPosition.z);
-        AddMoveObj(winExMailContext, Pos, DescPos, 0.5f, 0.45f, "easeInOutBack");
+        checkbox = GameObject.Find("Btn_CheckBox3");
+        Pos = checkbox.transform.localPosition;
+        DescPos = new Vector3(checkbox.transform.localPosition.x, checkbox.transform.localPosition.y + 960, checkbox.transform.localPosition.z);
+        AddMoveObj(checkbox, Pos, DescPos, 0.5f, 0.45f, "easeInOutBack");
 
-        winExMailContext = GameObject.Find("Btn_CheckBox4");
-        Pos = winExMailContext.transform.localPosition;
-        DescPos = new Vector3(winExMailContext.transform.localPosition.x, winExMailContext.transform.localPosition.y + 960, winExMailContext.transform.localPosition.z);
-        AddMoveObj(winExMailContext, Pos, DescPos, 0.3f, 0.6f, "easeInOutBack");
+        checkbox = GameObject.Find("Btn_CheckBox4");
+        Pos = checkbox.transform.localPosition;
+        DescPos = new Vector3(checkbox.transform.localPosition.x, checkbox.transform.localPosition.y + 960, checkbox.transform.localPosition.z);
+        AddMoveObj(checkbox, Pos, DescPos, 0.3f, 0.6f, "easeInOutBack");
 
         GameObject objBtnClose = GameObject.Find("Btn_Close");
         Pos = objBtnClose.transform.localPosition;
@@ -202,21 +202,21 @@ public class winSetting : winBase {
     {
         // All five controls follow the single sound-effect flag; background music is handled
         // elsewhere.
-        GameObject btnclose = GameObject.Find("Btn_CheckBox1");
-        btnclose.GetComponent<UIPlaySound>().enabled = Global.g_UserData.AudioEffect;
+        GameObject btn = GameObject.Find("Btn_CheckBox1");
+        btn.GetComponent<UIPlaySound>().enabled = Global.g_UserData.AudioEffect;
 
 
-        btnclose = GameObject.Find("Btn_CheckBox2");
-        btnclose.GetComponent<UIPlaySound>().enabled = Global.g_UserData.AudioEffect;
+        btn = GameObject.Find("Btn_CheckBox2");
+        btn.GetComponent<UIPlaySound>().enabled = Global.g_UserData.AudioEffect;
 
-        btnclose = GameObject.Find("Btn_CheckBox3");
-        btnclose.GetComponent<UIPlaySound>().enabled = Global.g_UserData.AudioEffect;
+        btn = GameObject.Find("Btn_CheckBox3");
+        btn.GetComponent<UIPlaySound>().enabled = Global.g_UserData.AudioEffect;
 
-        btnclose = GameObject.Find("Btn_CheckBox4");
-        btnclose.GetComponent<UIPlaySound>().enabled = Global.g_UserData.AudioEffect;
+        btn = GameObject.Find("Btn_CheckBox4");
+        btn.GetComponent<UIPlaySound>().enabled = Global.g_UserData.AudioEffect;
 
-        btnclose = GameObject.Find("Btn_Close");
-        btnclose.GetComponent<UIPlaySound>().enabled = Global.g_UserData.AudioEffect;
+        btn = GameObject.Find("Btn_Close");
+        btn.GetComponent<UIPlaySound>().enabled = Global.g_UserData.AudioEffect;
     }
 
     public void OnBtnClick3()
