@@ -62,10 +62,10 @@ public class winBuyItem : winBase
 		_btn1.GetComponentInChildren<UIButton>().isEnabled = true;
 	}
 	public void SetAudioEffect(){
-		GameObject _label3 = GameObject.Find("BuyOk");
-		_label3.GetComponent<UIPlaySound>().enabled = Global.g_UserData.AudioEffect;
-		_label3 = GameObject.Find("Close");
-		_label3.GetComponent<UIPlaySound>().enabled = Global.g_UserData.AudioEffect;
+		GameObject _btn = GameObject.Find("BuyOk");
+		_btn.GetComponent<UIPlaySound>().enabled = Global.g_UserData.AudioEffect;
+		_btn = GameObject.Find("Close");
+		_btn.GetComponent<UIPlaySound>().enabled = Global.g_UserData.AudioEffect;
 	}
 
 	void Start () {
@@ -101,8 +101,8 @@ public class winBuyItem : winBase
 	public IEnumerator CreateBuyItem(){
 		yield return new WaitForSeconds(1);
 
-		GameObject _obj = GameManager.I._ResManager["Item_"+_GameID];
-		_GameItem=NGUITools.AddChild(gameObject, _obj);
+		GameObject _prefab = GameManager.I._ResManager["Item_"+_GameID];
+		_GameItem=NGUITools.AddChild(gameObject, _prefab);
 		_GameItem.transform.localPosition = new Vector3(0,0,0);
 		_Des.GetComponent<UILabel>().text = CShopManger.i.GetSysShopItem(_GameID)._ItemDetailDes;
 	}
