@@ -7,20 +7,20 @@ public class winShare : MonoBehaviour {
 	public GameMainUI _Main;
     public void SetAudioEffect()
     {
-        GameObject btnclose = GameObject.Find("Btn_weixinquan");
-        btnclose.GetComponent<UIPlaySound>().enabled = Global.g_UserData.AudioEffect;
+        GameObject btn = GameObject.Find("Btn_weixinquan");
+        btn.GetComponent<UIPlaySound>().enabled = Global.g_UserData.AudioEffect;
 
-        btnclose = GameObject.Find("Btn_qqfriend");
-        btnclose.GetComponent<UIPlaySound>().enabled = Global.g_UserData.AudioEffect;
+        btn = GameObject.Find("Btn_qqfriend");
+        btn.GetComponent<UIPlaySound>().enabled = Global.g_UserData.AudioEffect;
 
-        btnclose = GameObject.Find("Btn_qqzone");
-        btnclose.GetComponent<UIPlaySound>().enabled = Global.g_UserData.AudioEffect;
+        btn = GameObject.Find("Btn_qqzone");
+        btn.GetComponent<UIPlaySound>().enabled = Global.g_UserData.AudioEffect;
 
-        btnclose = GameObject.Find("Btn_weixinfriend");
-        btnclose.GetComponent<UIPlaySound>().enabled = Global.g_UserData.AudioEffect;
+        btn = GameObject.Find("Btn_weixinfriend");
+        btn.GetComponent<UIPlaySound>().enabled = Global.g_UserData.AudioEffect;
 
-        btnclose = GameObject.Find("ShareClose");
-        btnclose.GetComponent<UIPlaySound>().enabled = Global.g_UserData.AudioEffect;
+        btn = GameObject.Find("ShareClose");
+        btn.GetComponent<UIPlaySound>().enabled = Global.g_UserData.AudioEffect;
     }
     // Use this for initialization
 	void Start () {
