@@ -73,7 +73,7 @@ public class CLevelItem : MonoBehaviour
 			{
 				this._SpHead.SetActive(false);
 				this._MySpHead.SetActive(false);
-				this.nCurStarLevel = (int)Global.g_UserData.GetUserLevelData(this._ItemData.levelid).star;
+				this.nCurStarLevel = Global.g_UserData.GetUserLevelData(this._ItemData.levelid).star;
 				// A level counts as reachable when it is at most one past the user's level id, or
 				// when it already has stars.
 				if (this._ItemData.levelid - 1 <= Global.g_UserData.levelid || this.nCurStarLevel > 0)
@@ -127,7 +127,7 @@ public class CLevelItem : MonoBehaviour
 	/// </summary>
 	public bool UpdateLevelInfo()
 	{
-		this.nCurStarLevel = (int)Global.g_UserData.GetUserLevelData(this._ItemData.levelid).star;
+		this.nCurStarLevel = Global.g_UserData.GetUserLevelData(this._ItemData.levelid).star;
 		for (int i = 0; i < this._Starmanger.Count; i++)
 		{
 			this._Starmanger[i].SetActive(false);
@@ -195,9 +195,9 @@ public class CLevelItem : MonoBehaviour
 	/// Index 1 spins the second star and chains to index 2 only when three stars are earned; any
 	/// other index spins that star with no further chaining.
 	/// </summary>
-	public void Next(int nidnex)
+	public void Next(int nIndex)
 	{
-		if (nidnex == 1)
+		if (nIndex == 1)
 		{
 			Hashtable hashtable = iTween.Hash(new object[]
 			{
@@ -214,8 +214,8 @@ public class CLevelItem : MonoBehaviour
 				hashtable.Add("oncompleteparams", 2);
 				hashtable.Add("oncompletetarget", base.gameObject);
 			}
-			this._Starmanger[nidnex].SetActive(true);
-			iTween.RotateTo(this._Starmanger[nidnex], hashtable);
+			this._Starmanger[nIndex].SetActive(true);
+			iTween.RotateTo(this._Starmanger[nIndex], hashtable);
 		}
 		else
 		{
@@ -228,8 +228,8 @@ public class CLevelItem : MonoBehaviour
 				"time",
 				0.2
 			});
-			this._Starmanger[nidnex].SetActive(true);
-			iTween.RotateTo(this._Starmanger[nidnex], hashtable);
+			this._Starmanger[nIndex].SetActive(true);
+			iTween.RotateTo(this._Starmanger[nIndex], hashtable);
 		}
 	}
 
@@ -262,7 +262,7 @@ public class CLevelItem : MonoBehaviour
 	{
 		if (Global.g_UserData != null && Global.g_UserData.GetUserLevelData(this._ItemData.levelid).star > this.nCurStarLevel && this._ItemData.levelType != OLevelType.LockLevel)
 		{
-			this.nCurStarLevel = (int)Global.g_UserData.GetUserLevelData(this._ItemData.levelid).star;
+			this.nCurStarLevel = Global.g_UserData.GetUserLevelData(this._ItemData.levelid).star;
 			Global.Log("Update  = " + this.nCurStarLevel);
 			for (int i = 0; i < this._Starmanger.Count; i++)
 			{
