@@ -34,28 +34,28 @@ public class DataObstacle : BaseData{
 					case 0:
 						// Edge i takes the sprite with suffix i+1. For example, a rotating blocker
 						// on edge 2 gets "xuanzhuan_3".
-						mSpriteName [(int)i] = zuDangIsRoution ? "xuanzhuan_1" : "zhedang_1";
+						mSpriteName [i] = zuDangIsRoution ? "xuanzhuan_1" : "zhedang_1";
 						break;
 					case 1:
-						mSpriteName [(int)i] = zuDangIsRoution ? "xuanzhuan_2" : "zhedang_2";
+						mSpriteName [i] = zuDangIsRoution ? "xuanzhuan_2" : "zhedang_2";
 						break;
 					case 2:
-						mSpriteName [(int)i] = zuDangIsRoution ? "xuanzhuan_3" : "zhedang_3";
+						mSpriteName [i] = zuDangIsRoution ? "xuanzhuan_3" : "zhedang_3";
 						break;
 					case 3:
-						mSpriteName [(int)i] = zuDangIsRoution ? "xuanzhuan_4" : "zhedang_4";
+						mSpriteName [i] = zuDangIsRoution ? "xuanzhuan_4" : "zhedang_4";
 						break;
 					case 4:
-						mSpriteName [(int)i] = zuDangIsRoution ? "xuanzhuan_5" : "zhedang_5";
+						mSpriteName [i] = zuDangIsRoution ? "xuanzhuan_5" : "zhedang_5";
 						break;
 					case 5:
-						mSpriteName [(int)i] = zuDangIsRoution ? "xuanzhuan_6" : "zhedang_6";
+						mSpriteName [i] = zuDangIsRoution ? "xuanzhuan_6" : "zhedang_6";
 						break;
 				}
 			}else{
 				// Unblocked edges are set to empty, so a later Init clears names left over from an
 				// earlier one.
-				mSpriteName [(int)i] = string.Empty;
+				mSpriteName [i] = string.Empty;
 			}
 		}
 	}
