@@ -99,13 +99,13 @@ public class CMapItem : UIWidgetContainer
 		// InitGameMapData and throws.
 		for (int i = 0; i < 30; i++)
 		{
-			GameObject gameObject = NGUITools.AddChild(base.gameObject, this._ItemPreb);
-			this._GameObjmanger.Add(gameObject.GetComponent<CLevelItem>());
+			GameObject go = NGUITools.AddChild(base.gameObject, this._ItemPreb);
+			this._GameObjmanger.Add(go.GetComponent<CLevelItem>());
 		}
-		UIEventTrigger[] componentsInChildren = base.gameObject.GetComponentsInChildren<UIEventTrigger>();
-		foreach (UIEventTrigger current in componentsInChildren)
+		UIEventTrigger[] triggers = base.gameObject.GetComponentsInChildren<UIEventTrigger>();
+		foreach (UIEventTrigger trigger in triggers)
 		{
-			EventDelegate.Add(current.onClick, new EventDelegate.Callback(this.OnItemClick));
+			EventDelegate.Add(trigger.onClick, new EventDelegate.Callback(this.OnItemClick));
 		}
 	}
 
@@ -218,10 +218,10 @@ public class CMapItem : UIWidgetContainer
 		{
 			if (this._GameObjmanger[i].gameObject.activeSelf)
 			{
-				CLevelItem component = this._GameObjmanger[i].GetComponent<CLevelItem>();
-				if (component.LevelItemData.levelid == levelid)
+				CLevelItem item = this._GameObjmanger[i].GetComponent<CLevelItem>();
+				if (item.LevelItemData.levelid == levelid)
 				{
-					return component;
+					return item;
 				}
 			}
 		}
@@ -253,8 +253,7 @@ public class CMapItem : UIWidgetContainer
 		// Every marker is hidden first, then only as many as the page lists are filled and shown,
 		// so leftovers from the earlier page stay hidden.
 		List<CLevelItemData> mapLevelList = this._PageMapData.GetMapLevelList();
-		int count = mapLevelList.Count;
-		Global.Log("当前关卡列表：" + count);
+		Global.Log("当前关卡列表：" + mapLevelList.Count);
 		for (int j = 0; j < mapLevelList.Count; j++)
 		{
 			this._GameObjmanger[j].LevelItemData = mapLevelList[j];
@@ -281,29 +280,29 @@ public class CMapItem : UIWidgetContainer
 			{
 				this._Cloud = NGUITools.AddChild(base.gameObject, this.mCloudTemplate);
 				Vector3 localPosition = this._Cloud.transform.localPosition;
-				Vector3 localPosition2 = new Vector3(localPosition.x, localPosition.y + 50f, localPosition.z);
-				this._Cloud.transform.localPosition = localPosition2;
+				Vector3 raisedPosition = new Vector3(localPosition.x, localPosition.y + 50f, localPosition.z);
+				this._Cloud.transform.localPosition = raisedPosition;
 				// Children "Sprite_1" to "Sprite_13" are found by global name, so the first
 				// matches anywhere in the scene get the tween. Each bobs 50 units up and down with
 				// a period of 0.51 to 0.99 s; Random.Range with ints excludes 50.
 				for (int i = 1; i <= 13; i++)
 				{
-					int num = UnityEngine.Random.Range(1, 50);
-					GameObject gameObject = GameObject.Find("Sprite_" + i);
-					Vector3 localPosition3 = gameObject.transform.localPosition;
-					Vector3 vector = new Vector3(localPosition3.x, localPosition3.y + 50f, localPosition3.z);
+					int timeOffset = UnityEngine.Random.Range(1, 50);
+					GameObject sprite = GameObject.Find("Sprite_" + i);
+					Vector3 spritePosition = sprite.transform.localPosition;
+					Vector3 target = new Vector3(spritePosition.x, spritePosition.y + 50f, spritePosition.z);
 					Hashtable args = iTween.Hash(new object[]
 					{
 						"islocal",
 						true,
 						"position",
-						vector
+						target
 					});
 					args.Add("loopType", "pingPong");
 					args.Add("easetype", iTween.EaseType.linear);
-					args.Add("time", (50f + 1f * (float)num) / 100f);
+					args.Add("time", (50f + 1f * timeOffset) / 100f);
 					args.Add("oncompletetarget", base.gameObject);
-					iTween.MoveTo(gameObject, args);
+					iTween.MoveTo(sprite, args);
 				}
 			}
 			else
