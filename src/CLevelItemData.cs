@@ -26,45 +26,45 @@ public class CLevelItemData  {
     /// </summary>
     public OLevelType ConvertToOLevelType(string Value)
     {
-        OLevelType xen = OLevelType.LockLevel;
+        OLevelType type = OLevelType.LockLevel;
         switch (int.Parse(Value))
         {
             case 0:
-                xen = OLevelType.StepLevel;
+                type = OLevelType.StepLevel;
                 break;
             case 1:
-                xen = OLevelType.TimeLevel;
+                type = OLevelType.TimeLevel;
                 break;
             case 2:
-                xen = OLevelType.LockLevel;
+                type = OLevelType.LockLevel;
                 break;
         }
-        return xen;
+        return type;
     }
     public OColorType ConvertToOColorType(string Value)
     {
-        OColorType xen = OColorType.None;
+        OColorType type = OColorType.None;
         switch (int.Parse(Value))
         {
             case 0:
-                xen = OColorType.None;
+                type = OColorType.None;
                 break;
             case 1:
-                xen = OColorType.OColorYello;
+                type = OColorType.OColorYello;
                 break;
             case 2:
-                xen = OColorType.OColorBlue;
+                type = OColorType.OColorBlue;
                 break;
             case 3:
-                xen = OColorType.OColorGreed;
+                type = OColorType.OColorGreed;
                 break;
             case 4:
-                xen = OColorType.OColorRed;
+                type = OColorType.OColorRed;
                 break;
             default:
                 break;
         }
-        return xen;
+        return type;
     }
     /// <summary>
     /// Unknown attributes are ignored. An empty levelid, levelStepOrTime or levelGold becomes 0,
