@@ -54,7 +54,7 @@ public class SelectLevelInit : MonoBehaviour {
         for (int p = 1; p <= itemCount; p++)
         {
             mFabItem.name = "item" + p;
-            child = NGUITools.AddChild(mGrid.gameObject, mFabItem) as GameObject;
+            child = NGUITools.AddChild(mGrid.gameObject, mFabItem);
 
             for (int i = 1; i <= rowInItem * colInItem; i++)
             {
@@ -79,7 +79,7 @@ public class SelectLevelInit : MonoBehaviour {
                 // the lock prefab.
                 if (count <= Global.nLevel)
                 {
-                    level = NGUITools.AddChild(child, mFabItemSub) as GameObject;
+                    level = NGUITools.AddChild(child, mFabItemSub);
                     level.name = "level" + count;
                     level.transform.localPosition = localPos;
 
@@ -94,7 +94,7 @@ public class SelectLevelInit : MonoBehaviour {
                 }
                 else
                 {                   
-                    level = NGUITools.AddChild(child, mFabItemSubLock) as GameObject;
+                    level = NGUITools.AddChild(child, mFabItemSubLock);
                     level.name = "level" + count;
                     level.transform.localPosition = localPos;
 
@@ -179,33 +179,33 @@ public class SelectLevelInit : MonoBehaviour {
         // Ten times the page number, whose leading digits give the page, e.g. with 3×3 slots
         // level 7 → "10" → "1", level 19 → "30" → "3", level 82 → "100" → "10".
         int count = (level - 1) / (rowInItem * colInItem) * 10 + 10;
-        string i = count.ToString();
-        if (i.Length < 3)
+        string page = count.ToString();
+        if (page.Length < 3)
         {
-            i = i.Substring(0, 1);
+            page = page.Substring(0, 1);
         }
         else
         {
-            i = i.Substring(0, 2);
+            page = page.Substring(0, 2);
         }
 
         // Names rely on the prefab name given before AddChild plus Unity's "(Clone)" suffix.
-        GameObject item = GameObject.Find("item" + i + "(Clone)");
-        GameObject level1 = GameObject.Find("item" + i + "(Clone)/level" + level);
+        GameObject item = GameObject.Find("item" + page + "(Clone)");
+        GameObject oldLevel = GameObject.Find("item" + page + "(Clone)/level" + level);
 
-        Vector3 localPos = level1.transform.localPosition;
-        Destroy(level1);        
+        Vector3 localPos = oldLevel.transform.localPosition;
+        Destroy(oldLevel);        
 
-        GameObject level2 = NGUITools.AddChild(item, mFabItemSub) as GameObject;
-        level2.name = "level" + level;
-        level2.transform.localPosition = localPos;
+        GameObject newLevel = NGUITools.AddChild(item, mFabItemSub);
+        newLevel.name = "level" + level;
+        newLevel.transform.localPosition = localPos;
 
-        UILabel label = level2.transform.FindChild("txt_1").GetComponent<UILabel>();
+        UILabel label = newLevel.transform.FindChild("txt_1").GetComponent<UILabel>();
         label.text = level.ToString();
-        label = level2.transform.FindChild("txt_2").GetComponent<UILabel>();
+        label = newLevel.transform.FindChild("txt_2").GetComponent<UILabel>();
         label.text = level.ToString();
 
-        UIButtonMessage message = level2.GetComponent<UIButtonMessage>();
+        UIButtonMessage message = newLevel.GetComponent<UIButtonMessage>();
         message.target = GameObject.Find("Camera");
         message.functionName = "OnSelectLevelClick";
 
