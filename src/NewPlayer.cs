@@ -13,7 +13,7 @@ public class NewPlayer : MonoBehaviour {
 	public GameObject tipTxt;
 	public GameObject tipIcon;
 	public GameObject hand;
-	string[] nsname = new string[]{"prompt_Normal","prompt_success","prompt_wakeup"};
+	string[] iconSpriteNames = new string[]{"prompt_Normal","prompt_success","prompt_wakeup"};
 	public NewPlayer() {
 	}
 
@@ -43,10 +43,10 @@ public class NewPlayer : MonoBehaviour {
 			mNewPlayer.SetActive(true);
 			tip.SetActive(true);
 			tipTxt.GetComponent<UILabel>().text = msgArray[curIndex];
-			// msgIcon holds 1-based numbers as text into nsname: "1" gives prompt_Normal, "3"
+			// msgIcon holds 1-based numbers as text into iconSpriteNames: "1" gives prompt_Normal, "3"
 			// gives prompt_wakeup.
-			int ng = int.Parse(msgIcon[curIndex])-1;
-			tipIcon.GetComponent<UISprite>().spriteName = nsname[ng];
+			int iconIndex = int.Parse(msgIcon[curIndex])-1;
+			tipIcon.GetComponent<UISprite>().spriteName = iconSpriteNames[iconIndex];
 			// At step 1 the hand and overlay are hidden and the map is marked complete, while the
 			// tip stays.
 			if(curIndex==1 && hand.activeSelf){
@@ -82,8 +82,8 @@ public class NewPlayer : MonoBehaviour {
 	        }
 			if (curIndex< msgIcon.Length)
 	        {
-				int ng = int.Parse(msgIcon[curIndex])-1;
-				tipIcon.GetComponent<UISprite>().spriteName = nsname[ng];
+				int iconIndex = int.Parse(msgIcon[curIndex])-1;
+				tipIcon.GetComponent<UISprite>().spriteName = iconSpriteNames[iconIndex];
 	        }
 
 	        if (hand.activeSelf)
