@@ -79,18 +79,18 @@ public class CMapScrollView : winBase {
 
 			Global.Log("depth"+item.depth);
 			item.depth = 0;
-			GameObject _item = item.gameObject;
+			GameObject go = item.gameObject;
             if (i + _CurMinIndex < _DataList.Count)
             {
-                _item.GetComponentInChildren<UILabel>().text = _DataList[i + _CurMinIndex].MapKey;
+                go.GetComponentInChildren<UILabel>().text = _DataList[i + _CurMinIndex].MapKey;
                 
                 // Label text is set but scaled to zero, so the map key is kept on the object
                 // without being drawn.
-                _item.GetComponentInChildren<UILabel>().transform.localScale = new Vector3(0f, 0f, 0f);
+                go.GetComponentInChildren<UILabel>().transform.localScale = new Vector3(0f, 0f, 0f);
 
             }
 
-            CMapItem MapItem = _item.GetComponent<CMapItem>();
+            CMapItem MapItem = go.GetComponent<CMapItem>();
             if (MapItem && i + _CurMinIndex < _DataList.Count)
             {
                 MapItem.InitGameMapData(_DataList[i + _CurMinIndex]);
