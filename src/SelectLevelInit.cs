@@ -37,7 +37,7 @@ public class SelectLevelInit : MonoBehaviour {
         pos.y = 122;
         pos.z = 0;
 
-        int count = 0;
+        int levelId = 0;
         int row = 0;
         int col = 0;
 
@@ -74,19 +74,19 @@ public class SelectLevelInit : MonoBehaviour {
                 col++;
 
                 // Levels are numbered on from page to page, e.g. with 3×3 slots page 2 slot 1 is 10.
-                count = (p - 1) * rowInItem * colInItem + i;
+                levelId = (p - 1) * rowInItem * colInItem + i;
                 // Levels up to Global.nLevel get the normal prefab and click handler; the rest get
                 // the lock prefab.
-                if (count <= Global.nLevel)
+                if (levelId <= Global.nLevel)
                 {
                     level = NGUITools.AddChild(child, mFabItemSub);
-                    level.name = "level" + count;
+                    level.name = "level" + levelId;
                     level.transform.localPosition = localPos;
 
                     label = level.transform.FindChild("txt_1").GetComponent<UILabel>();
-                    label.text = count.ToString();
+                    label.text = levelId.ToString();
                     label = level.transform.FindChild("txt_2").GetComponent<UILabel>();
-                    label.text = count.ToString();
+                    label.text = levelId.ToString();
 
                     UIButtonMessage callback = level.GetComponent<UIButtonMessage>();
                     callback.target = GameObject.Find("Camera");
@@ -95,13 +95,13 @@ public class SelectLevelInit : MonoBehaviour {
                 else
                 {                   
                     level = NGUITools.AddChild(child, mFabItemSubLock);
-                    level.name = "level" + count;
+                    level.name = "level" + levelId;
                     level.transform.localPosition = localPos;
 
                     label = level.transform.FindChild("txt_1").GetComponent<UILabel>();
-                    label.text = count.ToString();
+                    label.text = levelId.ToString();
                     label = level.transform.FindChild("txt_2").GetComponent<UILabel>();
-                    label.text = count.ToString();
+                    label.text = levelId.ToString();
 
                     UIButtonMessage callback = level.GetComponent<UIButtonMessage>();
                     callback.target = GameObject.Find("Camera");
