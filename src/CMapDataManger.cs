@@ -76,9 +76,9 @@ public class CMapDataManger
             {
                 foreach (XmlNode cloudNode in maprootNode.ChildNodes)
                 {
-                    CCloudMapInfo mapItem = new CCloudMapInfo();
-                    mapItem.InitData(cloudNode);
-                    _cloudMapData.Add(mapItem);
+                    CCloudMapInfo cloudInfo = new CCloudMapInfo();
+                    cloudInfo.InitData(cloudNode);
+                    _cloudMapData.Add(cloudInfo);
                 }
             }
         }

@@ -24,13 +24,13 @@ public class MapDataItem
         // id, for example map_3.
         _nPageindex = int.Parse(map.GetAttribute("id"));
         _SpriteID = map.GetAttribute("bk");
-        foreach (XmlNode maprootNode in map.ChildNodes)
+        foreach (XmlNode levelNode in map.ChildNodes)
         {
-            CLevelItemData mapItem = new CLevelItemData();
-            mapItem.InitLevelData(maprootNode, _nPageindex);
-            _levellist.Add(mapItem);
+            CLevelItemData levelItem = new CLevelItemData();
+            levelItem.InitLevelData(levelNode, _nPageindex);
+            _levellist.Add(levelItem);
             // Registering each level here is what fills the manager's global level table.
-            CMapDataManger.i.AddSysLevel(mapItem);
+            CMapDataManger.i.AddSysLevel(levelItem);
         }
         _mapkey = "map_" + _nPageindex;
         return _mapkey;
