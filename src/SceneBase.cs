@@ -138,12 +138,12 @@ public class  SceneBase : MonoBehaviour {
 		Debug.Log("end : " + f);
 	}
 
-    private void Action(GameObject obj ,float xx , float yy , float zz, bool type = false)
+    private void Action(GameObject obj ,float xx , float yy , float zz, bool exit = false)
     {
 		Vector3 pos = obj.transform.localPosition;
         Debug.Log("Move");
 
-        if (!type)
+        if (!exit)
         {
             //向上移动
             
