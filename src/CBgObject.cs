@@ -12,12 +12,12 @@ public class CBgObject : MonoBehaviour {
 	void Start () {
 	    for(int i = 0;i < 18;i++) {
             for (int j = 0; j < 22; j++) {
-                var v3 = new Vector3(400 - j * (40 - m_offsetX),580 - i * (70  + m_offsetY),0);
-                if(Mathf.Abs(v3.x) < 300 && Mathf.Abs(v3.y) < 400) {
+                var pos = new Vector3(400 - j * (40 - m_offsetX),580 - i * (70  + m_offsetY),0);
+                if(Mathf.Abs(pos.x) < 300 && Mathf.Abs(pos.y) < 400) {
                     continue;
                 }
                 GameObject item = NGUITools.AddChild(this.gameObject,mItemTemplate);
-                item.gameObject.transform.localPosition = v3;
+                item.gameObject.transform.localPosition = pos;
             }
         }
 	}

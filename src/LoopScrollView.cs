@@ -109,8 +109,8 @@ public class LoopScrollView : MonoBehaviour {
         var item = mItemList[nEndIndex];
         // Example: horizontal grid, cellWidth 100, start visible gives nDir -1, so the moved row
         // lands 100 units left of row 0.
-        var v3 = new Vector3(nDir * mPosParam.x * mPosParam.z,nDir * mPosParam.y * mPosParam.w,0);
-        item.cachedTransform.localPosition = mItemList[nStartIndex].cachedTransform.localPosition + v3;
+        var offset = new Vector3(nDir * mPosParam.x * mPosParam.z,nDir * mPosParam.y * mPosParam.w,0);
+        item.cachedTransform.localPosition = mItemList[nStartIndex].cachedTransform.localPosition + offset;
         mItemList.RemoveAt(nEndIndex);
         mItemList.Insert(nStartIndex,item);
         // Counting down when the moved row came from the higher end keeps names consecutive along
