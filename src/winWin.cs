@@ -345,12 +345,11 @@ public class winWin : winBase
 		// never scheduled.
 		for (int i = 0; i < this.nCurStarLevel; i++)
 		{
-			int num = i;
-			if (num != 0)
+			if (i != 0)
 			{
-				if (num != 1)
+				if (i != 1)
 				{
-					if (num == 2)
+					if (i == 2)
 					{
 						base.Invoke("Star3Show", 1.8f);
 					}
@@ -370,14 +369,13 @@ public class winWin : winBase
 		this._Star2.SetActive(false);
 		this._Star3.SetActive(false);
 		int star = Global.g_UserData.GetUserLevelData(this._CurLevelID).star;
-		for (int j = 0; j < (int)star; j++)
+		for (int j = 0; j < star; j++)
 		{
-			int num2 = j;
-			if (num2 != 0)
+			if (j != 0)
 			{
-				if (num2 != 1)
+				if (j != 1)
 				{
-					if (num2 == 2)
+					if (j == 2)
 					{
 						this._Star3.SetActive(true);
 					}
@@ -394,12 +392,11 @@ public class winWin : winBase
 		}
 		// Only the splash for the highest star earned plays. With 0 stars, or more than 3, none is
 		// scheduled, and _starshowvalue then stays above 0 and the buttons stay locked.
-		int num3 = this.nCurStarLevel;
-		if (num3 != 1)
+		if (this.nCurStarLevel != 1)
 		{
-			if (num3 != 2)
+			if (this.nCurStarLevel != 2)
 			{
-				if (num3 == 3)
+				if (this.nCurStarLevel == 3)
 				{
 					base.Invoke("_SplashStar3Show", 2f);
 				}
