@@ -268,57 +268,57 @@ public class winWin : winBase
 			// Splits the amount into three 3-digit groups across three labels. Example: 1,234,005
 			// shows "1", "234", "005"; lower groups are zero-padded only when a higher group
 			// exists.
-			long num = (long)(this._money % 1000);
-			if (num > 0L)
+			long amount = this._money % 1000;
+			if (amount > 0L)
 			{
-				this._money1.GetComponent<UILabel>().text = num.ToString(this._money > 999 ? "D3" : "");
+				this._money1.GetComponent<UILabel>().text = amount.ToString(this._money > 999 ? "D3" : "");
 			}
-			else if (num == 0L)
+			else if (amount == 0L)
 			{
 				// A zero low group is padded to "000" only when thousands exist (e.g. 2000 shows
 				// "2" and "000"); otherwise it shows a single "0".
 				if (this._money > 999)
 				{
-					this._money1.GetComponent<UILabel>().text = num.ToString("D3");
+					this._money1.GetComponent<UILabel>().text = amount.ToString("D3");
 				}
 				else
 				{
 					this._money1.GetComponent<UILabel>().text = "0";
 				}
 			}
-			num = checked((long)this._money / 1000L);
-			long num2 = num % 1000L;
-			if (num2 > 0L)
+			amount = this._money / 1000L;
+			long group = amount % 1000L;
+			if (group > 0L)
 			{
-				if (num > 999L)
+				if (amount > 999L)
 				{
-					this._money2.GetComponent<UILabel>().text = num2.ToString("D3");
+					this._money2.GetComponent<UILabel>().text = group.ToString("D3");
 				}
 				else
 				{
-					this._money2.GetComponent<UILabel>().text = num2.ToString(string.Empty);
+					this._money2.GetComponent<UILabel>().text = group.ToString(string.Empty);
 				}
 			}
-			else if (num2 == 0L && num > 999L)
+			else if (group == 0L && amount > 999L)
 			{
-				this._money2.GetComponent<UILabel>().text = num2.ToString("D3");
+				this._money2.GetComponent<UILabel>().text = group.ToString("D3");
 			}
-			num /= 1000L;
-			num2 = num % 1000L;
-			if (num2 > 0L)
+			amount /= 1000L;
+			group = amount % 1000L;
+			if (group > 0L)
 			{
-				if (num > 999L)
+				if (amount > 999L)
 				{
-					this._money3.GetComponent<UILabel>().text = num2.ToString("D3");
+					this._money3.GetComponent<UILabel>().text = group.ToString("D3");
 				}
 				else
 				{
-					this._money3.GetComponent<UILabel>().text = num2.ToString(string.Empty);
+					this._money3.GetComponent<UILabel>().text = group.ToString(string.Empty);
 				}
 			}
-			else if (num2 == 0L && num > 999L)
+			else if (group == 0L && amount > 999L)
 			{
-				this._money3.GetComponent<UILabel>().text = num2.ToString("D3");
+				this._money3.GetComponent<UILabel>().text = group.ToString("D3");
 			}
 		}
 	}
