@@ -46,55 +46,55 @@ public class winWin : winBase
 	/// </summary>
 	private void WindowAniItemGet()
 	{
-		GameObject gameObject = GameObject.Find("MidBack2");
-		Vector3 localPosition = gameObject.transform.localPosition;
+		GameObject go = GameObject.Find("MidBack2");
+		Vector3 vStart = go.transform.localPosition;
 		// The target sits 960 units above the current spot, so each widget travels from where it
 		// rests up to its final place; the stars and close button travel only 480.
-		Vector3 vector = new Vector3(gameObject.transform.localPosition.x, gameObject.transform.localPosition.y + 960f, gameObject.transform.localPosition.z);
-		base.AddMoveObj(gameObject, localPosition, vector, 0.5f, 0f, "easeInOutBack");
-		gameObject = GameObject.Find("Lab_title");
-		localPosition = gameObject.transform.localPosition;
-		vector = new Vector3(gameObject.transform.localPosition.x, gameObject.transform.localPosition.y + 960f, gameObject.transform.localPosition.z);
-		base.AddMoveObj(gameObject, localPosition, vector, 0.5f, 0.2f, "easeInOutBack");
-		gameObject = GameObject.Find("Lab_tishi");
-		localPosition = gameObject.transform.localPosition;
-		vector = new Vector3(gameObject.transform.localPosition.x, gameObject.transform.localPosition.y + 960f, gameObject.transform.localPosition.z);
-		base.AddMoveObj(gameObject, localPosition, vector, 0.5f, 0.2f, "easeInOutBack");
-		gameObject = GameObject.Find("BigStar_0");
-		localPosition = gameObject.transform.localPosition;
-		vector = new Vector3(gameObject.transform.localPosition.x, gameObject.transform.localPosition.y + 480f, gameObject.transform.localPosition.z);
-		base.AddMoveObj(gameObject, localPosition, vector, 0.3f, 0.4f, "easeInOutBack");
-		gameObject = GameObject.Find("BigStar_1");
-		localPosition = gameObject.transform.localPosition;
-		vector = new Vector3(gameObject.transform.localPosition.x, gameObject.transform.localPosition.y + 480f, gameObject.transform.localPosition.z);
-		base.AddMoveObj(gameObject, localPosition, vector, 0.3f, 0.5f, "easeInOutBack");
-		gameObject = GameObject.Find("BigStar_2");
-		localPosition = gameObject.transform.localPosition;
-		vector = new Vector3(gameObject.transform.localPosition.x, gameObject.transform.localPosition.y + 480f, gameObject.transform.localPosition.z);
-		base.AddMoveObj(gameObject, localPosition, vector, 0.3f, 0.45f, "easeInOutBack");
-		gameObject = GameObject.Find("Btn_Close");
-		localPosition = gameObject.transform.localPosition;
-		vector = new Vector3(gameObject.transform.localPosition.x, gameObject.transform.localPosition.y + 480f, gameObject.transform.localPosition.z);
-		base.AddMoveObj(gameObject, localPosition, vector, 0.5f, 0.45f, "easeInOutBack");
-		gameObject = GameObject.Find("Btn_Start");
-		localPosition = gameObject.transform.localPosition;
-		vector = new Vector3(gameObject.transform.localPosition.x, gameObject.transform.localPosition.y + 960f, gameObject.transform.localPosition.z);
-		base.AddMoveObj(gameObject, localPosition, vector, 0.3f, 0.6f, "easeInOutBack");
-		gameObject = GameObject.Find("Btn_joinfriend");
-		localPosition = gameObject.transform.localPosition;
-		vector = new Vector3(gameObject.transform.localPosition.x, gameObject.transform.localPosition.y + 960f, gameObject.transform.localPosition.z);
-		base.AddMoveObj(gameObject, localPosition, vector, 0.3f, 0.7f, "easeInOutBack");
+		Vector3 vEnd = new Vector3(go.transform.localPosition.x, go.transform.localPosition.y + 960f, go.transform.localPosition.z);
+		base.AddMoveObj(go, vStart, vEnd, 0.5f, 0f, "easeInOutBack");
+		go = GameObject.Find("Lab_title");
+		vStart = go.transform.localPosition;
+		vEnd = new Vector3(go.transform.localPosition.x, go.transform.localPosition.y + 960f, go.transform.localPosition.z);
+		base.AddMoveObj(go, vStart, vEnd, 0.5f, 0.2f, "easeInOutBack");
+		go = GameObject.Find("Lab_tishi");
+		vStart = go.transform.localPosition;
+		vEnd = new Vector3(go.transform.localPosition.x, go.transform.localPosition.y + 960f, go.transform.localPosition.z);
+		base.AddMoveObj(go, vStart, vEnd, 0.5f, 0.2f, "easeInOutBack");
+		go = GameObject.Find("BigStar_0");
+		vStart = go.transform.localPosition;
+		vEnd = new Vector3(go.transform.localPosition.x, go.transform.localPosition.y + 480f, go.transform.localPosition.z);
+		base.AddMoveObj(go, vStart, vEnd, 0.3f, 0.4f, "easeInOutBack");
+		go = GameObject.Find("BigStar_1");
+		vStart = go.transform.localPosition;
+		vEnd = new Vector3(go.transform.localPosition.x, go.transform.localPosition.y + 480f, go.transform.localPosition.z);
+		base.AddMoveObj(go, vStart, vEnd, 0.3f, 0.5f, "easeInOutBack");
+		go = GameObject.Find("BigStar_2");
+		vStart = go.transform.localPosition;
+		vEnd = new Vector3(go.transform.localPosition.x, go.transform.localPosition.y + 480f, go.transform.localPosition.z);
+		base.AddMoveObj(go, vStart, vEnd, 0.3f, 0.45f, "easeInOutBack");
+		go = GameObject.Find("Btn_Close");
+		vStart = go.transform.localPosition;
+		vEnd = new Vector3(go.transform.localPosition.x, go.transform.localPosition.y + 480f, go.transform.localPosition.z);
+		base.AddMoveObj(go, vStart, vEnd, 0.5f, 0.45f, "easeInOutBack");
+		go = GameObject.Find("Btn_Start");
+		vStart = go.transform.localPosition;
+		vEnd = new Vector3(go.transform.localPosition.x, go.transform.localPosition.y + 960f, go.transform.localPosition.z);
+		base.AddMoveObj(go, vStart, vEnd, 0.3f, 0.6f, "easeInOutBack");
+		go = GameObject.Find("Btn_joinfriend");
+		vStart = go.transform.localPosition;
+		vEnd = new Vector3(go.transform.localPosition.x, go.transform.localPosition.y + 960f, go.transform.localPosition.z);
+		base.AddMoveObj(go, vStart, vEnd, 0.3f, 0.7f, "easeInOutBack");
 		if (GameNetManger.i.IsGuest)
 		{
 		}
-		gameObject = GameObject.Find("WinMoneyCount");
-		localPosition = gameObject.transform.localPosition;
-		vector = new Vector3(gameObject.transform.localPosition.x, gameObject.transform.localPosition.y + 960f, gameObject.transform.localPosition.z);
-		base.AddMoveObj(gameObject, localPosition, vector, 0.3f, 0.7f, "easeInOutBack");
-		gameObject = GameObject.Find("Spr_clear_yangshi");
-		localPosition = gameObject.transform.localPosition;
-		vector = new Vector3(gameObject.transform.localPosition.x, gameObject.transform.localPosition.y + 960f, gameObject.transform.localPosition.z);
-		base.AddMoveObj(gameObject, localPosition, vector, 0.3f, 0.7f, "easeInOutBack");
+		go = GameObject.Find("WinMoneyCount");
+		vStart = go.transform.localPosition;
+		vEnd = new Vector3(go.transform.localPosition.x, go.transform.localPosition.y + 960f, go.transform.localPosition.z);
+		base.AddMoveObj(go, vStart, vEnd, 0.3f, 0.7f, "easeInOutBack");
+		go = GameObject.Find("Spr_clear_yangshi");
+		vStart = go.transform.localPosition;
+		vEnd = new Vector3(go.transform.localPosition.x, go.transform.localPosition.y + 960f, go.transform.localPosition.z);
+		base.AddMoveObj(go, vStart, vEnd, 0.3f, 0.7f, "easeInOutBack");
 		// Set here so a later ShowWindows skips the 0.1 s delayed first show.
 		this._winStart = true;
 		this._FriendPHB = GameObject.Find("Win_Con_online_friend");
@@ -169,12 +169,12 @@ public class winWin : winBase
 
 	public void SetAudioEffect()
 	{
-		GameObject gameObject = GameObject.Find("Btn_Close");
-		gameObject.GetComponent<UIPlaySound>().enabled = Global.g_UserData.AudioEffect;
-		gameObject = GameObject.Find("Btn_Start");
-		gameObject.GetComponent<UIPlaySound>().enabled = Global.g_UserData.AudioEffect;
-		gameObject = GameObject.Find("Btn_joinfriend");
-		gameObject.GetComponent<UIPlaySound>().enabled = Global.g_UserData.AudioEffect;
+		GameObject go = GameObject.Find("Btn_Close");
+		go.GetComponent<UIPlaySound>().enabled = Global.g_UserData.AudioEffect;
+		go = GameObject.Find("Btn_Start");
+		go.GetComponent<UIPlaySound>().enabled = Global.g_UserData.AudioEffect;
+		go = GameObject.Find("Btn_joinfriend");
+		go.GetComponent<UIPlaySound>().enabled = Global.g_UserData.AudioEffect;
 	}
 
 	public void UpdateUserInfo(List<CFriendLevelInfo> list)
