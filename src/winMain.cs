@@ -230,10 +230,9 @@ public class winMain : winBase
 		{
 			// TimeCount is in seconds. Substring(3) drops the "hh:" part. Example: 125 seconds
 			// gives "00:02:05", shown as "02:05".
-			System.TimeSpan tsp = new System.TimeSpan(0,0,(int)Global.g_UserData.TimeCount);
-			string str2 = tsp.ToString();
+			System.TimeSpan tsp = new System.TimeSpan(0,0,Global.g_UserData.TimeCount);
 			
-			str = str2.Substring(3);	
+			str = tsp.ToString().Substring(3);	
 
 		}		
 		
@@ -408,7 +407,7 @@ public class winMain : winBase
 		if(!GameNetManger.i.IsGuest)
 		{
 			// The check-in window is created fresh each time and is only offered to non-guests.
-			GameObject go = NGUITools.AddChild(((Component)Global.g_MainUI).gameObject,GameManager.I._ResManager["Qiandao"]) as GameObject;
+			GameObject go = NGUITools.AddChild(Global.g_MainUI.gameObject,GameManager.I._ResManager["Qiandao"]);
 		}
 	}	
 
