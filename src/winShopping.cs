@@ -90,37 +90,37 @@ public class winShopping : winBase {
                 UIGrid grid = gobjgrid.GetComponent<UIGrid>();
                 for (int i = 0; i < _ItemNO.Length; i++)
                 {
-                    GameObject objIcon = (GameObject)NGUITools.AddChild(gobjgrid, GameManager.I._ResManager["Con_shopitem"]);
-                    objIcon.name = "ShopItem_" + _ItemNO[i];
+                    GameObject objRow = NGUITools.AddChild(gobjgrid, GameManager.I._ResManager["Con_shopitem"]);
+                    objRow.name = "ShopItem_" + _ItemNO[i];
 
-                    Transform[] allgameobjs = objIcon.GetComponentsInChildren<Transform>();
+                    Transform[] allgameobjs = objRow.GetComponentsInChildren<Transform>();
                     // Looked up per row; a missing shop record makes the field reads below throw.
                     CShopItem objitem = CShopManger.i.GetSysShopItem(_ItemNO[i]);
 
                     // Each child is recognised by tag, so the row prefab must carry the ShopIcon,
                     // ShopItemDes and ShopBtn_1 tags.
-                    foreach (Transform objitem2 in allgameobjs)
+                    foreach (Transform child in allgameobjs)
                     {
-                        if (objitem2.gameObject.tag == "ShopIcon")
+                        if (child.gameObject.tag == "ShopIcon")
                         {
-                            UISprite sprite = objitem2.gameObject.GetComponent<UISprite>();
+                            UISprite sprite = child.gameObject.GetComponent<UISprite>();
                             sprite.spriteName = objitem._ItemIcon;
 
                             Debug.Log(sprite.spriteName);
                         }
-                        else if (objitem2.gameObject.tag == "ShopItemDes")
+                        else if (child.gameObject.tag == "ShopItemDes")
                         {
-                            UILabel label = objitem2.gameObject.GetComponent<UILabel>();
+                            UILabel label = child.gameObject.GetComponent<UILabel>();
                             label.text = objitem._ItemDes;
 
                         }
-                        else if (objitem2.gameObject.tag == "ShopBtn_1")
+                        else if (child.gameObject.tag == "ShopBtn_1")
                         {
 
-                            UILabel btnlabel = objitem2.gameObject.GetComponentInChildren<UILabel>();
+                            UILabel btnlabel = child.gameObject.GetComponentInChildren<UILabel>();
                             btnlabel.text = objitem._ItemBtnName;
 
-                            UIButton btn = objitem2.gameObject.GetComponent<UIButton>();
+                            UIButton btn = child.gameObject.GetComponent<UIButton>();
                             // Ids with no case here, and cases for ids not in _ItemNO, leave
                             // buttons unwired or handlers unused.
                             switch (_ItemNO[i])
