@@ -302,17 +302,17 @@ public class winMain : winBase
 			
 			// Example: 1234567 gives "567", "234" and "1"; the groups below the highest are
 			// zero-padded.
-			long num = _money%1000L;
+			long amount = _money%1000L;
 			
-			if(num > 0)
+			if(amount > 0)
 			{						
-				_money1.GetComponent<UILabel>().text = num.ToString(_money > 999 ? "D3" : "");				
+				_money1.GetComponent<UILabel>().text = amount.ToString(_money > 999 ? "D3" : "");				
 			}
-			else if(num == 0)
+			else if(amount == 0)
 			{
 				if(_money > 999)
 				{
-					_money1.GetComponent<UILabel>().text = num.ToString("D3");				
+					_money1.GetComponent<UILabel>().text = amount.ToString("D3");				
 				}
 				else
 				{
@@ -320,67 +320,67 @@ public class winMain : winBase
 				}
 			}
 			
-			num = _money/1000L;
+			amount = _money/1000L;
 			
-			long num2 = num%1000L;
+			long group = amount%1000L;
 			
-			if(num2 > 0)
+			if(group > 0)
 			{			
-				if(num > 999)
+				if(amount > 999)
 				{
-					_money2.GetComponent<UILabel>().text = num2.ToString("D3");
+					_money2.GetComponent<UILabel>().text = group.ToString("D3");
 				}
 				else
 				{
-					_money2.GetComponent<UILabel>().text = num2.ToString("");
+					_money2.GetComponent<UILabel>().text = group.ToString("");
 				}
 			}
-			else if(num2 == 0 && num > 999)
+			else if(group == 0 && amount > 999)
 			{				
-				_money2.GetComponent<UILabel>().text = num2.ToString("D3");					
+				_money2.GetComponent<UILabel>().text = group.ToString("D3");					
 			}
 			
-			num /= 1000;
+			amount /= 1000;
 			
-			num2 = num%1000;
+			group = amount%1000;
 			
-			if(num2 > 0)
+			if(group > 0)
 			{						
-				if(num > 999)
+				if(amount > 999)
 				{
-					_money3.GetComponent<UILabel>().text = num2.ToString("D3");
+					_money3.GetComponent<UILabel>().text = group.ToString("D3");
 				}
 				else
 				{
-					_money3.GetComponent<UILabel>().text = num2.ToString("");
+					_money3.GetComponent<UILabel>().text = group.ToString("");
 				}
 			}
-			else if(num2 == 0 && num > 999)
+			else if(group == 0 && amount > 999)
 			{				
 				
-				_money3.GetComponent<UILabel>().text = num2.ToString("D3");	
+				_money3.GetComponent<UILabel>().text = group.ToString("D3");	
 			}
 			
 			
-			num /= 1000;
+			amount /= 1000;
 			
-			num2 = num%1000;
+			group = amount%1000;
 			
-			if(num2 > 0)
+			if(group > 0)
 			{						
-				if(num > 999)
+				if(amount > 999)
 				{
-					_money4.GetComponent<UILabel>().text = num2.ToString("D3");
+					_money4.GetComponent<UILabel>().text = group.ToString("D3");
 				}
 				else
 				{
-					_money4.GetComponent<UILabel>().text = num2.ToString("");
+					_money4.GetComponent<UILabel>().text = group.ToString("");
 				}
 			}
-			else if(num2 == 0 && num > 999)
+			else if(group == 0 && amount > 999)
 			{				
 				
-				_money4.GetComponent<UILabel>().text = num2.ToString("D3");
+				_money4.GetComponent<UILabel>().text = group.ToString("D3");
 			}
 		}
 		
