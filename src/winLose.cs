@@ -204,17 +204,17 @@ public class winLose : winBase
 			
 			// The lowest group is zero-padded only when higher groups exist. Example: 1005 shows
 			// "005" and "1", while 5 shows just "5".
-			long num = _money%1000;
+			long amount = _money%1000;
 			
-			if(num > 0)
+			if(amount > 0)
 			{						
-				_money1.GetComponent<UILabel>().text = num.ToString(_money > 999 ? "D3" : "");				
+				_money1.GetComponent<UILabel>().text = amount.ToString(_money > 999 ? "D3" : "");				
 			}
-			else if(num == 0)
+			else if(amount == 0)
 			{
 				if(_money > 999)
 				{
-					_money1.GetComponent<UILabel>().text = num.ToString("D3");				
+					_money1.GetComponent<UILabel>().text = amount.ToString("D3");				
 				}
 				else
 				{
@@ -224,49 +224,49 @@ public class winLose : winBase
 			
 			// Note that a group label is never cleared when its group is 0 and nothing higher
 			// exists, so GameOver's blanking is what empties it.
-			num = _money/1000;
+			amount = _money/1000;
 			
-			long num2 = num%1000;
+			long group = amount%1000;
 			
-			if(num2 > 0)
+			if(group > 0)
 			{			
-				if(num > 999)
+				if(amount > 999)
 				{
-					_money2.GetComponent<UILabel>().text = num2.ToString("D3");
+					_money2.GetComponent<UILabel>().text = group.ToString("D3");
 				}
 				else
 				{
-					_money2.GetComponent<UILabel>().text = num2.ToString("");
+					_money2.GetComponent<UILabel>().text = group.ToString("");
 				}
 			}
-			else if(num2 == 0)
+			else if(group == 0)
 			{
-				if(num > 999)
+				if(amount > 999)
 				{
-					_money2.GetComponent<UILabel>().text = num2.ToString("D3");	
+					_money2.GetComponent<UILabel>().text = group.ToString("D3");	
 				}				
 			}
 			
-			num /= 1000;
+			amount /= 1000;
 			
-			num2 = num%1000;
+			group = amount%1000;
 			
-			if(num2 > 0)
+			if(group > 0)
 			{						
-				if(num > 999)
+				if(amount > 999)
 				{
-					_money3.GetComponent<UILabel>().text = num2.ToString("D3");
+					_money3.GetComponent<UILabel>().text = group.ToString("D3");
 				}
 				else
 				{
-					_money3.GetComponent<UILabel>().text = num2.ToString("");
+					_money3.GetComponent<UILabel>().text = group.ToString("");
 				}
 			}
-			else if(num2 == 0)
+			else if(group == 0)
 			{
-				if(num > 999)
+				if(amount > 999)
 				{
-					_money3.GetComponent<UILabel>().text = num2.ToString("D3");	
+					_money3.GetComponent<UILabel>().text = group.ToString("D3");	
 				}
 				
 			}
