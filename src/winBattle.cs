@@ -742,18 +742,18 @@ public class winBattle : winBase
 			// The total is split into groups of three digits across three labels. For example
 			// 1234567 gives _money1 "567", _money2 "234" and _money3 "1". Only a group with a
 			// higher group above it is zero-padded with "D3".
-			long t = _money % 1000;
-			if (t > 0)
+			long amount = _money % 1000;
+			if (amount > 0)
 			{
-				_money1.GetComponent<UILabel>().text = t.ToString(_money > 999 ? "D3" : "");
+				_money1.GetComponent<UILabel>().text = amount.ToString(_money > 999 ? "D3" : "");
 			}
-			else if (t == 0)
+			else if (amount == 0)
 			{
 				// An exact multiple of 1000 shows "000" in the low group, while a total of zero
 				// shows a single "0".
 				if (_money > 999)
 				{
-					_money1.GetComponent<UILabel>().text = t.ToString("D3");
+					_money1.GetComponent<UILabel>().text = amount.ToString("D3");
 				}
 				else
 				{
@@ -762,48 +762,48 @@ public class winBattle : winBase
 			}
 			
 			
-			t = _money / 1000;
-			long t1 = t % 1000;
-			if (t1 > 0)
+			amount = _money / 1000;
+			long group = amount % 1000;
+			if (group > 0)
 			{
-				if (t > 999)
+				if (amount > 999)
 				{
-					_money2.GetComponent<UILabel>().text = t1.ToString("D3");
+					_money2.GetComponent<UILabel>().text = group.ToString("D3");
 				}
 				else
 				{
-					_money2.GetComponent<UILabel>().text = t1.ToString("");
+					_money2.GetComponent<UILabel>().text = group.ToString("");
 				}
 			}
-			else if (t1 == 0)
+			else if (group == 0)
 			{
 				// A zero middle group is rewritten only when a higher group exists. Otherwise the
 				// label keeps its last text, which GameStart cleared to empty.
-				if (t > 999)
+				if (amount > 999)
 				{
-					_money2.GetComponent<UILabel>().text = t1.ToString("D3");
+					_money2.GetComponent<UILabel>().text = group.ToString("D3");
 				}
 			}
 			
 			
-			t /= 1000;
-			t1 = t % 1000;
-			if (t1 > 0)
+			amount /= 1000;
+			group = amount % 1000;
+			if (group > 0)
 			{
-				if (t > 999)
+				if (amount > 999)
 				{
-					_money3.GetComponent<UILabel>().text = t1.ToString("D3");
+					_money3.GetComponent<UILabel>().text = group.ToString("D3");
 				}
 				else
 				{
-					_money3.GetComponent<UILabel>().text = t1.ToString("");
+					_money3.GetComponent<UILabel>().text = group.ToString("");
 				}
 			}
-			else if (t1 == 0)
+			else if (group == 0)
 			{
-				if (t > 999)
+				if (amount > 999)
 				{
-					_money3.GetComponent<UILabel>().text = t1.ToString("D3");
+					_money3.GetComponent<UILabel>().text = group.ToString("D3");
 				}
 			}
 		}
