@@ -46,55 +46,55 @@ public class winWin : winBase
 	/// </summary>
 	private void WindowAniItemGet()
 	{
-		GameObject gameObject = GameObject.Find("MidBack2");
-		Vector3 localPosition = gameObject.transform.localPosition;
+		GameObject go = GameObject.Find("MidBack2");
+		Vector3 vStart = go.transform.localPosition;
 		// The target sits 960 units above the current spot, so each widget travels from where it
 		// rests up to its final place; the stars and close button travel only 480.
-		Vector3 vector = new Vector3(gameObject.transform.localPosition.x, gameObject.transform.localPosition.y + 960f, gameObject.transform.localPosition.z);
-		base.AddMoveObj(gameObject, localPosition, vector, 0.5f, 0f, "easeInOutBack");
-		gameObject = GameObject.Find("Lab_title");
-		localPosition = gameObject.transform.localPosition;
-		vector = new Vector3(gameObject.transform.localPosition.x, gameObject.transform.localPosition.y + 960f, gameObject.transform.localPosition.z);
-		base.AddMoveObj(gameObject, localPosition, vector, 0.5f, 0.2f, "easeInOutBack");
-		gameObject = GameObject.Find("Lab_tishi");
-		localPosition = gameObject.transform.localPosition;
-		vector = new Vector3(gameObject.transform.localPosition.x, gameObject.transform.localPosition.y + 960f, gameObject.transform.localPosition.z);
-		base.AddMoveObj(gameObject, localPosition, vector, 0.5f, 0.2f, "easeInOutBack");
-		gameObject = GameObject.Find("BigStar_0");
-		localPosition = gameObject.transform.localPosition;
-		vector = new Vector3(gameObject.transform.localPosition.x, gameObject.transform.localPosition.y + 480f, gameObject.transform.localPosition.z);
-		base.AddMoveObj(gameObject, localPosition, vector, 0.3f, 0.4f, "easeInOutBack");
-		gameObject = GameObject.Find("BigStar_1");
-		localPosition = gameObject.transform.localPosition;
-		vector = new Vector3(gameObject.transform.localPosition.x, gameObject.transform.localPosition.y + 480f, gameObject.transform.localPosition.z);
-		base.AddMoveObj(gameObject, localPosition, vector, 0.3f, 0.5f, "easeInOutBack");
-		gameObject = GameObject.Find("BigStar_2");
-		localPosition = gameObject.transform.localPosition;
-		vector = new Vector3(gameObject.transform.localPosition.x, gameObject.transform.localPosition.y + 480f, gameObject.transform.localPosition.z);
-		base.AddMoveObj(gameObject, localPosition, vector, 0.3f, 0.45f, "easeInOutBack");
-		gameObject = GameObject.Find("Btn_Close");
-		localPosition = gameObject.transform.localPosition;
-		vector = new Vector3(gameObject.transform.localPosition.x, gameObject.transform.localPosition.y + 480f, gameObject.transform.localPosition.z);
-		base.AddMoveObj(gameObject, localPosition, vector, 0.5f, 0.45f, "easeInOutBack");
-		gameObject = GameObject.Find("Btn_Start");
-		localPosition = gameObject.transform.localPosition;
-		vector = new Vector3(gameObject.transform.localPosition.x, gameObject.transform.localPosition.y + 960f, gameObject.transform.localPosition.z);
-		base.AddMoveObj(gameObject, localPosition, vector, 0.3f, 0.6f, "easeInOutBack");
-		gameObject = GameObject.Find("Btn_joinfriend");
-		localPosition = gameObject.transform.localPosition;
-		vector = new Vector3(gameObject.transform.localPosition.x, gameObject.transform.localPosition.y + 960f, gameObject.transform.localPosition.z);
-		base.AddMoveObj(gameObject, localPosition, vector, 0.3f, 0.7f, "easeInOutBack");
+		Vector3 vEnd = new Vector3(go.transform.localPosition.x, go.transform.localPosition.y + 960f, go.transform.localPosition.z);
+		base.AddMoveObj(go, vStart, vEnd, 0.5f, 0f, "easeInOutBack");
+		go = GameObject.Find("Lab_title");
+		vStart = go.transform.localPosition;
+		vEnd = new Vector3(go.transform.localPosition.x, go.transform.localPosition.y + 960f, go.transform.localPosition.z);
+		base.AddMoveObj(go, vStart, vEnd, 0.5f, 0.2f, "easeInOutBack");
+		go = GameObject.Find("Lab_tishi");
+		vStart = go.transform.localPosition;
+		vEnd = new Vector3(go.transform.localPosition.x, go.transform.localPosition.y + 960f, go.transform.localPosition.z);
+		base.AddMoveObj(go, vStart, vEnd, 0.5f, 0.2f, "easeInOutBack");
+		go = GameObject.Find("BigStar_0");
+		vStart = go.transform.localPosition;
+		vEnd = new Vector3(go.transform.localPosition.x, go.transform.localPosition.y + 480f, go.transform.localPosition.z);
+		base.AddMoveObj(go, vStart, vEnd, 0.3f, 0.4f, "easeInOutBack");
+		go = GameObject.Find("BigStar_1");
+		vStart = go.transform.localPosition;
+		vEnd = new Vector3(go.transform.localPosition.x, go.transform.localPosition.y + 480f, go.transform.localPosition.z);
+		base.AddMoveObj(go, vStart, vEnd, 0.3f, 0.5f, "easeInOutBack");
+		go = GameObject.Find("BigStar_2");
+		vStart = go.transform.localPosition;
+		vEnd = new Vector3(go.transform.localPosition.x, go.transform.localPosition.y + 480f, go.transform.localPosition.z);
+		base.AddMoveObj(go, vStart, vEnd, 0.3f, 0.45f, "easeInOutBack");
+		go = GameObject.Find("Btn_Close");
+		vStart = go.transform.localPosition;
+		vEnd = new Vector3(go.transform.localPosition.x, go.transform.localPosition.y + 480f, go.transform.localPosition.z);
+		base.AddMoveObj(go, vStart, vEnd, 0.5f, 0.45f, "easeInOutBack");
+		go = GameObject.Find("Btn_Start");
+		vStart = go.transform.localPosition;
+		vEnd = new Vector3(go.transform.localPosition.x, go.transform.localPosition.y + 960f, go.transform.localPosition.z);
+		base.AddMoveObj(go, vStart, vEnd, 0.3f, 0.6f, "easeInOutBack");
+		go = GameObject.Find("Btn_joinfriend");
+		vStart = go.transform.localPosition;
+		vEnd = new Vector3(go.transform.localPosition.x, go.transform.localPosition.y + 960f, go.transform.localPosition.z);
+		base.AddMoveObj(go, vStart, vEnd, 0.3f, 0.7f, "easeInOutBack");
 		if (GameNetManger.i.IsGuest)
 		{
 		}
-		gameObject = GameObject.Find("WinMoneyCount");
-		localPosition = gameObject.transform.localPosition;
-		vector = new Vector3(gameObject.transform.localPosition.x, gameObject.transform.localPosition.y + 960f, gameObject.transform.localPosition.z);
-		base.AddMoveObj(gameObject, localPosition, vector, 0.3f, 0.7f, "easeInOutBack");
-		gameObject = GameObject.Find("Spr_clear_yangshi");
-		localPosition = gameObject.transform.localPosition;
-		vector = new Vector3(gameObject.transform.localPosition.x, gameObject.transform.localPosition.y + 960f, gameObject.transform.localPosition.z);
-		base.AddMoveObj(gameObject, localPosition, vector, 0.3f, 0.7f, "easeInOutBack");
+		go = GameObject.Find("WinMoneyCount");
+		vStart = go.transform.localPosition;
+		vEnd = new Vector3(go.transform.localPosition.x, go.transform.localPosition.y + 960f, go.transform.localPosition.z);
+		base.AddMoveObj(go, vStart, vEnd, 0.3f, 0.7f, "easeInOutBack");
+		go = GameObject.Find("Spr_clear_yangshi");
+		vStart = go.transform.localPosition;
+		vEnd = new Vector3(go.transform.localPosition.x, go.transform.localPosition.y + 960f, go.transform.localPosition.z);
+		base.AddMoveObj(go, vStart, vEnd, 0.3f, 0.7f, "easeInOutBack");
 		// Set here so a later ShowWindows skips the 0.1 s delayed first show.
 		this._winStart = true;
 		this._FriendPHB = GameObject.Find("Win_Con_online_friend");
@@ -169,12 +169,12 @@ public class winWin : winBase
 
 	public void SetAudioEffect()
 	{
-		GameObject gameObject = GameObject.Find("Btn_Close");
-		gameObject.GetComponent<UIPlaySound>().enabled = Global.g_UserData.AudioEffect;
-		gameObject = GameObject.Find("Btn_Start");
-		gameObject.GetComponent<UIPlaySound>().enabled = Global.g_UserData.AudioEffect;
-		gameObject = GameObject.Find("Btn_joinfriend");
-		gameObject.GetComponent<UIPlaySound>().enabled = Global.g_UserData.AudioEffect;
+		GameObject go = GameObject.Find("Btn_Close");
+		go.GetComponent<UIPlaySound>().enabled = Global.g_UserData.AudioEffect;
+		go = GameObject.Find("Btn_Start");
+		go.GetComponent<UIPlaySound>().enabled = Global.g_UserData.AudioEffect;
+		go = GameObject.Find("Btn_joinfriend");
+		go.GetComponent<UIPlaySound>().enabled = Global.g_UserData.AudioEffect;
 	}
 
 	public void UpdateUserInfo(List<CFriendLevelInfo> list)
@@ -268,57 +268,57 @@ public class winWin : winBase
 			// Splits the amount into three 3-digit groups across three labels. Example: 1,234,005
 			// shows "1", "234", "005"; lower groups are zero-padded only when a higher group
 			// exists.
-			long num = (long)(this._money % 1000);
-			if (num > 0L)
+			long amount = this._money % 1000;
+			if (amount > 0L)
 			{
-				this._money1.GetComponent<UILabel>().text = num.ToString(this._money > 999 ? "D3" : "");
+				this._money1.GetComponent<UILabel>().text = amount.ToString(this._money > 999 ? "D3" : "");
 			}
-			else if (num == 0L)
+			else if (amount == 0L)
 			{
 				// A zero low group is padded to "000" only when thousands exist (e.g. 2000 shows
 				// "2" and "000"); otherwise it shows a single "0".
 				if (this._money > 999)
 				{
-					this._money1.GetComponent<UILabel>().text = num.ToString("D3");
+					this._money1.GetComponent<UILabel>().text = amount.ToString("D3");
 				}
 				else
 				{
 					this._money1.GetComponent<UILabel>().text = "0";
 				}
 			}
-			num = checked((long)this._money / 1000L);
-			long num2 = num % 1000L;
-			if (num2 > 0L)
+			amount = this._money / 1000L;
+			long group = amount % 1000L;
+			if (group > 0L)
 			{
-				if (num > 999L)
+				if (amount > 999L)
 				{
-					this._money2.GetComponent<UILabel>().text = num2.ToString("D3");
+					this._money2.GetComponent<UILabel>().text = group.ToString("D3");
 				}
 				else
 				{
-					this._money2.GetComponent<UILabel>().text = num2.ToString(string.Empty);
+					this._money2.GetComponent<UILabel>().text = group.ToString(string.Empty);
 				}
 			}
-			else if (num2 == 0L && num > 999L)
+			else if (group == 0L && amount > 999L)
 			{
-				this._money2.GetComponent<UILabel>().text = num2.ToString("D3");
+				this._money2.GetComponent<UILabel>().text = group.ToString("D3");
 			}
-			num /= 1000L;
-			num2 = num % 1000L;
-			if (num2 > 0L)
+			amount /= 1000L;
+			group = amount % 1000L;
+			if (group > 0L)
 			{
-				if (num > 999L)
+				if (amount > 999L)
 				{
-					this._money3.GetComponent<UILabel>().text = num2.ToString("D3");
+					this._money3.GetComponent<UILabel>().text = group.ToString("D3");
 				}
 				else
 				{
-					this._money3.GetComponent<UILabel>().text = num2.ToString(string.Empty);
+					this._money3.GetComponent<UILabel>().text = group.ToString(string.Empty);
 				}
 			}
-			else if (num2 == 0L && num > 999L)
+			else if (group == 0L && amount > 999L)
 			{
-				this._money3.GetComponent<UILabel>().text = num2.ToString("D3");
+				this._money3.GetComponent<UILabel>().text = group.ToString("D3");
 			}
 		}
 	}
@@ -345,12 +345,11 @@ public class winWin : winBase
 		// never scheduled.
 		for (int i = 0; i < this.nCurStarLevel; i++)
 		{
-			int num = i;
-			if (num != 0)
+			if (i != 0)
 			{
-				if (num != 1)
+				if (i != 1)
 				{
-					if (num == 2)
+					if (i == 2)
 					{
 						base.Invoke("Star3Show", 1.8f);
 					}
@@ -370,14 +369,13 @@ public class winWin : winBase
 		this._Star2.SetActive(false);
 		this._Star3.SetActive(false);
 		int star = Global.g_UserData.GetUserLevelData(this._CurLevelID).star;
-		for (int j = 0; j < (int)star; j++)
+		for (int j = 0; j < star; j++)
 		{
-			int num2 = j;
-			if (num2 != 0)
+			if (j != 0)
 			{
-				if (num2 != 1)
+				if (j != 1)
 				{
-					if (num2 == 2)
+					if (j == 2)
 					{
 						this._Star3.SetActive(true);
 					}
@@ -394,12 +392,11 @@ public class winWin : winBase
 		}
 		// Only the splash for the highest star earned plays. With 0 stars, or more than 3, none is
 		// scheduled, and _starshowvalue then stays above 0 and the buttons stay locked.
-		int num3 = this.nCurStarLevel;
-		if (num3 != 1)
+		if (this.nCurStarLevel != 1)
 		{
-			if (num3 != 2)
+			if (this.nCurStarLevel != 2)
 			{
-				if (num3 == 3)
+				if (this.nCurStarLevel == 3)
 				{
 					base.Invoke("_SplashStar3Show", 2f);
 				}
