@@ -71,11 +71,11 @@ public class Ext_WenHao : HBase
                 else
                 {
                     // Each step reads two entries, so the index moves by 2.
-                    int a = typelist[gListIndex[i]++];
-                    int m = typelist[gListIndex[i]++];
+                    int objectType = typelist[gListIndex[i]++];
+                    int colorType = typelist[gListIndex[i]++];
 
-                    gList[i].oObjectType = (OObjectType)a;
-                    gList[i].oColorType = (OColorType)m;
+                    gList[i].oObjectType = (OObjectType)objectType;
+                    gList[i].oColorType = (OColorType)colorType;
                     gList[i].UpdateForData();
                 }
             }
