@@ -377,7 +377,7 @@ public class Ext_ItemFunction : HBase
         {
             // Counts the tiles still turning. It only reaches 0 in a frame where every tile in the
             // list stops.
-            int num = mBgXuanZhuanList.Count;
+            int turning = mBgXuanZhuanList.Count;
             for (int i = 0; i < mBgXuanZhuanList.Count; i++)
             {
                 if (mBgXuanZhuanList[i].oBackType1 != OBackType.None)
@@ -408,7 +408,7 @@ public class Ext_ItemFunction : HBase
                         mBgXuanZhuanList[i].oBackType1 = OBackType.None;
                         cur.y = 0;
                         mBgXuanZhuanList[i].transform.localRotation = cur;
-                        num--;
+                        turning--;
                     }
                     else
                     {
@@ -418,7 +418,7 @@ public class Ext_ItemFunction : HBase
                 }
             }
 
-            if (num == 0)
+            if (turning == 0)
             {
                 mBgXuanZhuanList.Clear();
                 // Starts the next queued effect, or tears down the overlay if the queue is empty.
