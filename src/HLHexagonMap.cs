@@ -210,10 +210,10 @@ public partial class HLHexagonMap : UIWidgetContainer
 		if (mPlayerGrids != null && mPlayerGrids.Length > 0)
 		{
 			bool bIsIn = false;
-			for (int i1 = 0; i1 < mPlayerGrids.Length; i1++)
+			for (int i = 0; i < mPlayerGrids.Length; i++)
 			{
-				GridPostion tempGrid = ScenePostionToGridPostion(mPlayerGrids[i1].transform.localPosition);
-				if (tempGrid.row == row && tempGrid.col == col)
+				GridPostion gridPos = ScenePostionToGridPostion(mPlayerGrids[i].transform.localPosition);
+				if (gridPos.row == row && gridPos.col == col)
 				{
 					bIsIn = true;
 					break;
@@ -395,10 +395,10 @@ public partial class HLHexagonMap : UIWidgetContainer
 				{
 					// Nothing is left over, so the board is cleared once. The game only ends at
 					// status 3 when AutoClear reports it is finished.
-					bool tempOver = AutoClear(0);
+					bool finished = AutoClear(0);
 					Global.g_MainUI.GetwinBattle().GameUpdate(0, mValueCount);
 					mValueCount = 0;
-					if (tempOver)
+					if (finished)
 					{
 						mIsGameEndStatus = 3;
 						DoGameOver(null, null);
@@ -413,8 +413,8 @@ public partial class HLHexagonMap : UIWidgetContainer
 			return true;
 		}
 
-		var ret = Global.g_MainUI.GetwinBattle().GameUpdate(levelStepOrTime - CurlevelStepOrTime, mValueCount);
-		if (ret && !mIsClearWang)
+		var wangGeReached = Global.g_MainUI.GetwinBattle().GameUpdate(levelStepOrTime - CurlevelStepOrTime, mValueCount);
+		if (wangGeReached && !mIsClearWang)
 		{
 			OnWangClaer();
 			mIsClearWang = true;
@@ -534,7 +534,7 @@ public partial class HLHexagonMap : UIWidgetContainer
 		// board again on each run. Positions computed afterwards include it.
 		if (Application.isPlaying) mOffsetY += 70;
 
-		bool tempFind = false;
+		bool hasWangGe = false;
 		for (int i1 = 0; i1 < rowCount; i1++)
 		{
 			for (int j1 = 0; j1 < colCount; j1++)
@@ -596,13 +596,13 @@ public partial class HLHexagonMap : UIWidgetContainer
 
 				if (mObjectLayerList[i1, j1] != null && mObjectLayerList[i1, j1].oObjectType == OObjectType.OTypeWangGe)
 				{
-					tempFind = true;
+					hasWangGe = true;
 				}
 			}
 		}
 		if (Global.g_MainUI != null && Global.g_MainUI._WangGe != null)
 		{
-			Global.g_MainUI._WangGe.SetActive(tempFind);
+			Global.g_MainUI._WangGe.SetActive(hasWangGe);
 		}
 
 		// This replaces the inspector value of downSpeedY.
@@ -612,14 +612,14 @@ public partial class HLHexagonMap : UIWidgetContainer
 			Global.g_MainUI.GetwinBattle().UpdateItemInfo();
 		}
 
-		AudioSource m_refAudio = Global.g_MainUI != null ? Global.g_MainUI.GetComponent<AudioSource>() : null;
-		if (m_refAudio != null)
+		AudioSource bgAudio = Global.g_MainUI != null ? Global.g_MainUI.GetComponent<AudioSource>() : null;
+		if (bgAudio != null)
 		{
 			// The menu music clip is kept, and the board music replaces it while the board is
 			// active.
-			mOldAudio = m_refAudio.clip;
-			if (m_refAudio.isPlaying) m_refAudio.Stop();
-			m_refAudio.clip = (AudioClip)UnityEngine.Resources.Load("audio/gamebk", typeof(AudioClip));
+			mOldAudio = bgAudio.clip;
+			if (bgAudio.isPlaying) bgAudio.Stop();
+			bgAudio.clip = (AudioClip)UnityEngine.Resources.Load("audio/gamebk", typeof(AudioClip));
 			Global.g_MainUI.SetBgAudio();
 		}
 
@@ -646,10 +646,10 @@ public partial class HLHexagonMap : UIWidgetContainer
 	{
 		// Connect sounds cycle through ten clips. A chain of 1 plays clip 0 and a chain of 11
 		// plays clip 0 again. A count of 0 or below gives a negative index.
-		int n1 = nCount - 1;
-		n1 = n1 % 10;
+		int index = nCount - 1;
+		index = index % 10;
 
-		PlaySound(mConnectSounds[n1], 1, 1);
+		PlaySound(mConnectSounds[index], 1, 1);
 	}
 
 	void PlayLaoTouSound(OObjectType type, OColorType color, bool isEnd= false)
@@ -719,7 +719,7 @@ public partial class HLHexagonMap : UIWidgetContainer
 		// its own z value so the draw order is kept.
 		if (!Application.isPlaying)
 		{
-			bool tempFind = false;
+			bool hasWangGe = false;
 			for (int i1 = 0; i1 < rowCount; i1++)
 			{
 				for (int j1 = 0; j1 < colCount; j1++)
@@ -773,7 +773,7 @@ public partial class HLHexagonMap : UIWidgetContainer
 
 					if (mObjectLayerList[i1, j1] != null && mObjectLayerList[i1, j1].oObjectType == OObjectType.OTypeWangGe)
 					{
-						tempFind = true;
+						hasWangGe = true;
 					}
 
 					GameObject debugLayer = GameObject.Find("DebugLayer");
@@ -837,7 +837,7 @@ public partial class HLHexagonMap : UIWidgetContainer
 
 			if (mXuanZhuanList.Count > 0)
 			{
-				int tempcount = mXuanZhuanList.Count;
+				int turning = mXuanZhuanList.Count;
 				for (int a = 0; a < mXuanZhuanList.Count; ++a)
 				{
 					if (mXuanZhuanList[a].oColorType1 != OColorType.None)
@@ -859,7 +859,7 @@ public partial class HLHexagonMap : UIWidgetContainer
 							mXuanZhuanList[a].oColorType1 = OColorType.None;
 							tempLocalRotation.y = 0;
 							mXuanZhuanList[a].transform.localRotation = tempLocalRotation;
-							tempcount--;
+							turning--;
 						}
 						else
 						{
@@ -871,7 +871,7 @@ public partial class HLHexagonMap : UIWidgetContainer
 				}
 
 				// Item effects run only once every flipping piece has finished.
-				if (tempcount == 0)
+				if (turning == 0)
 				{
 					mXuanZhuanList.Clear();
 					DoItemXiaoGuoEffect();
