@@ -327,8 +327,8 @@ public partial class HLHexagonMap : UIWidgetContainer
 	
 	void OnFinished() 
 	{
-		TweenScale tween1 = TweenScale.Begin(UITweener.current.gameObject, 0.2f, new Vector3(1f,1f,1f));
-		tween1.method = UITweener.Method.EaseInOut;
+		TweenScale tween = TweenScale.Begin(UITweener.current.gameObject, 0.2f, new Vector3(1f,1f,1f));
+		tween.method = UITweener.Method.EaseInOut;
 	}
 
 
@@ -375,10 +375,10 @@ public partial class HLHexagonMap : UIWidgetContainer
 				{
 					mMoveList[i].mLineItemShanGuang.transform.localPosition=new Vector3(pos.x,pos.y,mMoveList[i].mLineItemShanGuang.transform.localPosition.z);
 				}
-				Vector2 item = GridPostionToScenePostion(mMoveList[i].rowInMap, mMoveList[i].colInMap);
+				Vector2 cellPos = GridPostionToScenePostion(mMoveList[i].rowInMap, mMoveList[i].colInMap);
 				// Arrival is tested on the integer part of y, so each downSpeedY step has to land
 				// on the target's integer value. Otherwise the piece keeps falling past its cell.
-				if((int)item.y == (int)pos.y)
+				if((int)cellPos.y == (int)pos.y)
 				{
 					HGrid hgrid=mMoveList[i];
 					mMoveList[i].mIsMoveY = false;
@@ -449,8 +449,8 @@ public partial class HLHexagonMap : UIWidgetContainer
 			// New pieces enter above the board and pass rows 8, 7 and 6 of the fixed spawn lane.
 			// mNewObjectDown holds at most one piece per column between rows 8 and 7, so a second
 			// piece is held back one step at row 8 rather than overlapping it.
-			Vector2 item = GridPostionToScenePostion(8, mNewObject[i].colInMap);
-			if((int)item.y == (int)pos.y)
+			Vector2 cellPos = GridPostionToScenePostion(8, mNewObject[i].colInMap);
+			if((int)cellPos.y == (int)pos.y)
 			{
 				if(mNewObjectDown[mNewObject[i].colInMap]!=null)
 				{
@@ -461,13 +461,13 @@ public partial class HLHexagonMap : UIWidgetContainer
 				mNewObjectDown[mNewObject[i].colInMap]=mNewObject[i];
 			}
 			// Once the piece reaches row 7 the lane slot is freed for the next spawned piece.
-			item = GridPostionToScenePostion(7, mNewObject[i].colInMap);
-			if((int)item.y == (int)pos.y)
+			cellPos = GridPostionToScenePostion(7, mNewObject[i].colInMap);
+			if((int)cellPos.y == (int)pos.y)
 			{
 				mNewObjectDown[mNewObject[i].colInMap]=null;
 			}
-			item = GridPostionToScenePostion(6, mNewObject[i].colInMap);
-			if((int)item.y == (int)pos.y)
+			cellPos = GridPostionToScenePostion(6, mNewObject[i].colInMap);
+			if((int)cellPos.y == (int)pos.y)
 			{
 				// Row 6 is the entry cell. If it is still occupied the piece is pushed back one
 				// step and retried next frame.
@@ -499,28 +499,28 @@ public partial class HLHexagonMap : UIWidgetContainer
 		{
 			if(mMoveList.Count==0 && mNewObject.Count==0)
 			{
-				bool flag=false;
+				bool created=false;
 				// mCloneGRidTemp is reused as a template for every column. Its own row and column
 				// are saved here and restored after the loop.
-				HGrid obj=mCloneGRidTemp;
-				int r=obj.rowInMap;
-				int c=obj.colInMap;
+				HGrid template=mCloneGRidTemp;
+				int savedRow=template.rowInMap;
+				int savedCol=template.colInMap;
 				for(int i=0;i<colCount;i++)
 				{
-					obj.colInMap=i;
-					int resultNew=IsCreateOneObjForGrid(i);
-					while(resultNew>0)
+					template.colInMap=i;
+					int missing=IsCreateOneObjForGrid(i);
+					while(missing>0)
 					{
-						CreateOneObjForGrid(obj);
-						resultNew--;
-						flag=true;
+						CreateOneObjForGrid(template);
+						missing--;
+						created=true;
 					}
 				}
-				obj.rowInMap=r;
-				obj.colInMap=c;
+				template.rowInMap=savedRow;
+				template.colInMap=savedCol;
 				// The game-over check runs only when no column needed any more pieces, which means
 				// the board has fully settled.
-				if(flag==false)
+				if(created==false)
 				{
 					mIsGameOverFlag=false;
 					IsGameOver();
@@ -667,27 +667,27 @@ public partial class HLHexagonMap : UIWidgetContainer
 		Vector3 objPos=hgrid.transform.localPosition;
 		// The bounce goes 5 units up and then 5 units back down, each leg taking 0.075 s, and it
 		// ends where it started.
-		TweenPosition tweenPos3 =TweenPosition.Begin(hgrid.gameObject,0.075f,new Vector3(objPos.x,objPos.y+5f,objPos.z));
-		tweenPos3.method =UITweener.Method.EaseInOut;
-		EventDelegate tweenCompleteFunc6=new EventDelegate(DownOneEnd);
+		TweenPosition tween =TweenPosition.Begin(hgrid.gameObject,0.075f,new Vector3(objPos.x,objPos.y+5f,objPos.z));
+		tween.method =UITweener.Method.EaseInOut;
+		EventDelegate onFinish=new EventDelegate(DownOneEnd);
 		// oneShot keeps the callbacks from piling up on a tweener that TweenPosition.Begin reuses
 		// for the same object.
-		tweenCompleteFunc6.oneShot =true;
-		tweenPos3.AddOnFinished(tweenCompleteFunc6);
+		onFinish.oneShot =true;
+		tween.AddOnFinished(onFinish);
 	}
 	void DownOneEnd()
 	{
 		Vector3 objPos=UITweener.current.transform.localPosition;
-		TweenPosition tweenPos3 =TweenPosition.Begin(UITweener.current.gameObject,0.075f,new Vector3(objPos.x,objPos.y-5f,objPos.z));
-		tweenPos3.method =UITweener.Method.EaseInOut;
-		EventDelegate tweenCompleteFunc6=new EventDelegate(DownOneEndComplete);
-		tweenCompleteFunc6.oneShot =true;
-		tweenPos3.AddOnFinished(tweenCompleteFunc6);
+		TweenPosition tween =TweenPosition.Begin(UITweener.current.gameObject,0.075f,new Vector3(objPos.x,objPos.y-5f,objPos.z));
+		tween.method =UITweener.Method.EaseInOut;
+		EventDelegate onFinish=new EventDelegate(DownOneEndComplete);
+		onFinish.oneShot =true;
+		tween.AddOnFinished(onFinish);
 	}
 	void DownOneEndComplete()
 	{
-		HGrid obj=UITweener.current.GetComponent<HGrid>();
-		obj.mIsDouing=false;
+		HGrid hgrid=UITweener.current.GetComponent<HGrid>();
+		hgrid.mIsDouing=false;
 	}
 	
 	/// <summary>
