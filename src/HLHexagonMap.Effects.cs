@@ -80,18 +80,18 @@ public partial class HLHexagonMap : UIWidgetContainer
 	    {
 		    int row = 0;
             int col = 0;
-            HGrid[] list = new HGrid[3];
+            HGrid[] picked = new HGrid[3];
             // Both effects of each pick call OnClearXiaoGuoActionSelf, which counts this down and
             // runs DoItemXiaoGuoEffect when it reaches zero. Fewer than three coins are all picked.
             zhibicount = 2 * Mathf.Min(3, free);
-            int listindex = 0;
-		    while (listindex < 3 && listindex < free)
+            int pickCount = 0;
+		    while (pickCount < 3 && pickCount < free)
             {
                 row = UnityEngine.Random.Range(0, 7);
                 col = UnityEngine.Random.Range(0, 7);
                 // The three checks keep the picks distinct; unused slots are null and never match
                 // a non-null grid.
-                if (mObjectLayerList[row, col] != null && mObjectLayerList[row, col].oObjectType == OObjectType.OTypeYinBi && list[0]!= mObjectLayerList[row, col] && list[1] != mObjectLayerList[row, col] && list[2] != mObjectLayerList[row, col])
+                if (mObjectLayerList[row, col] != null && mObjectLayerList[row, col].oObjectType == OObjectType.OTypeYinBi && picked[0]!= mObjectLayerList[row, col] && picked[1] != mObjectLayerList[row, col] && picked[2] != mObjectLayerList[row, col])
                 {
                     if (!IsInPlayerGrids(row, col))
                     {
@@ -112,7 +112,7 @@ public partial class HLHexagonMap : UIWidgetContainer
                     PlayEffect(getSkinName(grid,true), "animation", grid.gameObject, mFab_LineItem_Shan,null, new Global.AnimationCallBack(OnClearXiaoGuoActionSelf), 0, 0, true);
                     
                     objShadow.SetActive(true);
-                    list[listindex++] = grid;
+                    picked[pickCount++] = grid;
                 }
             }
             if (free == 0)
@@ -461,8 +461,8 @@ public partial class HLHexagonMap : UIWidgetContainer
     /// </summary>
     public GameObject PlayEffect(string skiname, string aniname, GameObject who, GameObject fab, Global.AnimationCallBack callback = null, Global.AnimationCallBack endback =null, float offsetX = 0,float offsetY = 0,bool isloop = false,bool loop = false)
     {
-        string s1 = skiname + aniname + who + fab + (null != callback ? callback.Method.Name : string.Empty) + (null != endback ? endback.Method.Name : string.Empty) + offsetX + offsetY + isloop + loop;
-        int mid = s1.GetHashCode();
+        string effectKey = skiname + aniname + who + fab + (null != callback ? callback.Method.Name : string.Empty) + (null != endback ? endback.Method.Name : string.Empty) + offsetX + offsetY + isloop + loop;
+        int mid = effectKey.GetHashCode();
 
         int cid = 0;
         GameObject fabObj = null;
@@ -495,30 +495,30 @@ public partial class HLHexagonMap : UIWidgetContainer
     /// </summary>
     public bool CheckZhaDan()
     {
-        List<HGrid> clist = new List<HGrid>();
+        List<HGrid> bombs = new List<HGrid>();
         for (int i = 0; i < rowCount; i++)
         {
             for (int j = 0; j < colCount; j++)
             {
                 if (null != mObjectLayerList[i, j] && OObjectType.OTypeZhaDan == mObjectLayerList[i, j].oObjectType )
                 {
-                    clist.Add(mObjectLayerList[i,j]);
+                    bombs.Add(mObjectLayerList[i,j]);
                 }
             }
         }
-        if (clist.Count > 0)
+        if (bombs.Count > 0)
         {
             // All bombs are decremented before any is cleared, so clearing cannot affect this
             // tick's countdown.
             List<HGrid> newZhadanClear = new List<HGrid>();
-            for (int i = 0; i < clist.Count; i++)
+            for (int i = 0; i < bombs.Count; i++)
             {
-                clist[i].zhaDanNum--;
-                clist[i].UpdateForData();
-                if (clist[i].zhaDanNum <=0)
+                bombs[i].zhaDanNum--;
+                bombs[i].UpdateForData();
+                if (bombs[i].zhaDanNum <=0)
                 {
                     isBoomStatus++;
-                    newZhadanClear.Add(clist[i]);
+                    newZhadanClear.Add(bombs[i]);
                 }
             }
             for (int i = 0; i < newZhadanClear.Count; i++)
@@ -534,23 +534,23 @@ public partial class HLHexagonMap : UIWidgetContainer
     /// </summary>
     public void AddZhaDanNum(int num)
     {
-        List<HGrid> clist = new List<HGrid>();
+        List<HGrid> bombs = new List<HGrid>();
         for (int i = 0; i < rowCount; i++)
         {
             for (int j = 0; j < colCount; j++)
             {
                 if (null != mObjectLayerList[i, j] && OObjectType.OTypeZhaDan == mObjectLayerList[i, j].oObjectType)
                 {
-                    clist.Add(mObjectLayerList[i, j]);
+                    bombs.Add(mObjectLayerList[i, j]);
                 }
             }
         }
-        if (clist.Count > 0)
+        if (bombs.Count > 0)
         {
-            for (int i = 0; i < clist.Count; i++)
+            for (int i = 0; i < bombs.Count; i++)
             {
-                clist[i].zhaDanNum += num;
-                clist[i].UpdateForData();
+                bombs[i].zhaDanNum += num;
+                bombs[i].UpdateForData();
             }
         }
     }
@@ -738,27 +738,27 @@ public partial class HLHexagonMap : UIWidgetContainer
     /// Only these four colours pick an animation name. Two effects play on the grid, each cleaned
     /// up by OnClearActionSelf.
     /// </summary>
-    void YingBiSmall(HGrid grid,OColorType t)
+    void YingBiSmall(HGrid grid,OColorType color)
     {
-        string na = string.Empty;
-        if (t == OColorType.OColorRed)
+        string aniName = string.Empty;
+        if (color == OColorType.OColorRed)
         {
-            na = "red";
+            aniName = "red";
         }
-        if (t == OColorType.OColorBlue)
+        if (color == OColorType.OColorBlue)
         {
-            na = "blue";
+            aniName = "blue";
         }
-        if (t == OColorType.OColorGreed)
+        if (color == OColorType.OColorGreed)
         {
-            na = "green";
+            aniName = "green";
         }
-        if (t == OColorType.OColorYello)
+        if (color == OColorType.OColorYello)
         {
-            na = "yellow";
+            aniName = "yellow";
         }
-        PlayEffect("default", na, grid.gameObject, mFab_Remove2, null, OnClearActionSelf);
-        PlayEffect("default", na, grid.gameObject, mFab_Remove, null, OnClearActionSelf);
+        PlayEffect("default", aniName, grid.gameObject, mFab_Remove2, null, OnClearActionSelf);
+        PlayEffect("default", aniName, grid.gameObject, mFab_Remove, null, OnClearActionSelf);
     }
     void UpdateForEffect(float dt)
     {
