@@ -136,7 +136,7 @@ public class Ext_ItemFunction : HBase
     private void Item_12001(int num)
     {
         // Candidates are plain blue tiles, plus alternating tiles whose mTransType is still 0.
-        List<HGrid> curlist = new List<HGrid>();
+        List<HGrid> candidates = new List<HGrid>();
         //先找出所有背景为蓝色或者为透明的格子的个数
         for (int i = 0; i < _HexagonMap.rowCount; i++)
         {
@@ -147,53 +147,53 @@ public class Ext_ItemFunction : HBase
                     if (HLHexagonMap.mBgLayerList[i, j].oBackType == OBackType.OBackBlue ||
                         HLHexagonMap.mBgLayerList[i, j].oBackType == OBackType.OBackBlue1)
                     {
-                        curlist.Add(HLHexagonMap.mBgLayerList[i, j]);
+                        candidates.Add(HLHexagonMap.mBgLayerList[i, j]);
                     }
                     else if (HLHexagonMap.mBgLayerList[i, j].oBackType == OBackType.OBackTrans &&
                         HLHexagonMap.mBgLayerList[i, j].mTransType == 0)
                     {
-                        curlist.Add(HLHexagonMap.mBgLayerList[i, j]);
+                        candidates.Add(HLHexagonMap.mBgLayerList[i, j]);
                     }
                 }
             }
         }
 
-        if (curlist.Count > 3)
+        if (candidates.Count > 3)
         {
             // Random.Range with ints excludes the upper bound, so randomhex is in [1, Count-2].
             // The window randomhex-1 .. randomhex+1 therefore always stays inside the list. For
             // example, with Count 5, randomhex is 1 to 3, and the indices used run from 0 to 4.
-            int randomhex = Random.Range(1, curlist.Count - 1);
+            int randomhex = Random.Range(1, candidates.Count - 1);
             for (int i = randomhex - 1; i <= randomhex + 1; i++)
             {
-                if (curlist[i].oBackType == OBackType.OBackTrans && curlist[i].mTransType == 0)
+                if (candidates[i].oBackType == OBackType.OBackTrans && candidates[i].mTransType == 0)
                 {
                     // Alternating tiles keep OBackTrans as their target. UpdateBGXuanZhuan then
                     // switches their mTransType to 1 instead of changing their type.
-                    curlist[i].oBackType1 = OBackType.OBackTrans;
-                    mBgXuanZhuanList.Add(curlist[i]);
+                    candidates[i].oBackType1 = OBackType.OBackTrans;
+                    mBgXuanZhuanList.Add(candidates[i]);
                 }
                 else
                 {
-                    curlist[i].oBackType1 = OBackType.OBackYello;
-                    mBgXuanZhuanList.Add(curlist[i]);
+                    candidates[i].oBackType1 = OBackType.OBackYello;
+                    mBgXuanZhuanList.Add(candidates[i]);
                 }
             }
         }
         else
         {
             // With three or fewer candidates, all of them are flipped.
-            for (int i = 0; i < curlist.Count; i++)
+            for (int i = 0; i < candidates.Count; i++)
             {
-                if (curlist[i].oBackType == OBackType.OBackTrans && curlist[i].mTransType == 0)
+                if (candidates[i].oBackType == OBackType.OBackTrans && candidates[i].mTransType == 0)
                 {
-                    curlist[i].oBackType1 = OBackType.OBackTrans;
-                    mBgXuanZhuanList.Add(curlist[i]);
+                    candidates[i].oBackType1 = OBackType.OBackTrans;
+                    mBgXuanZhuanList.Add(candidates[i]);
                 }
                 else
                 {
-                    curlist[i].oBackType1 = OBackType.OBackYello;
-                    mBgXuanZhuanList.Add(curlist[i]);
+                    candidates[i].oBackType1 = OBackType.OBackYello;
+                    mBgXuanZhuanList.Add(candidates[i]);
                 }
             }
         }
@@ -214,7 +214,7 @@ public class Ext_ItemFunction : HBase
     /// <param name="num"></param>
     public void Item_12002(int num)
     {
-        List<HGrid> curlist = new List<HGrid>();
+        List<HGrid> candidates = new List<HGrid>();
         for (int i = 0; i < _HexagonMap.rowCount; i++)
         {
             for (int j = 0; j < _HexagonMap.colCount; j++)
@@ -223,18 +223,18 @@ public class Ext_ItemFunction : HBase
                 {
                     if (HLHexagonMap.mObjectLayerList[i, j].oObjectType == OObjectType.OTypeSuoTou)
                     {
-                        curlist.Add(HLHexagonMap.mObjectLayerList[i, j]);
+                        candidates.Add(HLHexagonMap.mObjectLayerList[i, j]);
                     }
                 }
             }
         }
 
-        if (curlist.Count > 0)
+        if (candidates.Count > 0)
         {
-            int randomhex = Random.Range(0, curlist.Count);
+            int randomhex = Random.Range(0, candidates.Count);
             // Removes one random lock tile after 0.3. With no lock tiles, nothing changes, but the
             // box and shadow are still destroyed.
-            _HexagonMap.ClearOne(curlist[randomhex], 0.3f);
+            _HexagonMap.ClearOne(candidates[randomhex], 0.3f);
         }
         Global.g_MainUI.GetwinBattle().UpdateItemInfo();
         GameObject.Destroy(_HexagonMap.objBox);
@@ -246,7 +246,7 @@ public class Ext_ItemFunction : HBase
     /// <param name="num"></param>
     public void Item_12003(int num)
     {
-        List<HGrid> curlist = new List<HGrid>();
+        List<HGrid> candidates = new List<HGrid>();
         for (int i = 0; i < _HexagonMap.rowCount; i++)
         {
             for (int j = 0; j < _HexagonMap.colCount; j++)
@@ -256,17 +256,17 @@ public class Ext_ItemFunction : HBase
                     if (HLHexagonMap.mObjectLayerList[i, j].oObjectType == OObjectType.OTypeShiKuai ||
                         HLHexagonMap.mObjectLayerList[i, j].oObjectType == OObjectType.OTypeShiKuai2)
                     {
-                        curlist.Add(HLHexagonMap.mObjectLayerList[i, j]);
+                        candidates.Add(HLHexagonMap.mObjectLayerList[i, j]);
                     }
                 }
             }
         }
 
-        if (curlist.Count > 0)
+        if (candidates.Count > 0)
         {
-            int randomhex = Random.Range(0, curlist.Count);
+            int randomhex = Random.Range(0, candidates.Count);
             // Targets both stone variants equally.
-            _HexagonMap.ClearOne(curlist[randomhex], 0.3f);
+            _HexagonMap.ClearOne(candidates[randomhex], 0.3f);
         }
         Global.g_MainUI.GetwinBattle().UpdateItemInfo();
         GameObject.Destroy(_HexagonMap.objBox);
@@ -279,7 +279,7 @@ public class Ext_ItemFunction : HBase
     /// <param name="num"></param>
     public void Item_12004(int num)
     {
-        List<HGrid> curlist = new List<HGrid>();
+        List<HGrid> candidates = new List<HGrid>();
         for (int i = 0; i < _HexagonMap.rowCount; i++)
         {
             for (int j = 0; j < _HexagonMap.colCount; j++)
@@ -288,16 +288,16 @@ public class Ext_ItemFunction : HBase
                 {
                     if (HLHexagonMap.mObjectLayerList[i, j].oObjectType == OObjectType.OTypeZhuanQiang)
                     {
-                        curlist.Add(HLHexagonMap.mObjectLayerList[i, j]);
+                        candidates.Add(HLHexagonMap.mObjectLayerList[i, j]);
                     }
                 }
             }
         }
 
-        if (curlist.Count > 0)
+        if (candidates.Count > 0)
         {
-            int randomhex = Random.Range(0, curlist.Count);
-            _HexagonMap.ClearOne(curlist[randomhex], 0.3f);
+            int randomhex = Random.Range(0, candidates.Count);
+            _HexagonMap.ClearOne(candidates[randomhex], 0.3f);
         }
         Global.g_MainUI.GetwinBattle().UpdateItemInfo();
         GameObject.Destroy(_HexagonMap.objBox);
@@ -310,7 +310,7 @@ public class Ext_ItemFunction : HBase
     /// <param name="num"></param>
     public void Item_12005(int num)
     {
-        List<HGrid> curlist = new List<HGrid>();
+        List<HGrid> candidates = new List<HGrid>();
         for (int i = 0; i < _HexagonMap.rowCount; i++)
         {
             for (int j = 0; j < _HexagonMap.colCount; j++)
@@ -319,16 +319,16 @@ public class Ext_ItemFunction : HBase
                 {
                     if (HLHexagonMap.mObjectLayerList[i, j].oObjectType == OObjectType.OTypeZhaDan)
                     {
-                        curlist.Add(HLHexagonMap.mObjectLayerList[i, j]);
+                        candidates.Add(HLHexagonMap.mObjectLayerList[i, j]);
                     }
                 }
             }
         }
 
-        if (curlist.Count > 0)
+        if (candidates.Count > 0)
         {
-            int randomhex = Random.Range(0, curlist.Count);
-            _HexagonMap.ClearOne(curlist[randomhex], 0.3f);
+            int randomhex = Random.Range(0, candidates.Count);
+            _HexagonMap.ClearOne(candidates[randomhex], 0.3f);
         }
         Global.g_MainUI.GetwinBattle().UpdateItemInfo();
         GameObject.Destroy(_HexagonMap.objBox);
@@ -341,7 +341,7 @@ public class Ext_ItemFunction : HBase
     /// <param name="num"></param>
     public void Item_12006(int num)
     {
-        List<HGrid> curlist = new List<HGrid>();
+        List<HGrid> candidates = new List<HGrid>();
         for (int i = 0; i < _HexagonMap.rowCount; i++)
         {
             for (int j = 0; j < _HexagonMap.colCount; j++)
@@ -351,16 +351,16 @@ public class Ext_ItemFunction : HBase
                 {
                     if (HLHexagonMap.mObjectLayer2List[i, j].oObjectType == OObjectType.OTypeBingKuai)
                     {
-                        curlist.Add(HLHexagonMap.mObjectLayer2List[i, j]);
+                        candidates.Add(HLHexagonMap.mObjectLayer2List[i, j]);
                     }
                 }
             }
         }
 
-        if (curlist.Count > 0)
+        if (candidates.Count > 0)
         {
-            int randomhex = Random.Range(0, curlist.Count);
-            _HexagonMap.ClearOne(curlist[randomhex], 0.3f);
+            int randomhex = Random.Range(0, candidates.Count);
+            _HexagonMap.ClearOne(candidates[randomhex], 0.3f);
         }
         Global.g_MainUI.GetwinBattle().UpdateItemInfo();
         GameObject.Destroy(_HexagonMap.objBox);
