@@ -191,9 +191,9 @@ public partial class HLHexagonMap : UIWidgetContainer
 	    
     }
 
-    public void ItemFunction(int type,int num)
+    public void ItemFunction(int itemId,int num)
     {
-        _ItemFunction.InitItemXiaoGuo(type, num);
+        _ItemFunction.InitItemXiaoGuo(itemId, num);
         // After 1.5 s the game-over flag is raised and the battle window's in-use state is
         // cleared.
         mTimeManager.AddTimer(new Timer(1.5f, delegate(Timer t, UnityEngine.Object obj)
