@@ -77,7 +77,7 @@ public class Ext_ItemFunction : HBase
         string skname = _XiaoGuo.Dequeue();
         // Two animations play with the same name. Only the one on mFab_Daoju has the completion
         // callback, so the effect is applied exactly once.
-        _HexagonMap.PlayEffect(skname, "animation", _HexagonMap.gameObject, _HexagonMap.mFab_Daoju, OnXiaoGuoActionCompete, _HexagonMap.OnClearActionSelf, 0, 0, false);
+        _HexagonMap.PlayEffect(skname, "animation", _HexagonMap.gameObject, _HexagonMap.mFab_Daoju, OnXiaoGuoActionComplete, _HexagonMap.OnClearActionSelf, 0, 0, false);
 
         _HexagonMap.PlayEffect(skname, "animation", _HexagonMap.gameObject, _HexagonMap.mFab_Daoju2, null, _HexagonMap.OnClearActionSelf, 0, 0, false);
 
@@ -92,7 +92,7 @@ public class Ext_ItemFunction : HBase
     /// </summary>
     /// <param name="curobj"></param>
     /// <param name="aniobj"></param>
-    void OnXiaoGuoActionCompete(GameObject curobj, GameObject aniobj)
+    void OnXiaoGuoActionComplete(GameObject curobj, GameObject aniobj)
     {
         //判断道具类型进行分流
         string skname = aniobj.GetComponent<AnimaitionEffectEvent>().skname;

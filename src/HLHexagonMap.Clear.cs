@@ -68,7 +68,7 @@ public partial class HLHexagonMap : UIWidgetContainer
             {
                 // Two layers are played for every background transition: the mFab_BeiBan2 one
                 // carries no completion callback and only the mFab_BeiBan one is paired with it.
-                // Neither passes OnClearActionCompete, so completion for these tiles comes from
+                // Neither passes OnClearActionComplete, so completion for these tiles comes from
                 // the object-type branch further down.
                 PlayEffect("blue2blue", "animation", grid.gameObject, mFab_BeiBan2, null, OnClearActionSelf);
                 PlayEffect("blue2blue", "animation", grid.gameObject, mFab_BeiBan,
@@ -106,49 +106,49 @@ public partial class HLHexagonMap : UIWidgetContainer
             }
         }
 
-        // Every cleared tile should reach OnClearActionCompete exactly once. It gets there either
+        // Every cleared tile should reach OnClearActionComplete exactly once. It gets there either
         // as the effect's completion callback or through a timer that calls
-        // OnClearActionCompete_Timer. Adding a branch without one of these leaves the clear
+        // OnClearActionComplete_Timer. Adding a branch without one of these leaves the clear
         // unfinished.
         if (grid.oObjectType == OObjectType.OTypeZhaDan)
         {
             // Every bomb colour plays the same "blue" clip. A colour outside the four listed plays
-            // nothing and never reaches OnClearActionCompete.
+            // nothing and never reaches OnClearActionComplete.
             if (grid.oColorType == OColorType.OColorRed)
             {
                 PlayEffect("blue", "animation", grid.gameObject, mFab_ZD2,
-                    OnClearActionCompete, OnClearActionSelf);
+                    OnClearActionComplete, OnClearActionSelf);
             }
             else if (grid.oColorType == OColorType.OColorBlue)
             {
                 PlayEffect("blue", "animation", grid.gameObject, mFab_ZD2,
-                    OnClearActionCompete, OnClearActionSelf);
+                    OnClearActionComplete, OnClearActionSelf);
             }
             else if (grid.oColorType == OColorType.OColorGreed)
             {
                 PlayEffect("blue", "animation", grid.gameObject, mFab_ZD2,
-                    OnClearActionCompete, OnClearActionSelf);
+                    OnClearActionComplete, OnClearActionSelf);
             }
             else if (grid.oColorType == OColorType.OColorYello)
             {
                 PlayEffect("blue", "animation", grid.gameObject, mFab_ZD2,
-                    OnClearActionCompete, OnClearActionSelf);
+                    OnClearActionComplete, OnClearActionSelf);
             }
         }
         else if (grid.oObjectType == OObjectType.OTypeWangGe)
         {
             PlayEffect("default", "animation", grid.gameObject, mFab_ZuDangWang,
-                  OnClearActionCompete, OnClearActionSelf);
+                  OnClearActionComplete, OnClearActionSelf);
         }
         else if (grid.oObjectType == OObjectType.OTypeYaoShi)
         {
-            mTimeManager.AddTimer(new Timer(0.01f, OnClearActionCompete_Timer, grid));
+            mTimeManager.AddTimer(new Timer(0.01f, OnClearActionComplete_Timer, grid));
         }
         else if (grid.oObjectType == OObjectType.OTypeSuoTou)
         {
             PlayEffect("zuzai", "animation", grid.gameObject, mFab_Unlock2, null, OnClearActionSelf);
             PlayEffect("zuzai", "animation", grid.gameObject, mFab_Unlock,
-                 OnClearActionCompete, OnClearActionSelf);
+                 OnClearActionComplete, OnClearActionSelf);
         }
         else if (grid.oObjectType == OObjectType.OTypeLaoTou)
         {
@@ -172,43 +172,43 @@ public partial class HLHexagonMap : UIWidgetContainer
             {
                 PlayLaoTouSound(grid.oObjectType, grid.oColorType, true);
                 // The four colour checks are separate ifs, not else-ifs. A colour outside these
-                // four plays nothing and never reaches OnClearActionCompete.
+                // four plays nothing and never reaches OnClearActionComplete.
                 if (grid.oColorType == OColorType.OColorRed)
                 {
                     PlayEffect("green", "red", grid.gameObject, mFab_LaoTou2, null, OnClearActionSelf);
                     PlayEffect("green", "red", grid.gameObject, mFab_LaoTou,
-                          OnClearActionCompete, OnClearActionSelf);
+                          OnClearActionComplete, OnClearActionSelf);
                 }
 
                 if (grid.oColorType == OColorType.OColorGreed)
                 {
                     PlayEffect("green", "green", grid.gameObject, mFab_LaoTou2, null, OnClearActionSelf);
                     PlayEffect("green", "green", grid.gameObject, mFab_LaoTou,
-                          OnClearActionCompete, OnClearActionSelf);
+                          OnClearActionComplete, OnClearActionSelf);
                 }
 
                 if (grid.oColorType == OColorType.OColorYello)
                 {
                     PlayEffect("green", "yellow", grid.gameObject, mFab_LaoTou2, null, OnClearActionSelf);
                     PlayEffect("green", "yellow", grid.gameObject, mFab_LaoTou,
-                          OnClearActionCompete, OnClearActionSelf);
+                          OnClearActionComplete, OnClearActionSelf);
                 }
 
                 if (grid.oColorType == OColorType.OColorBlue)
                 {
                     PlayEffect("green", "blue", grid.gameObject, mFab_LaoTou2, null, OnClearActionSelf);
                     PlayEffect("green", "blue", grid.gameObject, mFab_LaoTou,
-                          OnClearActionCompete, OnClearActionSelf);
+                          OnClearActionComplete, OnClearActionSelf);
                 }
             }
             else
             {
-                mTimeManager.AddTimer(new Timer(0.1f, OnClearActionCompete_Timer, grid));
+                mTimeManager.AddTimer(new Timer(0.1f, OnClearActionComplete_Timer, grid));
             }
         }
         else if (grid.oObjectType == OObjectType.OTypeShiKuai)
         {
-            mTimeManager.AddTimer(new Timer(0.1f, OnClearActionCompete_Timer, grid));
+            mTimeManager.AddTimer(new Timer(0.1f, OnClearActionComplete_Timer, grid));
 
 
             if (grid.oColorType == OColorType.OColorBlue)
@@ -229,7 +229,7 @@ public partial class HLHexagonMap : UIWidgetContainer
         }
         else if (grid.oObjectType == OObjectType.OTypeShiKuai2)
         {
-            mTimeManager.AddTimer(new Timer(0.1f, OnClearActionCompete_Timer, grid));
+            mTimeManager.AddTimer(new Timer(0.1f, OnClearActionComplete_Timer, grid));
 
 
             if (grid.oColorType == OColorType.OColorBlue)
@@ -247,7 +247,7 @@ public partial class HLHexagonMap : UIWidgetContainer
         }
         else if (grid.oObjectType == OObjectType.OTypeZhiBi)
         {
-            mTimeManager.AddTimer(new Timer(0.01f, OnClearActionCompete_Timer, grid));
+            mTimeManager.AddTimer(new Timer(0.01f, OnClearActionComplete_Timer, grid));
         }
         else if (grid.oObjectType == OObjectType.OTypeTimer)
         {
@@ -271,7 +271,7 @@ public partial class HLHexagonMap : UIWidgetContainer
                 EventDelegate onFlyFinish = new EventDelegate(() =>
                 {
                     grid.gameObject.SetActive(false);
-                    mTimeManager.AddTimer(new Timer(0.01f, OnClearActionCompete_Timer, grid));
+                    mTimeManager.AddTimer(new Timer(0.01f, OnClearActionComplete_Timer, grid));
                 });
                 // oneShot removes each finish delegate after it runs, so a later tween on the same
                 // object does not fire it again.
@@ -290,12 +290,12 @@ public partial class HLHexagonMap : UIWidgetContainer
             // The ice tile calls BingEffect and also queues its own 0.1s completion timer.
             _BingKuai.BingEffect(grid);
 
-            mTimeManager.AddTimer(new Timer(0.1f, OnClearActionCompete_Timer, grid));
+            mTimeManager.AddTimer(new Timer(0.1f, OnClearActionComplete_Timer, grid));
         }
         else
         {
             //默认
-            mTimeManager.AddTimer(new Timer(0.4f, OnClearActionCompete_Timer, grid));
+            mTimeManager.AddTimer(new Timer(0.4f, OnClearActionComplete_Timer, grid));
         }
         // Coin debris is spawned after the branching above and alongside it, not in place of it.
         if (grid.oObjectType == OObjectType.OTypeYinBi)
@@ -792,7 +792,7 @@ public partial class HLHexagonMap : UIWidgetContainer
                         // mZhiBiIndex just written to the grid. This assumes UpdateForData keeps
                         // the two in step.
                         DataObject tempDataObj = (DataObject)mObjectLayerList[r, c].mConfig;
-                        ZhiBiFlyFormFangXiang(mObjectLayerList[r, c], tempDataObj.mZhiBiIndex);
+                        ZhiBiFlyFromFangXiang(mObjectLayerList[r, c], tempDataObj.mZhiBiIndex);
                     }
                     step--;
                 }
@@ -815,7 +815,7 @@ public partial class HLHexagonMap : UIWidgetContainer
                     {
                         count++;
                         DataObject tempDataObj = (DataObject)mListZhiBi[i].mConfig;
-                        ZhiBiFlyFormFangXiang(mListZhiBi[i], tempDataObj.mZhiBiIndex);
+                        ZhiBiFlyFromFangXiang(mListZhiBi[i], tempDataObj.mZhiBiIndex);
                     }
                     if (mListZhiBi[i].oObjectType == OObjectType.OTypeLaoTou && mListZhiBi[i].mClearStaus == 0)
                     {
@@ -883,7 +883,7 @@ public partial class HLHexagonMap : UIWidgetContainer
             DoItemXiaoGuoEffect();
 
             // Set after the first effect starts. Later effects are chained through
-            // OnXiaoGuoActionCompete and DoItemXiaoGuo.
+            // OnXiaoGuoActionComplete and DoItemXiaoGuo.
             isXiaoGuoRuning = true;
         }
     }
@@ -907,7 +907,7 @@ public partial class HLHexagonMap : UIWidgetContainer
         // Only the mFab_Daoju layer has the completion callback. The mFab_Daoju2 layer plays
         // alongside it with no callback.
         PlayEffect(name, "animation", this.gameObject, mFab_Daoju,
-          OnXiaoGuoActionCompete, OnClearActionSelf);
+          OnXiaoGuoActionComplete, OnClearActionSelf);
 
         PlayEffect(name, "animation", this.gameObject, mFab_Daoju2, null, OnClearActionSelf);
 
@@ -915,7 +915,7 @@ public partial class HLHexagonMap : UIWidgetContainer
         objShadow.SetActive(true);
     }
 
-    void OnXiaoGuoActionCompete(GameObject curobj, GameObject aniobj)
+    void OnXiaoGuoActionComplete(GameObject curobj, GameObject aniobj)
     {
         // The item name comes back from the animation's skname, not from the queue, and that name
         // is what the item effect is applied for.

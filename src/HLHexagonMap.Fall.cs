@@ -397,7 +397,7 @@ public partial class HLHexagonMap : UIWidgetContainer
 							{
 								mMoveList[i].mClearStaus=1;	//这是消除动画播放后的消除，需要特殊加一个非该行为的动画播放.
 								mTimeManager.AddTimer(new Timer(0.5f,
-								                                new Timer.EventHandler(OnClearActionCompete_Timer_Nothing),
+								                                new Timer.EventHandler(OnClearActionComplete_Timer_Nothing),
 								                                mMoveList[i]));
 							}
 						}
@@ -417,7 +417,7 @@ public partial class HLHexagonMap : UIWidgetContainer
 							{
 								mMoveList[i].mClearStaus=1;	//这是消除动画播放后的消除，需要特殊加一个非该行为的动画播放.
 								mTimeManager.AddTimer(new Timer(0.5f,
-								                                new Timer.EventHandler(OnClearActionCompete_Timer_Nothing),
+								                                new Timer.EventHandler(OnClearActionComplete_Timer_Nothing),
 								                                mMoveList[i]));
 							}
 							flagYaoshiClear=true;
@@ -573,13 +573,13 @@ public partial class HLHexagonMap : UIWidgetContainer
 	
 	public void SetRef()
 	{
-		// Only the first effect has a completion callback, so the recolour in OnResetCompete runs
+		// Only the first effect has a completion callback, so the recolour in OnResetComplete runs
 		// once even though two arrow effects play.
 		PlayEffect ("jiantou_e",
 		            "animation",
 		            gameObject,
 		            mFab_Jiantou,
-		            OnResetCompete,
+		            OnResetComplete,
 		            OnClearActionSelf,
 		            0,0,false,false);
 		PlayEffect ("jiantou_e",
@@ -605,14 +605,14 @@ public partial class HLHexagonMap : UIWidgetContainer
 				   mObjectLayerList[r,c].oObjectType==OObjectType.OTypeTimer)
 				{
 					// Depth -1 keeps these pieces behind the arrow effect while it plays.
-					// OnResetCompete restores the depth to 2.
+					// OnResetComplete restores the depth to 2.
 					mObjectLayerList[r,c].GetComponent<UIWidget>().depth=-1;
 				}
 			}
 		}
 	}
 	//动画播放完.
-	public void OnResetCompete(GameObject curobj, GameObject aniobj)
+	public void OnResetComplete(GameObject curobj, GameObject aniobj)
 	{
 		//调整颜色
 		for(int r=0;r<rowCount;r++)
@@ -815,7 +815,7 @@ public partial class HLHexagonMap : UIWidgetContainer
 								{
 									mObjectLayerList[r,c].mClearStaus=1;	//这是消除动画播放后的消除，需要特殊加一个非该行为的动画播放.
 									mTimeManager.AddTimer(new Timer(0.3f,
-									                                new Timer.EventHandler(OnClearActionCompete_Timer_Nothing),
+									                                new Timer.EventHandler(OnClearActionComplete_Timer_Nothing),
 									                                mObjectLayerList[r,c]));
 								}
 							}

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 public partial class HLHexagonMap : UIWidgetContainer
 {
-    private void OnClearActionCompete(GameObject curobj, GameObject aniobj)
+    private void OnClearActionComplete(GameObject curobj, GameObject aniobj)
     {
         // This counter is decremented before the null check, so it stays paired with the increment
         // in ClearOneStatus even when the cleared object is already gone.
@@ -66,7 +66,7 @@ public partial class HLHexagonMap : UIWidgetContainer
 
                 DataObject dataconfig = (DataObject)grid.mConfig;
                 //小块飞向纸币
-                ZhiBiFlyFormFangXiang(grid, dataconfig.mZhiBiIndex);
+                ZhiBiFlyFromFangXiang(grid, dataconfig.mZhiBiIndex);
 
                 // The integer Random.Range excludes its upper bound, so effectCount is 1 to 3. That
                 // never exceeds the four entries of offsets.
@@ -1034,7 +1034,7 @@ public partial class HLHexagonMap : UIWidgetContainer
     }
     /// <summary>
     /// This must run before a clear animation starts, because it increments mCurClearCount, which
-    /// OnClearActionCompete decrements. Status 1 also excludes the grid from the bomb and
+    /// OnClearActionComplete decrements. Status 1 also excludes the grid from the bomb and
     /// same-colour scans.
     /// </summary>
     public void ClearOneStatus(HGrid grid)

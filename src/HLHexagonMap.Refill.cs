@@ -86,7 +86,7 @@ public partial class HLHexagonMap : UIWidgetContainer
 	/// axis of fangxiang - 10. Each path is kept in mZhiBiFlyList while it flies. When all its
 	/// flights end after flytime, the ZhiBi itself is removed.
 	/// </summary>
-	public void ZhiBiFlyFormFangXiang(HGrid grid, int fangxiang)
+	public void ZhiBiFlyFromFangXiang(HGrid grid, int fangxiang)
 	{
 		int[] fxs;
 		if (fangxiang >= 10)
@@ -216,11 +216,11 @@ public partial class HLHexagonMap : UIWidgetContainer
 	/// <summary>
 	/// Timer end of a clear that ClearOne started without an effect callback.
 	/// </summary>
-	public void OnClearActionCompete_Timer(Timer t, Object obj)
+	public void OnClearActionComplete_Timer(Timer t, Object obj)
 	{
 		t.Destroy();
 		HGrid grid = obj as HGrid;
-		OnClearActionCompete(grid != null ? grid.gameObject : null, null);
+		OnClearActionComplete(grid != null ? grid.gameObject : null, null);
 	}
 
 	/// <summary>
@@ -229,7 +229,7 @@ public partial class HLHexagonMap : UIWidgetContainer
 	/// raised here; a key leaves its cell at once (a timer flies to the clock first and leaves its
 	/// cell at the end of the flight), so the column falls when the clear is done.
 	/// </summary>
-	public void OnClearActionCompete_Timer_Nothing(Timer t, Object obj)
+	public void OnClearActionComplete_Timer_Nothing(Timer t, Object obj)
 	{
 		t.Destroy();
 		HGrid grid = obj as HGrid;

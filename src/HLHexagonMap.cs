@@ -173,7 +173,7 @@ public partial class HLHexagonMap : UIWidgetContainer
 	}
 
 	private int mInvokeFlyIndex = 0;
-	private int tZhiBiLastFormFangXiang = 0;
+	private int tZhiBiLastFromFangXiang = 0;
 	private bool bIsExistYaoShi = false;
 	private List<HGrid> mListZhiBi = new List<HGrid>();
 	public GameObject objBox;
