@@ -325,7 +325,7 @@ public class CMapScrollView : winBase {
     /// </summary>
     /// <param name="nLevel"></param>
     /// <returns></returns>
-    public static bool IsKeyLevle(int nLevel )
+    public static bool IsKeyLevel(int nLevel )
     {
         foreach( CCloudMapInfo one in CMapDataManger.i._cloudMapData)
         {

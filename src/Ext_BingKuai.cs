@@ -21,7 +21,7 @@ public class Ext_BingKuai:HBase
 				// side 3 on the target, and the reverse move swaps them.
 				if((HLHexagonMap.mObstacleLayerList[nRowSrc,nColSrc]!=null&&(HLHexagonMap.mObstacleLayerList[nRowSrc,nColSrc].zuDang[0]==true))||
 				   (HLHexagonMap.mObstacleLayerList[nRowTouch,nColTouch]!=null&&(HLHexagonMap.mObstacleLayerList[nRowTouch,nColTouch].zuDang[3]==true))||
-				   (HLHexagonMap.mObjectLayer2List[nRowTouch,nColTouch]!=null&&(HLHexagonMap.mObjectLayer2List[nRowTouch,nColTouch].IsNoTouoch()==true)))
+				   (HLHexagonMap.mObjectLayer2List[nRowTouch,nColTouch]!=null&&(HLHexagonMap.mObjectLayer2List[nRowTouch,nColTouch].IsNoTouch()==true)))
 					return false;
 				return true;
 			}
@@ -29,7 +29,7 @@ public class Ext_BingKuai:HBase
 			{
 				if((HLHexagonMap.mObstacleLayerList[nRowSrc,nColSrc]!=null&&(HLHexagonMap.mObstacleLayerList[nRowSrc,nColSrc].zuDang[3]==true))||
 				   (HLHexagonMap.mObstacleLayerList[nRowTouch,nColTouch]!=null&&(HLHexagonMap.mObstacleLayerList[nRowTouch,nColTouch].zuDang[0]==true))||
-				   (HLHexagonMap.mObjectLayer2List[nRowTouch,nColTouch]!=null&&(HLHexagonMap.mObjectLayer2List[nRowTouch,nColTouch].IsNoTouoch()==true)))
+				   (HLHexagonMap.mObjectLayer2List[nRowTouch,nColTouch]!=null&&(HLHexagonMap.mObjectLayer2List[nRowTouch,nColTouch].IsNoTouch()==true)))
 					return false;
 				return true;
 			}
@@ -37,7 +37,7 @@ public class Ext_BingKuai:HBase
 			{
 				if((HLHexagonMap.mObstacleLayerList[nRowSrc,nColSrc]!=null&&(HLHexagonMap.mObstacleLayerList[nRowSrc,nColSrc].zuDang[1]==true))||
 				   (HLHexagonMap.mObstacleLayerList[nRowTouch,nColTouch]!=null&&(HLHexagonMap.mObstacleLayerList[nRowTouch,nColTouch].zuDang[4]==true))||
-				   (HLHexagonMap.mObjectLayer2List[nRowTouch,nColTouch]!=null&&(HLHexagonMap.mObjectLayer2List[nRowTouch,nColTouch].IsNoTouoch()==true)))
+				   (HLHexagonMap.mObjectLayer2List[nRowTouch,nColTouch]!=null&&(HLHexagonMap.mObjectLayer2List[nRowTouch,nColTouch].IsNoTouch()==true)))
 					return false;
 				return true;
 			}
@@ -45,7 +45,7 @@ public class Ext_BingKuai:HBase
 			{
 				if((HLHexagonMap.mObstacleLayerList[nRowSrc,nColSrc]!=null&&(HLHexagonMap.mObstacleLayerList[nRowSrc,nColSrc].zuDang[5]==true))||
 				   (HLHexagonMap.mObstacleLayerList[nRowTouch,nColTouch]!=null&&(HLHexagonMap.mObstacleLayerList[nRowTouch,nColTouch].zuDang[2]==true))||
-				   (HLHexagonMap.mObjectLayer2List[nRowTouch,nColTouch]!=null&&(HLHexagonMap.mObjectLayer2List[nRowTouch,nColTouch].IsNoTouoch()==true)))
+				   (HLHexagonMap.mObjectLayer2List[nRowTouch,nColTouch]!=null&&(HLHexagonMap.mObjectLayer2List[nRowTouch,nColTouch].IsNoTouch()==true)))
 					return false;
 				return true;
 			}
@@ -53,7 +53,7 @@ public class Ext_BingKuai:HBase
 			{
 				if((HLHexagonMap.mObstacleLayerList[nRowSrc,nColSrc]!=null&&(HLHexagonMap.mObstacleLayerList[nRowSrc,nColSrc].zuDang[2]==true))||
 				   (HLHexagonMap.mObstacleLayerList[nRowTouch,nColTouch]!=null&&(HLHexagonMap.mObstacleLayerList[nRowTouch,nColTouch].zuDang[5]==true))||
-				   (HLHexagonMap.mObjectLayer2List[nRowTouch,nColTouch]!=null&&(HLHexagonMap.mObjectLayer2List[nRowTouch,nColTouch].IsNoTouoch()==true)))
+				   (HLHexagonMap.mObjectLayer2List[nRowTouch,nColTouch]!=null&&(HLHexagonMap.mObjectLayer2List[nRowTouch,nColTouch].IsNoTouch()==true)))
 					return false;
 				return true;
 			}
@@ -61,7 +61,7 @@ public class Ext_BingKuai:HBase
 			{
 				if((HLHexagonMap.mObstacleLayerList[nRowSrc,nColSrc]!=null&&(HLHexagonMap.mObstacleLayerList[nRowSrc,nColSrc].zuDang[4]==true))||
 				   (HLHexagonMap.mObstacleLayerList[nRowTouch,nColTouch]!=null&&(HLHexagonMap.mObstacleLayerList[nRowTouch,nColTouch].zuDang[1]==true))||
-				   (HLHexagonMap.mObjectLayer2List[nRowTouch,nColTouch]!=null&&(HLHexagonMap.mObjectLayer2List[nRowTouch,nColTouch].IsNoTouoch()==true)))
+				   (HLHexagonMap.mObjectLayer2List[nRowTouch,nColTouch]!=null&&(HLHexagonMap.mObjectLayer2List[nRowTouch,nColTouch].IsNoTouch()==true)))
 					return false;
 				return true;
 			}
@@ -74,7 +74,7 @@ public class Ext_BingKuai:HBase
 			{
 				if((HLHexagonMap.mObstacleLayerList[nRowSrc,nColSrc]!=null&&(HLHexagonMap.mObstacleLayerList[nRowSrc,nColSrc].zuDang[0]==true))||
 				   (HLHexagonMap.mObstacleLayerList[nRowTouch,nColTouch]!=null&&(HLHexagonMap.mObstacleLayerList[nRowTouch,nColTouch].zuDang[3]==true))||
-				   (HLHexagonMap.mObjectLayer2List[nRowTouch,nColTouch]!=null&&(HLHexagonMap.mObjectLayer2List[nRowTouch,nColTouch].IsNoTouoch()==true)))
+				   (HLHexagonMap.mObjectLayer2List[nRowTouch,nColTouch]!=null&&(HLHexagonMap.mObjectLayer2List[nRowTouch,nColTouch].IsNoTouch()==true)))
 					return false;
 				return true;
 			}
@@ -82,7 +82,7 @@ public class Ext_BingKuai:HBase
 			{
 				if((HLHexagonMap.mObstacleLayerList[nRowSrc,nColSrc]!=null&&(HLHexagonMap.mObstacleLayerList[nRowSrc,nColSrc].zuDang[3]==true))||
 				   (HLHexagonMap.mObstacleLayerList[nRowTouch,nColTouch]!=null&&(HLHexagonMap.mObstacleLayerList[nRowTouch,nColTouch].zuDang[0]==true))||
-				   (HLHexagonMap.mObjectLayer2List[nRowTouch,nColTouch]!=null&&(HLHexagonMap.mObjectLayer2List[nRowTouch,nColTouch].IsNoTouoch()==true)))
+				   (HLHexagonMap.mObjectLayer2List[nRowTouch,nColTouch]!=null&&(HLHexagonMap.mObjectLayer2List[nRowTouch,nColTouch].IsNoTouch()==true)))
 					return false;
 				return true;
 			}
@@ -90,7 +90,7 @@ public class Ext_BingKuai:HBase
 			{
 				if((HLHexagonMap.mObstacleLayerList[nRowSrc,nColSrc]!=null&&(HLHexagonMap.mObstacleLayerList[nRowSrc,nColSrc].zuDang[1]==true))||
 				   (HLHexagonMap.mObstacleLayerList[nRowTouch,nColTouch]!=null&&(HLHexagonMap.mObstacleLayerList[nRowTouch,nColTouch].zuDang[4]==true))||
-				   (HLHexagonMap.mObjectLayer2List[nRowTouch,nColTouch]!=null&&(HLHexagonMap.mObjectLayer2List[nRowTouch,nColTouch].IsNoTouoch()==true)))
+				   (HLHexagonMap.mObjectLayer2List[nRowTouch,nColTouch]!=null&&(HLHexagonMap.mObjectLayer2List[nRowTouch,nColTouch].IsNoTouch()==true)))
 					return false;
 				return true;
 			}
@@ -98,7 +98,7 @@ public class Ext_BingKuai:HBase
 			{
 				if((HLHexagonMap.mObstacleLayerList[nRowSrc,nColSrc]!=null&&(HLHexagonMap.mObstacleLayerList[nRowSrc,nColSrc].zuDang[5]==true))||
 				   (HLHexagonMap.mObstacleLayerList[nRowTouch,nColTouch]!=null&&(HLHexagonMap.mObstacleLayerList[nRowTouch,nColTouch].zuDang[2]==true))||
-				   (HLHexagonMap.mObjectLayer2List[nRowTouch,nColTouch]!=null&&(HLHexagonMap.mObjectLayer2List[nRowTouch,nColTouch].IsNoTouoch()==true)))
+				   (HLHexagonMap.mObjectLayer2List[nRowTouch,nColTouch]!=null&&(HLHexagonMap.mObjectLayer2List[nRowTouch,nColTouch].IsNoTouch()==true)))
 					return false;
 				return true;
 			}
@@ -106,7 +106,7 @@ public class Ext_BingKuai:HBase
 			{
 				if((HLHexagonMap.mObstacleLayerList[nRowSrc,nColSrc]!=null&&(HLHexagonMap.mObstacleLayerList[nRowSrc,nColSrc].zuDang[2]==true))||
 				   (HLHexagonMap.mObstacleLayerList[nRowTouch,nColTouch]!=null&&(HLHexagonMap.mObstacleLayerList[nRowTouch,nColTouch].zuDang[5]==true))||
-				   (HLHexagonMap.mObjectLayer2List[nRowTouch,nColTouch]!=null&&(HLHexagonMap.mObjectLayer2List[nRowTouch,nColTouch].IsNoTouoch()==true)))
+				   (HLHexagonMap.mObjectLayer2List[nRowTouch,nColTouch]!=null&&(HLHexagonMap.mObjectLayer2List[nRowTouch,nColTouch].IsNoTouch()==true)))
 					return false;
 				return true;
 			}
@@ -114,7 +114,7 @@ public class Ext_BingKuai:HBase
 			{
 				if((HLHexagonMap.mObstacleLayerList[nRowSrc,nColSrc]!=null&&(HLHexagonMap.mObstacleLayerList[nRowSrc,nColSrc].zuDang[4]==true))||
 				   (HLHexagonMap.mObstacleLayerList[nRowTouch,nColTouch]!=null&&(HLHexagonMap.mObstacleLayerList[nRowTouch,nColTouch].zuDang[1]==true))||
-				   (HLHexagonMap.mObjectLayer2List[nRowTouch,nColTouch]!=null&&(HLHexagonMap.mObjectLayer2List[nRowTouch,nColTouch].IsNoTouoch()==true)))
+				   (HLHexagonMap.mObjectLayer2List[nRowTouch,nColTouch]!=null&&(HLHexagonMap.mObjectLayer2List[nRowTouch,nColTouch].IsNoTouch()==true)))
 					return false;
 				return true;
 			}
@@ -209,7 +209,7 @@ public class Ext_BingKuai:HBase
 	/// Reference comparison; this stops a block that touches several cleared cells from being
 	/// queued twice.
 	/// </summary>
-	bool ClearShiBanIsExits(HGrid hg)
+	bool ClearBingKuaiIsExists(HGrid hg)
 	{
 		for(int i=0;i<_ClearList.Count;i++)
 		{
@@ -294,28 +294,28 @@ public class Ext_BingKuai:HBase
 			c=cc;
 			// The column is unchanged, so only the row bound is checked. Same-row neighbours
 			// further down check only the column bound.
-			if(r>=0&&r<_HexagonMap.rowCount&&HLHexagonMap.mObjectLayer2List[r,c]!=null&&HLHexagonMap.mObjectLayer2List[r,c].oObjectType==OObjectType.OTypeBingKuai&&HLHexagonMap.mObjectLayer2List[r,c].mClearStaus==0&&ClearShiBanIsExits(HLHexagonMap.mObjectLayer2List[r,c])==false)
+			if(r>=0&&r<_HexagonMap.rowCount&&HLHexagonMap.mObjectLayer2List[r,c]!=null&&HLHexagonMap.mObjectLayer2List[r,c].oObjectType==OObjectType.OTypeBingKuai&&HLHexagonMap.mObjectLayer2List[r,c].mClearStaus==0&&ClearBingKuaiIsExists(HLHexagonMap.mObjectLayer2List[r,c])==false)
 			{
 				_ClearList.Add(HLHexagonMap.mObjectLayer2List[r,c]);
 				_ClearListBool.Add(false);
 			}
 			r=rr-1;
 			c=cc;
-			if(r>=0&&r<_HexagonMap.rowCount&&HLHexagonMap.mObjectLayer2List[r,c]!=null&&HLHexagonMap.mObjectLayer2List[r,c].oObjectType==OObjectType.OTypeBingKuai&&HLHexagonMap.mObjectLayer2List[r,c].mClearStaus==0&&ClearShiBanIsExits(HLHexagonMap.mObjectLayer2List[r,c])==false)
+			if(r>=0&&r<_HexagonMap.rowCount&&HLHexagonMap.mObjectLayer2List[r,c]!=null&&HLHexagonMap.mObjectLayer2List[r,c].oObjectType==OObjectType.OTypeBingKuai&&HLHexagonMap.mObjectLayer2List[r,c].mClearStaus==0&&ClearBingKuaiIsExists(HLHexagonMap.mObjectLayer2List[r,c])==false)
 			{
 				_ClearList.Add(HLHexagonMap.mObjectLayer2List[r,c]);
 				_ClearListBool.Add(false);
 			}
 			r=rr;
 			c=cc+1;
-			if(c>=0&&c<_HexagonMap.colCount&&HLHexagonMap.mObjectLayer2List[r,c]!=null&&HLHexagonMap.mObjectLayer2List[r,c].oObjectType==OObjectType.OTypeBingKuai&&HLHexagonMap.mObjectLayer2List[r,c].mClearStaus==0&&ClearShiBanIsExits(HLHexagonMap.mObjectLayer2List[r,c])==false)
+			if(c>=0&&c<_HexagonMap.colCount&&HLHexagonMap.mObjectLayer2List[r,c]!=null&&HLHexagonMap.mObjectLayer2List[r,c].oObjectType==OObjectType.OTypeBingKuai&&HLHexagonMap.mObjectLayer2List[r,c].mClearStaus==0&&ClearBingKuaiIsExists(HLHexagonMap.mObjectLayer2List[r,c])==false)
 			{
 				_ClearList.Add(HLHexagonMap.mObjectLayer2List[r,c]);
 				_ClearListBool.Add(false);
 			}
 			r=rr;
 			c=cc-1;
-			if(c>=0&&c<_HexagonMap.colCount&&HLHexagonMap.mObjectLayer2List[r,c]!=null&&HLHexagonMap.mObjectLayer2List[r,c].oObjectType==OObjectType.OTypeBingKuai&&HLHexagonMap.mObjectLayer2List[r,c].mClearStaus==0&&ClearShiBanIsExits(HLHexagonMap.mObjectLayer2List[r,c])==false)
+			if(c>=0&&c<_HexagonMap.colCount&&HLHexagonMap.mObjectLayer2List[r,c]!=null&&HLHexagonMap.mObjectLayer2List[r,c].oObjectType==OObjectType.OTypeBingKuai&&HLHexagonMap.mObjectLayer2List[r,c].mClearStaus==0&&ClearBingKuaiIsExists(HLHexagonMap.mObjectLayer2List[r,c])==false)
 			{
 				_ClearList.Add(HLHexagonMap.mObjectLayer2List[r,c]);
 				_ClearListBool.Add(false);
@@ -324,14 +324,14 @@ public class Ext_BingKuai:HBase
 			// be (5,4) and (5,2).
 			r=rr-1;
 			c=cc+1;
-			if(r>=0&&r<_HexagonMap.rowCount&&c>=0&&c<_HexagonMap.colCount&&HLHexagonMap.mObjectLayer2List[r,c]!=null&&HLHexagonMap.mObjectLayer2List[r,c].oObjectType==OObjectType.OTypeBingKuai&&HLHexagonMap.mObjectLayer2List[r,c].mClearStaus==0&&ClearShiBanIsExits(HLHexagonMap.mObjectLayer2List[r,c])==false)
+			if(r>=0&&r<_HexagonMap.rowCount&&c>=0&&c<_HexagonMap.colCount&&HLHexagonMap.mObjectLayer2List[r,c]!=null&&HLHexagonMap.mObjectLayer2List[r,c].oObjectType==OObjectType.OTypeBingKuai&&HLHexagonMap.mObjectLayer2List[r,c].mClearStaus==0&&ClearBingKuaiIsExists(HLHexagonMap.mObjectLayer2List[r,c])==false)
 			{
 				_ClearList.Add(HLHexagonMap.mObjectLayer2List[r,c]);
 				_ClearListBool.Add(false);
 			}
 			r=rr-1;
 			c=cc-1;
-			if(r>=0&&r<_HexagonMap.rowCount&&c>=0&&c<_HexagonMap.colCount&&HLHexagonMap.mObjectLayer2List[r,c]!=null&&HLHexagonMap.mObjectLayer2List[r,c].oObjectType==OObjectType.OTypeBingKuai&&HLHexagonMap.mObjectLayer2List[r,c].mClearStaus==0&&ClearShiBanIsExits(HLHexagonMap.mObjectLayer2List[r,c])==false)
+			if(r>=0&&r<_HexagonMap.rowCount&&c>=0&&c<_HexagonMap.colCount&&HLHexagonMap.mObjectLayer2List[r,c]!=null&&HLHexagonMap.mObjectLayer2List[r,c].oObjectType==OObjectType.OTypeBingKuai&&HLHexagonMap.mObjectLayer2List[r,c].mClearStaus==0&&ClearBingKuaiIsExists(HLHexagonMap.mObjectLayer2List[r,c])==false)
 			{
 				_ClearList.Add(HLHexagonMap.mObjectLayer2List[r,c]);
 				_ClearListBool.Add(false);
@@ -341,42 +341,42 @@ public class Ext_BingKuai:HBase
 		{
 			r=rr+1;
 			c=cc;
-			if(r>=0&&r<_HexagonMap.rowCount&&HLHexagonMap.mObjectLayer2List[r,c]!=null&&HLHexagonMap.mObjectLayer2List[r,c].oObjectType==OObjectType.OTypeBingKuai&&HLHexagonMap.mObjectLayer2List[r,c].mClearStaus==0&&ClearShiBanIsExits(HLHexagonMap.mObjectLayer2List[r,c])==false)
+			if(r>=0&&r<_HexagonMap.rowCount&&HLHexagonMap.mObjectLayer2List[r,c]!=null&&HLHexagonMap.mObjectLayer2List[r,c].oObjectType==OObjectType.OTypeBingKuai&&HLHexagonMap.mObjectLayer2List[r,c].mClearStaus==0&&ClearBingKuaiIsExists(HLHexagonMap.mObjectLayer2List[r,c])==false)
 			{
 				_ClearList.Add(HLHexagonMap.mObjectLayer2List[r,c]);
 				_ClearListBool.Add(false);
 			}
 			r=rr-1;
 			c=cc;
-			if(r>=0&&r<_HexagonMap.rowCount&&HLHexagonMap.mObjectLayer2List[r,c]!=null&&HLHexagonMap.mObjectLayer2List[r,c].oObjectType==OObjectType.OTypeBingKuai&&HLHexagonMap.mObjectLayer2List[r,c].mClearStaus==0&&ClearShiBanIsExits(HLHexagonMap.mObjectLayer2List[r,c])==false)
+			if(r>=0&&r<_HexagonMap.rowCount&&HLHexagonMap.mObjectLayer2List[r,c]!=null&&HLHexagonMap.mObjectLayer2List[r,c].oObjectType==OObjectType.OTypeBingKuai&&HLHexagonMap.mObjectLayer2List[r,c].mClearStaus==0&&ClearBingKuaiIsExists(HLHexagonMap.mObjectLayer2List[r,c])==false)
 			{
 				_ClearList.Add(HLHexagonMap.mObjectLayer2List[r,c]);
 				_ClearListBool.Add(false);
 			}
 			r=rr+1;
 			c=cc+1;
-			if(r>=0&&r<_HexagonMap.rowCount&&c>=0&&c<_HexagonMap.colCount&&HLHexagonMap.mObjectLayer2List[r,c]!=null&&HLHexagonMap.mObjectLayer2List[r,c].oObjectType==OObjectType.OTypeBingKuai&&HLHexagonMap.mObjectLayer2List[r,c].mClearStaus==0&&ClearShiBanIsExits(HLHexagonMap.mObjectLayer2List[r,c])==false)
+			if(r>=0&&r<_HexagonMap.rowCount&&c>=0&&c<_HexagonMap.colCount&&HLHexagonMap.mObjectLayer2List[r,c]!=null&&HLHexagonMap.mObjectLayer2List[r,c].oObjectType==OObjectType.OTypeBingKuai&&HLHexagonMap.mObjectLayer2List[r,c].mClearStaus==0&&ClearBingKuaiIsExists(HLHexagonMap.mObjectLayer2List[r,c])==false)
 			{
 				_ClearList.Add(HLHexagonMap.mObjectLayer2List[r,c]);
 				_ClearListBool.Add(false);
 			}
 			r=rr+1;
 			c=cc-1;
-			if(r>=0&&r<_HexagonMap.rowCount&&c>=0&&c<_HexagonMap.colCount&&HLHexagonMap.mObjectLayer2List[r,c]!=null&&HLHexagonMap.mObjectLayer2List[r,c].oObjectType==OObjectType.OTypeBingKuai&&HLHexagonMap.mObjectLayer2List[r,c].mClearStaus==0&&ClearShiBanIsExits(HLHexagonMap.mObjectLayer2List[r,c])==false)
+			if(r>=0&&r<_HexagonMap.rowCount&&c>=0&&c<_HexagonMap.colCount&&HLHexagonMap.mObjectLayer2List[r,c]!=null&&HLHexagonMap.mObjectLayer2List[r,c].oObjectType==OObjectType.OTypeBingKuai&&HLHexagonMap.mObjectLayer2List[r,c].mClearStaus==0&&ClearBingKuaiIsExists(HLHexagonMap.mObjectLayer2List[r,c])==false)
 			{
 				_ClearList.Add(HLHexagonMap.mObjectLayer2List[r,c]);
 				_ClearListBool.Add(false);
 			}
 			r=rr;
 			c=cc+1;
-			if(c>=0&&c<_HexagonMap.colCount&&HLHexagonMap.mObjectLayer2List[r,c]!=null&&HLHexagonMap.mObjectLayer2List[r,c].oObjectType==OObjectType.OTypeBingKuai&&HLHexagonMap.mObjectLayer2List[r,c].mClearStaus==0&&ClearShiBanIsExits(HLHexagonMap.mObjectLayer2List[r,c])==false)
+			if(c>=0&&c<_HexagonMap.colCount&&HLHexagonMap.mObjectLayer2List[r,c]!=null&&HLHexagonMap.mObjectLayer2List[r,c].oObjectType==OObjectType.OTypeBingKuai&&HLHexagonMap.mObjectLayer2List[r,c].mClearStaus==0&&ClearBingKuaiIsExists(HLHexagonMap.mObjectLayer2List[r,c])==false)
 			{
 				_ClearList.Add(HLHexagonMap.mObjectLayer2List[r,c]);
 				_ClearListBool.Add(false);
 			}
 			r=rr;
 			c=cc-1;
-			if(c>=0&&c<_HexagonMap.colCount&&HLHexagonMap.mObjectLayer2List[r,c]!=null&&HLHexagonMap.mObjectLayer2List[r,c].oObjectType==OObjectType.OTypeBingKuai&&HLHexagonMap.mObjectLayer2List[r,c].mClearStaus==0&&ClearShiBanIsExits(HLHexagonMap.mObjectLayer2List[r,c])==false)
+			if(c>=0&&c<_HexagonMap.colCount&&HLHexagonMap.mObjectLayer2List[r,c]!=null&&HLHexagonMap.mObjectLayer2List[r,c].oObjectType==OObjectType.OTypeBingKuai&&HLHexagonMap.mObjectLayer2List[r,c].mClearStaus==0&&ClearBingKuaiIsExists(HLHexagonMap.mObjectLayer2List[r,c])==false)
 			{
 				_ClearList.Add(HLHexagonMap.mObjectLayer2List[r,c]);
 				_ClearListBool.Add(false);

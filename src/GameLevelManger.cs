@@ -73,7 +73,7 @@ public class GameLevelManger : MonoBehaviour
 		return _Map.IsExistZhaDan();
 	}
 
-	public bool IsExitsBingKuai()
+	public bool IsExistBingKuai()
 	{
 		return _Map.IsExistBingKuai();
 	}

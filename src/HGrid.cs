@@ -344,7 +344,7 @@ public class HGrid : UIWidgetContainer
         {
             return;
         }
-        if (!IsNoTouoch())
+        if (!IsNoTouch())
         {
             hexagonMap.OnGridStart(this);
             mTouchID = UICamera.currentTouchID;
@@ -364,7 +364,7 @@ public class HGrid : UIWidgetContainer
         {
             return;
         }
-        if (!IsNoTouoch())
+        if (!IsNoTouch())
         {
             mMovePostion += (Vector3)delta * mRoot.pixelSizeAdjustment;
             hexagonMap.OnGridMove(this, mMovePostion);
@@ -377,7 +377,7 @@ public class HGrid : UIWidgetContainer
         {
             return;
         }
-        if (!IsNoTouoch())
+        if (!IsNoTouch())
         {
             hexagonMap.OnGridEnd(this);
         }
@@ -391,7 +391,7 @@ public class HGrid : UIWidgetContainer
     /// 不能触摸
     /// </summary>
     /// <returns></returns>
-    public bool IsNoTouoch()
+    public bool IsNoTouch()
     {
         if (oObjectType == OObjectType.OTypeShiKuai ||
             oObjectType == OObjectType.OTypeWangGe ||

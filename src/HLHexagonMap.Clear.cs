@@ -488,7 +488,7 @@ public partial class HLHexagonMap : UIWidgetContainer
     /// <summary>
     /// 找停止点的算法
     /// </summary>
-    public bool TempCheckLineExits(int rr, int cc)
+    public bool TempCheckLineExists(int rr, int cc)
     {
         for (int i = 0; i < mTempCheckLine.Count; i++)
         {
@@ -536,7 +536,7 @@ public partial class HLHexagonMap : UIWidgetContainer
                     || mObjectLayerList[tor, toc].oObjectType == OObjectType.OTypeZhiBi
                     || mObjectLayerList[tor, toc].oObjectType == OObjectType.OTypeLaoTou)
                 {
-                    if (!TempCheckLineExits(tor, toc) && ColorType == mObjectLayerList[tor, toc].oColorType)
+                    if (!TempCheckLineExists(tor, toc) && ColorType == mObjectLayerList[tor, toc].oColorType)
                     {
                         mTempCheckLine.Add(mObjectLayerList[tor, toc]);
                         return TempCheckLine(tor, toc);
@@ -552,7 +552,7 @@ public partial class HLHexagonMap : UIWidgetContainer
                     || mObjectLayerList[tor, toc].oObjectType == OObjectType.OTypeZhiBi
                     || mObjectLayerList[tor, toc].oObjectType == OObjectType.OTypeLaoTou)
                 {
-                    if (!TempCheckLineExits(tor, toc) && ColorType == mObjectLayerList[tor, toc].oColorType)
+                    if (!TempCheckLineExists(tor, toc) && ColorType == mObjectLayerList[tor, toc].oColorType)
                     {
                         mTempCheckLine.Add(mObjectLayerList[tor, toc]);
                         return TempCheckLine(tor, toc);
@@ -568,7 +568,7 @@ public partial class HLHexagonMap : UIWidgetContainer
                     || mObjectLayerList[tor, toc].oObjectType == OObjectType.OTypeZhiBi
                     || mObjectLayerList[tor, toc].oObjectType == OObjectType.OTypeLaoTou)
                 {
-                    if (!TempCheckLineExits(tor, toc) && ColorType == mObjectLayerList[tor, toc].oColorType)
+                    if (!TempCheckLineExists(tor, toc) && ColorType == mObjectLayerList[tor, toc].oColorType)
                     {
                         mTempCheckLine.Add(mObjectLayerList[tor, toc]);
                         return TempCheckLine(tor, toc);
@@ -584,7 +584,7 @@ public partial class HLHexagonMap : UIWidgetContainer
                     || mObjectLayerList[tor, toc].oObjectType == OObjectType.OTypeZhiBi
                     || mObjectLayerList[tor, toc].oObjectType == OObjectType.OTypeLaoTou)
                 {
-                    if (!TempCheckLineExits(tor, toc) && ColorType == mObjectLayerList[tor, toc].oColorType)
+                    if (!TempCheckLineExists(tor, toc) && ColorType == mObjectLayerList[tor, toc].oColorType)
                     {
                         mTempCheckLine.Add(mObjectLayerList[tor, toc]);
                         return TempCheckLine(tor, toc);
@@ -600,7 +600,7 @@ public partial class HLHexagonMap : UIWidgetContainer
                     || mObjectLayerList[tor, toc].oObjectType == OObjectType.OTypeZhiBi
                     || mObjectLayerList[tor, toc].oObjectType == OObjectType.OTypeLaoTou)
                 {
-                    if (!TempCheckLineExits(tor, toc) && ColorType == mObjectLayerList[tor, toc].oColorType)
+                    if (!TempCheckLineExists(tor, toc) && ColorType == mObjectLayerList[tor, toc].oColorType)
                     {
                         mTempCheckLine.Add(mObjectLayerList[tor, toc]);
                         return TempCheckLine(tor, toc);
@@ -616,7 +616,7 @@ public partial class HLHexagonMap : UIWidgetContainer
                     || mObjectLayerList[tor, toc].oObjectType == OObjectType.OTypeZhiBi
                     || mObjectLayerList[tor, toc].oObjectType == OObjectType.OTypeLaoTou)
                 {
-                    if (!TempCheckLineExits(tor, toc) && ColorType == mObjectLayerList[tor, toc].oColorType)
+                    if (!TempCheckLineExists(tor, toc) && ColorType == mObjectLayerList[tor, toc].oColorType)
                     {
                         mTempCheckLine.Add(mObjectLayerList[tor, toc]);
                         return TempCheckLine(tor, toc);
@@ -634,7 +634,7 @@ public partial class HLHexagonMap : UIWidgetContainer
                     || mObjectLayerList[tor, toc].oObjectType == OObjectType.OTypeZhiBi
                     || mObjectLayerList[tor, toc].oObjectType == OObjectType.OTypeLaoTou)
                 {
-                    if (!TempCheckLineExits(tor, toc) && ColorType == mObjectLayerList[tor, toc].oColorType)
+                    if (!TempCheckLineExists(tor, toc) && ColorType == mObjectLayerList[tor, toc].oColorType)
                     {
                         mTempCheckLine.Add(mObjectLayerList[tor, toc]);
                         return TempCheckLine(tor, toc);
@@ -650,7 +650,7 @@ public partial class HLHexagonMap : UIWidgetContainer
                     || mObjectLayerList[tor, toc].oObjectType == OObjectType.OTypeZhiBi
                     || mObjectLayerList[tor, toc].oObjectType == OObjectType.OTypeLaoTou)
                 {
-                    if (!TempCheckLineExits(tor, toc) && ColorType == mObjectLayerList[tor, toc].oColorType)
+                    if (!TempCheckLineExists(tor, toc) && ColorType == mObjectLayerList[tor, toc].oColorType)
                     {
                         mTempCheckLine.Add(mObjectLayerList[tor, toc]);
                         return TempCheckLine(tor, toc);
@@ -666,7 +666,7 @@ public partial class HLHexagonMap : UIWidgetContainer
                     || mObjectLayerList[tor, toc].oObjectType == OObjectType.OTypeZhiBi
                     || mObjectLayerList[tor, toc].oObjectType == OObjectType.OTypeLaoTou)
                 {
-                    if (!TempCheckLineExits(tor, toc) && ColorType == mObjectLayerList[tor, toc].oColorType)
+                    if (!TempCheckLineExists(tor, toc) && ColorType == mObjectLayerList[tor, toc].oColorType)
                     {
                         mTempCheckLine.Add(mObjectLayerList[tor, toc]);
                         return TempCheckLine(tor, toc);
@@ -682,7 +682,7 @@ public partial class HLHexagonMap : UIWidgetContainer
                     || mObjectLayerList[tor, toc].oObjectType == OObjectType.OTypeZhiBi
                     || mObjectLayerList[tor, toc].oObjectType == OObjectType.OTypeLaoTou)
                 {
-                    if (!TempCheckLineExits(tor, toc) && ColorType == mObjectLayerList[tor, toc].oColorType)
+                    if (!TempCheckLineExists(tor, toc) && ColorType == mObjectLayerList[tor, toc].oColorType)
                     {
                         mTempCheckLine.Add(mObjectLayerList[tor, toc]);
                         return TempCheckLine(tor, toc);
@@ -698,7 +698,7 @@ public partial class HLHexagonMap : UIWidgetContainer
                     || mObjectLayerList[tor, toc].oObjectType == OObjectType.OTypeZhiBi
                     || mObjectLayerList[tor, toc].oObjectType == OObjectType.OTypeLaoTou)
                 {
-                    if (!TempCheckLineExits(tor, toc) && ColorType == mObjectLayerList[tor, toc].oColorType)
+                    if (!TempCheckLineExists(tor, toc) && ColorType == mObjectLayerList[tor, toc].oColorType)
                     {
                         mTempCheckLine.Add(mObjectLayerList[tor, toc]);
                         return TempCheckLine(tor, toc);
@@ -714,7 +714,7 @@ public partial class HLHexagonMap : UIWidgetContainer
                     || mObjectLayerList[tor, toc].oObjectType == OObjectType.OTypeZhiBi
                     || mObjectLayerList[tor, toc].oObjectType == OObjectType.OTypeLaoTou)
                 {
-                    if (!TempCheckLineExits(tor, toc) && ColorType == mObjectLayerList[tor, toc].oColorType)
+                    if (!TempCheckLineExists(tor, toc) && ColorType == mObjectLayerList[tor, toc].oColorType)
                     {
                         mTempCheckLine.Add(mObjectLayerList[tor, toc]);
                         return TempCheckLine(tor, toc);

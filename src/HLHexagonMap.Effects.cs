@@ -350,7 +350,7 @@ public partial class HLHexagonMap : UIWidgetContainer
     /// grid must already be the last entry of mTouchLine, so Count-2 is the cell before it. A new
     /// segment starts only when the direction changes; otherwise the existing one is stretched.
     /// </summary>
-    public void DarwLineAdd(HGrid grid, int iRow, int iCol)
+    public void DrawLineAdd(HGrid grid, int iRow, int iCol)
     {
         // With no earlier cell, the line begins at this grid.
         int prevIndex = mTouchLine.Count - 2;

@@ -23,7 +23,7 @@ public partial class HLHexagonMap : UIWidgetContainer
 				 	mObstacleLayerList[nRowTouch, nColTouch].zuDang[3]) 
 				   || 
 				   (mObjectLayerList[nRowTouch,nColTouch]!= null && 
-				 	mObjectLayerList[nRowTouch, nColTouch].IsNoTouoch()) )
+				 	mObjectLayerList[nRowTouch, nColTouch].IsNoTouch()) )
 				{
 					return false;
 				}
@@ -38,7 +38,7 @@ public partial class HLHexagonMap : UIWidgetContainer
 				 	mObstacleLayerList[nRowTouch, nColTouch].zuDang[0]) 
 				   || 
 				   (mObjectLayerList[nRowTouch, nColTouch]!= null && 
-				 	mObjectLayerList[nRowTouch, nColTouch].IsNoTouoch()) )
+				 	mObjectLayerList[nRowTouch, nColTouch].IsNoTouch()) )
 				{
 					return false;
 				}
@@ -53,7 +53,7 @@ public partial class HLHexagonMap : UIWidgetContainer
 				 	mObstacleLayerList[nRowTouch, nColTouch].zuDang[4]) 
 				   || 
 				   (mObjectLayerList[nRowTouch, nColTouch]!= null && 
-				 	mObjectLayerList[nRowTouch, nColTouch].IsNoTouoch()) )
+				 	mObjectLayerList[nRowTouch, nColTouch].IsNoTouch()) )
 				{
 					return false;
 				}
@@ -68,7 +68,7 @@ public partial class HLHexagonMap : UIWidgetContainer
 				 	mObstacleLayerList[nRowTouch, nColTouch].zuDang[2]) 
 				   || 
 				   (mObjectLayerList[nRowTouch, nColTouch]!= null && 
-				 	mObjectLayerList[nRowTouch, nColTouch].IsNoTouoch()) )
+				 	mObjectLayerList[nRowTouch, nColTouch].IsNoTouch()) )
 				{
 					return false;
 				}
@@ -83,7 +83,7 @@ public partial class HLHexagonMap : UIWidgetContainer
 				 	mObstacleLayerList[nRowTouch, nColTouch].zuDang[5]) 
 				   || 
 				   (mObjectLayerList[nRowTouch, nColTouch]!= null && 
-				 	mObjectLayerList[nRowTouch, nColTouch].IsNoTouoch()) )
+				 	mObjectLayerList[nRowTouch, nColTouch].IsNoTouch()) )
 				{
 					return false;
 				}
@@ -98,7 +98,7 @@ public partial class HLHexagonMap : UIWidgetContainer
 				 	mObstacleLayerList[nRowTouch, nColTouch].zuDang[1]) 
 				   || 
 				   (mObjectLayerList[nRowTouch, nColTouch]!= null && 
-				 	mObjectLayerList[nRowTouch, nColTouch].IsNoTouoch()) )
+				 	mObjectLayerList[nRowTouch, nColTouch].IsNoTouch()) )
 				{
 					return false;
 				}
@@ -116,7 +116,7 @@ public partial class HLHexagonMap : UIWidgetContainer
 				 	mObstacleLayerList[nRowTouch, nColTouch].zuDang[3]) 
 				   || 
 				   (mObjectLayerList[nRowTouch, nColTouch]!= null && 
-				 	mObjectLayerList[nRowTouch, nColTouch].IsNoTouoch()) )
+				 	mObjectLayerList[nRowTouch, nColTouch].IsNoTouch()) )
 				{
 					return false;
 				}
@@ -131,7 +131,7 @@ public partial class HLHexagonMap : UIWidgetContainer
 				 	mObstacleLayerList[nRowTouch, nColTouch].zuDang[0]) 
 				   || 
 				   (mObjectLayerList[nRowTouch, nColTouch]!= null && 
-				 	mObjectLayerList[nRowTouch, nColTouch].IsNoTouoch()) )
+				 	mObjectLayerList[nRowTouch, nColTouch].IsNoTouch()) )
 				{
 					return false;
 				}
@@ -146,7 +146,7 @@ public partial class HLHexagonMap : UIWidgetContainer
 				 	mObstacleLayerList[nRowTouch, nColTouch].zuDang[4]) 
 				   || 
 				   (mObjectLayerList[nRowTouch, nColTouch]!= null && 
-				 	mObjectLayerList[nRowTouch, nColTouch].IsNoTouoch()) )
+				 	mObjectLayerList[nRowTouch, nColTouch].IsNoTouch()) )
 				{
 					return false;
 				}
@@ -161,7 +161,7 @@ public partial class HLHexagonMap : UIWidgetContainer
 				 	mObstacleLayerList[nRowTouch, nColTouch].zuDang[2]) 
 				   || 
 				   (mObjectLayerList[nRowTouch, nColTouch]!= null && 
-				 	mObjectLayerList[nRowTouch, nColTouch].IsNoTouoch()) )
+				 	mObjectLayerList[nRowTouch, nColTouch].IsNoTouch()) )
 				{
 					return false;
 				}
@@ -176,7 +176,7 @@ public partial class HLHexagonMap : UIWidgetContainer
 				 	mObstacleLayerList[nRowTouch, nColTouch].zuDang[5]) 
 				   || 
 				   (mObjectLayerList[nRowTouch, nColTouch]!= null && 
-				 	mObjectLayerList[nRowTouch, nColTouch].IsNoTouoch()) )
+				 	mObjectLayerList[nRowTouch, nColTouch].IsNoTouch()) )
 				{
 					return false;
 				}
@@ -191,7 +191,7 @@ public partial class HLHexagonMap : UIWidgetContainer
 				 	mObstacleLayerList[nRowTouch, nColTouch].zuDang[1]) 
 				   || 
 				   (mObjectLayerList[nRowTouch, nColTouch]!= null && 
-				 	mObjectLayerList[nRowTouch, nColTouch].IsNoTouoch()) )
+				 	mObjectLayerList[nRowTouch, nColTouch].IsNoTouch()) )
 				{
 					return false;
 				}

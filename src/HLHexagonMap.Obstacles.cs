@@ -282,7 +282,7 @@ public partial class HLHexagonMap : UIWidgetContainer
 
     }
     //清理网格
-    public void OnWangClaer()
+    public void OnWangClear()
     {
         // mIsGameOverFlag is raised only if at least one OTypeWangGe was found and cleared.
         bool found = false;
@@ -456,7 +456,7 @@ public partial class HLHexagonMap : UIWidgetContainer
         }
     }
 
-    private bool ClearShiBanIsExits(HGrid hg)
+    private bool ClearShiBanIsExists(HGrid hg)
     {
 
         // This is a linear scan by reference, used to keep tempList free of duplicates.
@@ -534,7 +534,7 @@ public partial class HLHexagonMap : UIWidgetContainer
             row = rr + 1; col = cc;
             if (row >= 0 && row < rowCount)
             {
-                if (IsStone(row, col) && !ClearShiBanIsExits(mObjectLayerList[row, col]))
+                if (IsStone(row, col) && !ClearShiBanIsExists(mObjectLayerList[row, col]))
                 {
                     tempList.Add(mObjectLayerList[row, col]);
                 }
@@ -543,7 +543,7 @@ public partial class HLHexagonMap : UIWidgetContainer
             row = rr - 1; col = cc;
             if (row >= 0 && row < rowCount)
             {
-                if (IsStone(row, col) && !ClearShiBanIsExits(mObjectLayerList[row, col]))
+                if (IsStone(row, col) && !ClearShiBanIsExists(mObjectLayerList[row, col]))
                 {
                     tempList.Add(mObjectLayerList[row, col]);
                 }
@@ -553,7 +553,7 @@ public partial class HLHexagonMap : UIWidgetContainer
             row = rr; col = cc + 1;
             if (col >= 0 && col < colCount)
             {
-                if (IsStone(row, col) && !ClearShiBanIsExits(mObjectLayerList[row, col]))
+                if (IsStone(row, col) && !ClearShiBanIsExists(mObjectLayerList[row, col]))
                 {
                     tempList.Add(mObjectLayerList[row, col]);
                 }
@@ -562,7 +562,7 @@ public partial class HLHexagonMap : UIWidgetContainer
             row = rr; col = cc - 1;
             if (col >= 0 && col < colCount)
             {
-                if (IsStone(row, col) && !ClearShiBanIsExits(mObjectLayerList[row, col]))
+                if (IsStone(row, col) && !ClearShiBanIsExists(mObjectLayerList[row, col]))
                 {
                     tempList.Add(mObjectLayerList[row, col]);
                 }
@@ -573,7 +573,7 @@ public partial class HLHexagonMap : UIWidgetContainer
             row = rr - 1; col = cc + 1;
             if (row >= 0 && row < rowCount && col >= 0 && col < colCount)
             {
-                if (IsStone(row, col) && !ClearShiBanIsExits(mObjectLayerList[row, col]))
+                if (IsStone(row, col) && !ClearShiBanIsExists(mObjectLayerList[row, col]))
                 {
                     tempList.Add(mObjectLayerList[row, col]);
                 }
@@ -583,7 +583,7 @@ public partial class HLHexagonMap : UIWidgetContainer
             row = rr - 1; col = cc - 1;
             if (row >= 0 && row < rowCount && col >= 0 && col < colCount)
             {
-                if (IsStone(row, col) && !ClearShiBanIsExits(mObjectLayerList[row, col]))
+                if (IsStone(row, col) && !ClearShiBanIsExists(mObjectLayerList[row, col]))
                 {
                     tempList.Add(mObjectLayerList[row, col]);
                 }
@@ -596,7 +596,7 @@ public partial class HLHexagonMap : UIWidgetContainer
             row = rr + 1; col = cc;
             if (row >= 0 && row < rowCount)
             {
-                if (IsStone(row, col) && !ClearShiBanIsExits(mObjectLayerList[row, col]))
+                if (IsStone(row, col) && !ClearShiBanIsExists(mObjectLayerList[row, col]))
                 {
                     tempList.Add(mObjectLayerList[row, col]);
                 }
@@ -606,7 +606,7 @@ public partial class HLHexagonMap : UIWidgetContainer
             row = rr - 1; col = cc;
             if (row >= 0 && row < rowCount)
             {
-                if (IsStone(row, col) && !ClearShiBanIsExits(mObjectLayerList[row, col]))
+                if (IsStone(row, col) && !ClearShiBanIsExists(mObjectLayerList[row, col]))
                 {
                     tempList.Add(mObjectLayerList[row, col]);
                 }
@@ -616,7 +616,7 @@ public partial class HLHexagonMap : UIWidgetContainer
             row = rr + 1; col = cc + 1;
             if (row >= 0 && row < rowCount && col >= 0 && col < colCount)
             {
-                if (IsStone(row, col) && !ClearShiBanIsExits(mObjectLayerList[row, col]))
+                if (IsStone(row, col) && !ClearShiBanIsExists(mObjectLayerList[row, col]))
                 {
                     tempList.Add(mObjectLayerList[row, col]);
                 }
@@ -626,7 +626,7 @@ public partial class HLHexagonMap : UIWidgetContainer
             row = rr + 1; col = cc - 1;
             if (row >= 0 && row < rowCount && col >= 0 && col < colCount)
             {
-                if (IsStone(row, col) && !ClearShiBanIsExits(mObjectLayerList[row, col]))
+                if (IsStone(row, col) && !ClearShiBanIsExists(mObjectLayerList[row, col]))
                 {
                     tempList.Add(mObjectLayerList[row, col]);
                 }
@@ -636,7 +636,7 @@ public partial class HLHexagonMap : UIWidgetContainer
             row = rr; col = cc + 1;
             if (col >= 0 && col < colCount)
             {
-                if (IsStone(row, col) && !ClearShiBanIsExits(mObjectLayerList[row, col]))
+                if (IsStone(row, col) && !ClearShiBanIsExists(mObjectLayerList[row, col]))
                 {
                     tempList.Add(mObjectLayerList[row, col]);
                 }
@@ -645,7 +645,7 @@ public partial class HLHexagonMap : UIWidgetContainer
             row = rr; col = cc - 1;
             if (col >= 0 && col < colCount)
             {
-                if (IsStone(row, col) && !ClearShiBanIsExits(mObjectLayerList[row, col]))
+                if (IsStone(row, col) && !ClearShiBanIsExists(mObjectLayerList[row, col]))
                 {
                     tempList.Add(mObjectLayerList[row, col]);
                 }
@@ -819,7 +819,7 @@ public partial class HLHexagonMap : UIWidgetContainer
         }
     }
 
-    public bool CheckLineExits(int rr, int cc)
+    public bool CheckLineExists(int rr, int cc)
     {
         for (int i = 0; i < mCheckLine.Count; i++)
         {
@@ -847,7 +847,7 @@ public partial class HLHexagonMap : UIWidgetContainer
                 mObjectLayerList[nRowSrc, nColSrc].oObjectType == OObjectType.OTypeTimer ||
                 mObjectLayerList[nRowSrc, nColSrc].oObjectType == OObjectType.OTypeWenHao)
             {
-                if (!CheckLineExits(nRowSrc, nColSrc) && tColorType == mObjectLayerList[nRowSrc, nColSrc].oColorType &&
+                if (!CheckLineExists(nRowSrc, nColSrc) && tColorType == mObjectLayerList[nRowSrc, nColSrc].oColorType &&
                     !IsZuDangForFX(nInRow, nInCol, nRowSrc, nColSrc, nFx)
                     && (mObjectLayer2List[nRowSrc, nColSrc] == null || (mObjectLayer2List[nRowSrc, nColSrc] != null 
                     && mObjectLayer2List[nRowSrc, nColSrc].oObjectType != OObjectType.OTypeBingKuai)))

@@ -416,7 +416,7 @@ public partial class HLHexagonMap : UIWidgetContainer
 		var wangGeReached = Global.g_MainUI.GetwinBattle().GameUpdate(levelStepOrTime - CurlevelStepOrTime, mValueCount);
 		if (wangGeReached && !mIsClearWang)
 		{
-			OnWangClaer();
+			OnWangClear();
 			mIsClearWang = true;
 		}
 		else if(CheckZhaDan())

@@ -468,7 +468,7 @@ public class winBattle : winBase
 				itemlist[4] = 0;
 			}
 			
-			if(Global.g_LevelManger.IsExitsBingKuai())
+			if(Global.g_LevelManger.IsExistBingKuai())
 			{
 				itemlist[5] = 12006;
 			}
@@ -643,7 +643,7 @@ public class winBattle : winBase
 					itemnum.text = "x0";
 				}
 				
-				if(Global.g_LevelManger != null && !Global.g_LevelManger.IsExitsBingKuai())
+				if(Global.g_LevelManger != null && !Global.g_LevelManger.IsExistBingKuai())
 				{
 					obj.GetComponent<UIButton>().isEnabled = false;
 				}
