@@ -90,7 +90,7 @@ public class CGameConfig
 	/// Set once in InitGameConfig; changing Language or DataFolder later leaves this path
 	/// unchanged.
 	/// </summary>
-	public string LoaclFilePath
+	public string LocalFilePath
 	{
 		get{return _dataFolderPath;}
 	}

@@ -583,7 +583,7 @@ public class XMLManager
 	private void Init()
 	{
 		//路径
-		XmlDir_Path = CGameConfig.i.LoaclFilePath;
+		XmlDir_Path = CGameConfig.i.LocalFilePath;
 		// DataFile is appended to the directory path directly, so it must carry its own separator.
 		XmlUserData_Path = XmlDir_Path+CGameConfig.i.DataFile;
 		

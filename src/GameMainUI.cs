@@ -174,7 +174,7 @@ public class GameMainUI : MonoBehaviour
     {
          return _Mail.GetComponent<winMail>();
     }
-    public winShopping GetwinShoping() 
+    public winShopping GetwinShopping() 
     {
         return _Shopping.GetComponent<winShopping>();
     }
@@ -787,7 +787,7 @@ public class GameMainUI : MonoBehaviour
 	}
 	#endregion
 	
-    public void LoginAllFinsinshe(string info)
+    public void LoginAllFinished(string info)
     {
     	Global.Log("登录操作全部完成，可以开始游戏了");
 

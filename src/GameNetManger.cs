@@ -167,7 +167,7 @@ public class GameNetManger
         if (Application.internetReachability == NetworkReachability.NotReachable)
         {
             IsGuest = true;
-            Global.g_MainUI.LoginAllFinsinshe(string.Empty);
+            Global.g_MainUI.LoginAllFinished(string.Empty);
         }
         else GetPlatformFriendlist();
     }
@@ -186,7 +186,7 @@ public class GameNetManger
     }
 
     //图片返回
-    public void NetTexttureFinished(string key, int status, Texture2D pictrue)
+    public void NetTextureFinished(string key, int status, Texture2D pictrue)
     {
         Global.Log("Get Pic status:" + status + " Key:" + key);
         if(_fbfriendlist.ContainsKey(key)) _fbfriendlist[key].mPicture = pictrue;
@@ -217,7 +217,7 @@ public class GameNetManger
             if ("login" == cmd)
             {
                 IsGuest = true;
-                Global.g_MainUI.LoginAllFinsinshe(string.Empty);
+                Global.g_MainUI.LoginAllFinished(string.Empty);
             }
             Global.Log(cmd + " error:" + strtxt);
             return;
@@ -239,7 +239,7 @@ public class GameNetManger
                     UserID_Jalvabex = string.Empty;
 					Global.g_UserData.SaveData();
                     
-                    Global.g_MainUI.LoginAllFinsinshe(string.Empty);
+                    Global.g_MainUI.LoginAllFinished(string.Empty);
                     return;
                 }
                 Dictionary<string, object> datadict = dict["data"] as Dictionary<string, object>;
@@ -271,7 +271,7 @@ public class GameNetManger
                 IsGuest = false;
                 
 
-                Global.g_MainUI.LoginAllFinsinshe(string.Empty);
+                Global.g_MainUI.LoginAllFinished(string.Empty);
 
                 List<Dictionary<string, string>> listlevel = new List<Dictionary<string, string>>();
                 foreach(var x in Global.g_UserData.UserLevelData)
@@ -532,7 +532,7 @@ public class GameNetManger
         Global.g_MainUI.URLPost(_url + "resolveinfor", dict, "resolveinfor");
     }
 
-    public string GetFrinedName(string friendid)
+    public string GetFriendName(string friendid)
     {
         if (_fbfriendlist.ContainsKey(friendid))
         {

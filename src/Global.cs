@@ -22,7 +22,7 @@ public static class Global
 
     public static int g_MaxLevel;       //上传的最大关卡
 
-    public static int GmaeEndNum = 0;
+    public static int GameEndNum = 0;
 
     public static float g_WinAniHight = 960;   //窗口元素移入的高度
     public static int FreezItemID = 10004;     //开局道具1，GetUsingItemNum 的第一格

@@ -709,7 +709,7 @@ public partial class HLHexagonMap : UIWidgetContainer
 				if(mObjectLayerList[r, c] != null)	//有棋子.
 				{
 					if( !mObjectLayerList[r, c].mIsMoveY && //目前棋子不是正在下落中.
-						!IsIndexEmpty(r - 1 ,c) &&			//上一格的不是空格.
+						!IsIndexInvalid(r - 1 ,c) &&			//上一格的不是空格.
 						mObjectLayerList[r - 1, c] == null && //上格的格子是空的.
 						!mObjectLayerList[r, c].IsNoMove())
 					{
@@ -784,7 +784,7 @@ public partial class HLHexagonMap : UIWidgetContainer
 				{
 					// A timer or key counts as resting when it is in row 0 or the cell under it is
 					// empty. It is cleared only if IsColEnd finds no real cell below it either.
-					if(r==0 || (!IsIndexEmpty(r - 1 ,c) && mObjectLayerList[r-1,c]==null))	//等于这一行是空的.
+					if(r==0 || (!IsIndexInvalid(r - 1 ,c) && mObjectLayerList[r-1,c]==null))	//等于这一行是空的.
 					{
 						if(mObjectLayerList[r,c].oObjectType==OObjectType.OTypeTimer ||
 						   mObjectLayerList[r,c].oObjectType==OObjectType.OTypeYaoShi)

@@ -142,11 +142,11 @@ public partial class HLHexagonMap : UIWidgetContainer
             }
             else if (grid.oObjectType == OObjectType.OTypeSuoTou)
             {
-                if (bIsExistYaoShi)
+                if (bIsExistSuoTou)
                 {
                     // Resetting the cached key flag makes the next IsLock call rescan the columns
                     // for OTypeSuoTou.
-                    bIsExistYaoShi = false;
+                    bIsExistSuoTou = false;
                 }
             }
             else if (grid.oObjectType == OObjectType.OTypeLaoTou)
@@ -308,12 +308,12 @@ public partial class HLHexagonMap : UIWidgetContainer
 
     /// <summary>
     /// This returns true only on the call that first finds an OTypeSuoTou in column cc. That call
-    /// sets bIsExistYaoShi, so later calls return false for every column until the flag is reset.
+    /// sets bIsExistSuoTou, so later calls return false for every column until the flag is reset.
     /// An out-of-range column returns false.
     /// </summary>
     public bool IsLock(int cc)
     {
-        if (bIsExistYaoShi)
+        if (bIsExistSuoTou)
         {
             return false;
         }
@@ -333,7 +333,7 @@ public partial class HLHexagonMap : UIWidgetContainer
             if (mObjectLayerList[rr, cc].oObjectType == OObjectType.OTypeSuoTou)
             {
                 found = true;
-                bIsExistYaoShi = true;
+                bIsExistSuoTou = true;
                 break;
             }
         }
@@ -396,7 +396,7 @@ public partial class HLHexagonMap : UIWidgetContainer
             // Directions 5 and 1 from the lock cell are checked, and matching OTypeSuoTou
             // neighbours are cleared along with it.
             GridPostion tmp = GridFromFx(mObjectLayerList[rr - 1, cc], 5);
-            if (!IsIndexEmpty(tmp.row, tmp.col) && null != mObjectLayerList[tmp.row, tmp.col] &&
+            if (!IsIndexInvalid(tmp.row, tmp.col) && null != mObjectLayerList[tmp.row, tmp.col] &&
                 mObjectLayerList[tmp.row, tmp.col].oObjectType == OObjectType.OTypeSuoTou)
             {
                 ClearOne(mObjectLayerList[tmp.row, tmp.col], 0.3f);
@@ -405,7 +405,7 @@ public partial class HLHexagonMap : UIWidgetContainer
             // The position is reset before GridFromFx is reused for the second direction.
             tmp.SetNull();
             tmp = GridFromFx(mObjectLayerList[rr - 1, cc], 1);
-            if (!IsIndexEmpty(tmp.row, tmp.col) && null != mObjectLayerList[tmp.row, tmp.col] &&
+            if (!IsIndexInvalid(tmp.row, tmp.col) && null != mObjectLayerList[tmp.row, tmp.col] &&
                 mObjectLayerList[tmp.row, tmp.col].oObjectType == OObjectType.OTypeSuoTou)
             {
                 ClearOne(mObjectLayerList[tmp.row, tmp.col], 0.3f);

@@ -115,7 +115,7 @@ public partial class HLHexagonMap : UIWidgetContainer
 			{
 				int nextRow = row + (col % 2 == 0 ? evenRow[fx] : oddRow[fx]);
 				int nextCol = col + colStep[fx];
-				if (IsIndexEmpty(nextRow, nextCol) || IsZuDangForFX(row, col, nextRow, nextCol, fx))
+				if (IsIndexInvalid(nextRow, nextCol) || IsZuDangForFX(row, col, nextRow, nextCol, fx))
 				{
 					break;
 				}

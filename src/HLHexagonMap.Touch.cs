@@ -27,7 +27,7 @@ public partial class HLHexagonMap : UIWidgetContainer
             mNewPlayer = null;
         }
 		//空白处
-		if (IsIndexEmpty(obj.rowInMap, obj.colInMap))
+		if (IsIndexInvalid(obj.rowInMap, obj.colInMap))
 		{
 			return;
 		}
@@ -153,7 +153,7 @@ public partial class HLHexagonMap : UIWidgetContainer
 				continue;
 			if(resRow[i] == curPos.row && resCol[i] == curPos.col)
 				continue;
-			if (IsIndexEmpty(resRow[i], resCol[i]))
+			if (IsIndexInvalid(resRow[i], resCol[i]))
 				continue;
 			for (int j = 0; j < 6; j++)
 			{
@@ -161,7 +161,7 @@ public partial class HLHexagonMap : UIWidgetContainer
 					continue;
 				if(paddingRow[j] == curPos.row && paddingCol[j] == curPos.col)
 					continue;
-				if (IsIndexEmpty(paddingRow[j], paddingCol[j]))
+				if (IsIndexInvalid(paddingRow[j], paddingCol[j]))
 					continue;
 				if (resRow[i] == paddingRow[j] && resCol[i] == paddingCol[j])
 				{
@@ -270,7 +270,7 @@ public partial class HLHexagonMap : UIWidgetContainer
         }
 		if (!mIsDragFlag)
 			return;
-		if (IsIndexEmpty(obj.rowInMap, obj.colInMap))
+		if (IsIndexInvalid(obj.rowInMap, obj.colInMap))
 		{
 			return;
 		}
@@ -280,7 +280,7 @@ public partial class HLHexagonMap : UIWidgetContainer
 		GridPostion curPos = ScenePostionToGridPostion(pos);
 		int curCol = curPos.col;
 		int curRow = curPos.row;
-		if (!IsIndexEmpty(curRow, curCol) && !IsIndexEmpty(lastGrid.rowInMap, lastGrid.colInMap))
+		if (!IsIndexInvalid(curRow, curCol) && !IsIndexInvalid(lastGrid.rowInMap, lastGrid.colInMap))
 		{
 			if (lastGrid.rowInMap != curRow || lastGrid.colInMap != curCol)
 			{
@@ -299,7 +299,7 @@ public partial class HLHexagonMap : UIWidgetContainer
 		//清空
 		curPos.SetNull();
 
-		if (!IsIndexEmpty(curRow, curCol) && !IsIndexEmpty(lastGrid.rowInMap, lastGrid.colInMap))
+		if (!IsIndexInvalid(curRow, curCol) && !IsIndexInvalid(lastGrid.rowInMap, lastGrid.colInMap))
 		{
 			if (lastGrid.rowInMap != curRow || lastGrid.colInMap != curCol)
 			{
@@ -768,7 +768,7 @@ public partial class HLHexagonMap : UIWidgetContainer
 		if (!mIsDragFlag)
 			return;
 		mIsDragFlag = false;
-		if (IsIndexEmpty(obj.rowInMap, obj.colInMap))
+		if (IsIndexInvalid(obj.rowInMap, obj.colInMap))
 		{
 			return;
 		}
@@ -850,7 +850,7 @@ public partial class HLHexagonMap : UIWidgetContainer
 	/// <param name="iCol">I col.</param>
 	private bool CheckPointInGrid(Vector3 point, int iRow, int iCol)
 	{
-		if (IsIndexEmpty(iRow, iCol) || mObjectLayerList[iRow, iCol] == null)
+		if (IsIndexInvalid(iRow, iCol) || mObjectLayerList[iRow, iCol] == null)
 		{
 			//索引错误
 			return false;
@@ -1005,7 +1005,7 @@ public partial class HLHexagonMap : UIWidgetContainer
 	/// 格子索引是否错误
 	/// </summary>
 	/// <returns></returns>
-	private bool IsIndexEmpty(int row, int col)
+	private bool IsIndexInvalid(int row, int col)
 	{
 		if (row < 0 || col < 0 || row >= rowCount || col >= colCount)
 			return true;

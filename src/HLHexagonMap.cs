@@ -174,7 +174,7 @@ public partial class HLHexagonMap : UIWidgetContainer
 
 	private int mInvokeFlyIndex = 0;
 	private int tZhiBiLastFromFangXiang = 0;
-	private bool bIsExistYaoShi = false;
+	private bool bIsExistSuoTou = false;
 	private List<HGrid> mListZhiBi = new List<HGrid>();
 	public GameObject objBox;
 	public GameObject objShadow;

@@ -82,11 +82,11 @@ public class HttpClient
 
 		if (www.error != null)
 		{
-			GameNetManger.i.NetTexttureFinished(key, 1, null);
+			GameNetManger.i.NetTextureFinished(key, 1, null);
 		}
 		else
 		{
-			GameNetManger.i.NetTexttureFinished(key, 0, www.texture);
+			GameNetManger.i.NetTextureFinished(key, 0, www.texture);
 		}
 	}
 }

@@ -97,7 +97,7 @@ public class winMail : winBase
 		string friendname = string.Empty;
 		foreach(KeyValuePair<int ,CMailItemData> kvp in GameNetManger.i.MailDic)
 		{
-			friendname = GameNetManger.i.GetFrinedName(kvp.Value.friendid);
+			friendname = GameNetManger.i.GetFriendName(kvp.Value.friendid);
 			
 			// Type 1 means a friend gave a life. Every other type is treated as a request.
 			if(kvp.Value.type ==1)//give

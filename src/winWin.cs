@@ -554,7 +554,7 @@ public class winWin : winBase
 	/// </summary>
 	private IEnumerator ShareScreenShotToWeibo(int platform = 0)
 	{
-		string strpath = CGameConfig.i.LoaclFilePath + "\\statistic.png";
+		string strpath = CGameConfig.i.LocalFilePath + "\\statistic.png";
 		Application.CaptureScreenshot(strpath);
 		while (!winWin.IsFileExist(strpath))
 		{
