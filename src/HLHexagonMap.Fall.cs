@@ -500,9 +500,9 @@ public partial class HLHexagonMap : UIWidgetContainer
 			if(mMoveList.Count==0 && mNewObject.Count==0)
 			{
 				bool created=false;
-				// mCloneGRidTemp is reused as a template for every column. Its own row and column
+				// mCloneGridTemp is reused as a template for every column. Its own row and column
 				// are saved here and restored after the loop.
-				HGrid template=mCloneGRidTemp;
+				HGrid template=mCloneGridTemp;
 				int savedRow=template.rowInMap;
 				int savedCol=template.colInMap;
 				for(int i=0;i<colCount;i++)

@@ -82,7 +82,7 @@ public partial class HLHexagonMap : UIWidgetContainer
 
 	/// <summary>
 	/// The ZhiBi flies from grid along direction fangxiang (a gMask value) to the edge of the board
-	/// or the first wall, hitting one cell every flycpacetime; 10 to 15 fly both ways along the
+	/// or the first wall, hitting one cell every flySpaceTime; 10 to 15 fly both ways along the
 	/// axis of fangxiang - 10. Each path is kept in mZhiBiFlyList while it flies. When all its
 	/// flights end after flytime, the ZhiBi itself is removed.
 	/// </summary>
@@ -130,7 +130,7 @@ public partial class HLHexagonMap : UIWidgetContainer
 			{
 				int hitRow = line[n].row;
 				int hitCol = line[n].col;
-				mTimeManager.AddTimer(new Timer(flycpacetime * (n + 1), delegate(Timer t, Object obj)
+				mTimeManager.AddTimer(new Timer(flySpaceTime * (n + 1), delegate(Timer t, Object obj)
 				{
 					t.Destroy();
 					// Ice on the cell takes the hit; otherwise the piece is cleared, except keys,

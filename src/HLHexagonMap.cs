@@ -83,7 +83,7 @@ public partial class HLHexagonMap : UIWidgetContainer
 	public GameObject mFab_DaojuBox;
 	public GameObject mFab_DaojuShadow;
 
-	HGrid mCloneGRidTemp;
+	HGrid mCloneGridTemp;
 	AudioClip mOldAudio;
 	AudioClip mClearSound;
 	AudioClip mWinSound;
@@ -575,10 +575,10 @@ public partial class HLHexagonMap : UIWidgetContainer
 					mObjectLayerList[i1, j1].transform.localPosition = localPos;
 					// One object is cloned as a template and parked off screen at -500,-500. This
 					// only happens in play mode, so the editor does not create stray clones.
-					if (mCloneGRidTemp == null && Application.isPlaying)
+					if (mCloneGridTemp == null && Application.isPlaying)
 					{
-						mCloneGRidTemp = CloneOneObjForGrid(mObjectLayerList[i1, j1]);
-						mCloneGRidTemp.transform.localPosition = new Vector3(-500, -500, 0);
+						mCloneGridTemp = CloneOneObjForGrid(mObjectLayerList[i1, j1]);
+						mCloneGridTemp.transform.localPosition = new Vector3(-500, -500, 0);
 					}
 				}
 
@@ -638,7 +638,7 @@ public partial class HLHexagonMap : UIWidgetContainer
 	}
 
 	float flytime = 0.7f;
-	float flycpacetime = 0.1f;
+	float flySpaceTime = 0.1f;
 	List<HGrid> mInvokeFlyList = new List<HGrid>();
 	bool[] bIsExistStone = new bool[7];
 

@@ -82,7 +82,7 @@ public class winLoginFB : winBase
 	}	
 	// Use this for initialization
 	void Start () {
-		_Main = (transform.parent).gameObject.GetComponent<GameMainUI>();
+		_Main = transform.parent.gameObject.GetComponent<GameMainUI>();
 		WindowAniItemGet();
 	}
 	

@@ -112,7 +112,7 @@ public class winLose : winBase
 	// Use this for initialization
 	void Start () 
 	{
-		_Main = (transform.parent).gameObject.GetComponent<GameMainUI>();
+		_Main = transform.parent.gameObject.GetComponent<GameMainUI>();
 	
 		// The start button label is set in code, so any label text set in the scene is
 		// overwritten.

@@ -25,7 +25,7 @@ public class winMail : winBase
 	
 	// Use this for initialization
 	void Start () {
-		_Main = (transform.parent).gameObject.GetComponent<GameMainUI>();
+		_Main = transform.parent.gameObject.GetComponent<GameMainUI>();
 		_Title.GetComponent<UILabel>().text = "Mail list";
 
 		GameObject.Find("ClearAll").GetComponentInChildren<UILabel>().text = "Accept All";

@@ -38,7 +38,7 @@ public class winMain : winBase
 	
 	void Start () 
 	{
-		_Main = (transform.parent).gameObject.GetComponent<GameMainUI>();
+		_Main = transform.parent.gameObject.GetComponent<GameMainUI>();
 		
 		// The order here sets which icon each life count lights. Index i is shown when TiLi is
 		// greater than i.

@@ -29,7 +29,7 @@ public class winQiandao : MonoBehaviour
 	// Use this for initialization
 	void Start()
 	{
-		_Main = (transform.parent).gameObject.GetComponent<GameMainUI>();
+		_Main = transform.parent.gameObject.GetComponent<GameMainUI>();
 
 		SetAudioEffect();
 		
